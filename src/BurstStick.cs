@@ -1,0 +1,94 @@
+using UnityEngine;
+
+public class BurstStick : BaseState
+{
+
+	public float maxStick;
+	float stickTimer;
+	public BurstStick ()
+	{
+	}
+	
+	public override void  Awake ()
+	{
+		GetSpeedStats ();
+	}
+	
+	public override void  Start ()
+	{
+		GetUpgrades ();
+	}
+
+	public override void Wake ()
+	{
+
+		// Only the mouse path freezes the body; the gamepad path leaves motion to JoyBurst.
+		if (!PlayerStateMaster.JoyOn) {
+		
+			character.rigidbody.useGravity = false;
+			character.rigidbody.velocity = Vector3.zero;
+			direction = Vector3.zero;
+		} else {
+			character.GetComponent<JoyInput> ().JoyBurst ();
+	
+		} 
+
+		
+	}
+			
+	public override void  Sleep ()
+	{
+		base.Sleep ();
+		character.rigidbody.useGravity = true;
+		
+
+	}
+	
+	public override void FixedUpdate ()
+	{
+		// stickTimer is never set here, so the time spent stuck depends on whatever value it
+		// already holds.
+		stickTimer -= Time.deltaTime;
+		if (stickTimer <= 0)
+			SwapState ((int)PLAYER_STATES.CLIMB);
+	}
+	
+	public override void Update ()
+	{
+
+		if (!PlayerStateMaster.JoyOn) {
+			// With the keyboard, pressing down drops into Air; with the gamepad only OnDown runs.
+			if (Input.GetAxisRaw ("Vertical") == -1) {
+				OnDown ();
+				SwapState ((int)PLAYER_STATES.AIR);
+			} 
+
+		} else {
+
+			if (Input.GetAxisRaw ("JoyVertical") == -1) {
+				OnDown ();
+			} 
+		
+		}
+	}
+	
+	public override void DoJump ()
+	{
+		SwapState ((int)PLAYER_STATES.JUMP);
+	}
+	
+	public override void Fly ()
+	{
+		SwapState ((int)PLAYER_STATES.FLY);
+	}
+	
+	public override void Unavailable ()
+	{
+		SwapState ((int)PLAYER_STATES.UNAVAILABLE);
+	}
+	
+	public override void Stuned ()
+	{
+		SwapState ((int)PLAYER_STATES.STUN);
+	}
+}

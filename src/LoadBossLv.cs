@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Start has no body; the component does nothing.
+/// </summary>
+public class LoadBossLv : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Emits only while the player's state name is 5, and always sits at the player's position.
+/// </summary>
+public class PBurstUpdate : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () 
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void FixedUpdate () 
+    {
+       if (PlayerStateMaster.instance.currentState.Name == 5)
+       {
+           particleEmitter.emit = true;
+       }
+       else
+       {
+           particleEmitter.emit = false;
+       }
+       particleEmitter.transform.position = PlayerStateMaster.instance.transform.position;
+	}
+}

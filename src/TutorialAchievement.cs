@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Awards the achievement while the player state Name is 9, checked every physics step.
+/// </summary>
+public class TutorialAchievement : MonoBehaviour {
+
+    void FixedUpdate()
+    {
+        if(AchievementManager.instance != null)
+        {
+            if (PlayerStateMaster.instance.currentState.Name == 9)
+            {
+                AchievementManager.SetAchievementStat("TUTORIALDEATH", 1, false);
+            }
+        }
+    }
+}
