@@ -33,7 +33,7 @@ public class Air : BaseState
 	}
 	public override void  Awake ()
 	{
-		name = (int)PLAYER_STATES.AIR;
+		name = PlayerStateMaster.AIR;
 		GetSpeedStats ();
 		
 		modelLocalPos = Vector3.zero;
@@ -100,10 +100,10 @@ public class Air : BaseState
 				}
 			
 				// Aiming is never offered straight after a burst.
-				if (LastState.Name != (int)PLAYER_STATES.BURST) {
+				if (LastState.Name != PlayerStateMaster.BURST) {
 					// After a jump, floating waits until the rise ends (velocity.y <= 0); once
 					// allowed it stays allowed for this airborne stretch.
-					if (lastState.Name == (int)PLAYER_STATES.JUMP) {
+					if (lastState.Name == PlayerStateMaster.JUMP) {
 						if (character.rigidbody.velocity.y <= 0)
 							ableToFloat = true;
 						if (ableToFloat) {
@@ -237,8 +237,8 @@ public class Air : BaseState
 					initScale = PlayerStateMaster.instance.modelTransform.localScale.z;
 				}
 			
-				if (LastState.Name != (int)PLAYER_STATES.BURST) {
-					if (lastState.Name == (int)PLAYER_STATES.JUMP) {
+				if (LastState.Name != PlayerStateMaster.BURST) {
+					if (lastState.Name == PlayerStateMaster.JUMP) {
 						if (character.rigidbody.velocity.y <= 0)
 							ableToFloat = true;
 						if (ableToFloat) {
@@ -438,11 +438,11 @@ public class Air : BaseState
 		if (us.GetBurstLevel () == us.burst.Length - 1) { 
 			//Final upgrade - taze teleport
 			if (PlayerStateMaster.instance.burstCount < PlayerStateMaster.instance.maxBurstCount) {
-				SwapState ((int)PLAYER_STATES.BURST);
+				SwapState (PlayerStateMaster.BURST);
 			}
 				
-		} else if (lastState.Name != (int)PLAYER_STATES.BURST) {
-			SwapState ((int)PLAYER_STATES.BURST);
+		} else if (lastState.Name != PlayerStateMaster.BURST) {
+			SwapState (PlayerStateMaster.BURST);
 		}
 	}
 
@@ -487,31 +487,31 @@ public class Air : BaseState
 	
 	public override void Ground ()
 	{
-		SwapState ((int)PLAYER_STATES.GROUND);
+		SwapState (PlayerStateMaster.IDLE);
 	}
 
 	public override void Climb ()
 	{
-		SwapState ((int)PLAYER_STATES.CLIMB);
+		SwapState (PlayerStateMaster.WALL);
 	}
 	
 	public override void Unavailable ()
 	{
-		SwapState ((int)PLAYER_STATES.UNAVAILABLE);
+		SwapState (PlayerStateMaster.INACTIVE);
 	}
 	
 	public override void Stuned ()
 	{
-		SwapState ((int)PLAYER_STATES.STUN);
+		SwapState (PlayerStateMaster.STUN);
 	}
 	
 	public override void OnDeath ()
 	{
-		SwapState ((int)PLAYER_STATES.DEATH);
+		SwapState (PlayerStateMaster.DEATH);
 	}
 	
 	public override void Fly ()
 	{
-		SwapState ((int)PLAYER_STATES.FLY);
+		SwapState (PlayerStateMaster.JETPACK);
 	}
 }

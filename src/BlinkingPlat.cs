@@ -80,8 +80,8 @@ public class BlinkingPlat : MonoBehaviour {
 	private void CheckCling() {
 		// A player clinging to this platform, judged by a matching collider position, is dropped
 		// into the AIR state.
-		if (PlayerStateMaster.clingCollider != null && PlayerStateMaster.instance.currentState.Name == (int)SplitterStates.WALKCLING && PlayerStateMaster.clingCollider.transform.position == transform.position) {
-			PlayerStateMaster.instance.currentState.SwapState((int)SplitterStates.AIR);
+		if (PlayerStateMaster.clingCollider != null && PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.CLING && PlayerStateMaster.clingCollider.transform.position == transform.position) {
+			PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.AIR);
 		}
 	}
 	

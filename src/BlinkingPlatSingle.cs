@@ -120,8 +120,8 @@ public class BlinkingPlatSingle : MonoBehaviour {
 	void CheckCling(){
 		// A clinging player drops only when the cling collider sits exactly at this platform's
 		// position.
-		if (PlayerStateMaster.clingCollider != null && PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.CurrentState.CLING && PlayerStateMaster.clingCollider.transform.position == transform.position)
-			PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.CurrentState.FALLING);
+		if (PlayerStateMaster.clingCollider != null && PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.CLING && PlayerStateMaster.clingCollider.transform.position == transform.position)
+			PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.AIR);
 	}
 
 	void ResSize(bool apear){

@@ -15,7 +15,7 @@ public class Bouncy : MonoBehaviour
 	
 	void FixedUpdate () 
 	{
-		if ( PlayerStateMaster.instance.currentState.Name == PlayerState.Bounce )
+		if ( PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.OFFBLAST )
 			particleEmitter.emit = true;
 		else
 			particleEmitter.emit = false;

@@ -29,11 +29,11 @@ public class Bumper : MonoBehaviour {
     }
 
     /// <summary>
-    /// Re-bounces every physics step while in contact, except in the ANGERED state.
+    /// Re-bounces every physics step while in contact, except in the BURST state.
     /// </summary>
     void OnCollisionStay(Collision col)
     {
-        if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateID.ANGERED)
+        if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.BURST)
         {
             velocityNormal = PlayerStateMaster.instance.transform.gameObject.rigidbody.velocity.normalized;
             float entryDot = Vector3.Dot(velocityNormal, -col.contacts[0].normal);

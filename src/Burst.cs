@@ -18,7 +18,7 @@ public class Burst : BaseState
 	}
 	public override void  Awake ()
 	{
-		name = (int)PLAYER_STATES.BURST;
+		name = PlayerStateMaster.BURST;
 		GetSpeedStats ();
 		
 		if (ParticleManager.instance != null) {
@@ -77,7 +77,7 @@ public class Burst : BaseState
 		comboTime = 0f;
 		
 		if (SoundManager.instance != null)
-			SoundManager.instance.PlayFX ((int)SOUNDFX_CLIPS.BURST);
+			SoundManager.instance.PlayFX ((int)SOUNDFX.BURST);
 		
 		triggerCling = false;
 		PlayerStateMaster.doCling = false;
@@ -120,7 +120,7 @@ public class Burst : BaseState
 	{
 		//Dash timer
 		if (PlayerStateMaster.burstDuration <= 0) {
-			SwapState ((int)PLAYER_STATES.AIR);
+			SwapState (PlayerStateMaster.AIR);
 		} else
 			PlayerStateMaster.burstDuration -= us.GetBurst ();
 
@@ -153,22 +153,22 @@ public class Burst : BaseState
 	public override void LateUpdate ()
 	{
 		if (Input.GetButtonUp ("CancelBurst") && !PlayerStateMaster.sleepWalking)
-			SwapState ((int)PLAYER_STATES.AIR);
+			SwapState (PlayerStateMaster.AIR);
 	}
 	
 	public override void Fly ()
 	{
-		SwapState ((int)PLAYER_STATES.FLY);
+		SwapState (PlayerStateMaster.JETPACK);
 	}
 	
 	public override void Unavailable ()
 	{
-		SwapState ((int)PLAYER_STATES.UNAVAILABLE);
+		SwapState (PlayerStateMaster.INACTIVE);
 	}
 	
 	public override void Stuned ()
 	{
-		SwapState ((int)PLAYER_STATES.STUN);
+		SwapState (PlayerStateMaster.STUN);
 	}
 	
 	public override void OnCling ()
@@ -180,7 +180,7 @@ public class Burst : BaseState
 	{
 		// Clinging needs OnCling to have fired earlier in this burst; Wake and Sleep clear it.
 		if (triggerCling)
-			SwapState ((int)PLAYER_STATES.CLING);
+			SwapState (PlayerStateMaster.CLING);
 	}
 	
 	public override void OnStick (Vector3 pos, Vector2 dir)
@@ -188,12 +188,12 @@ public class Burst : BaseState
 		if (triggerCling) {
 			// clingDir must be set before swapping, since Cling.Wake reads it right away.
 			PlayerStateMaster.clingDir = dir;
-			SwapState ((int)PLAYER_STATES.CLING);
+			SwapState (PlayerStateMaster.CLING);
 		}
 	}
 	
 	public override void OnDeath ()
 	{
-		SwapState ((int)PLAYER_STATES.DEATH);
+		SwapState (PlayerStateMaster.DEATH);
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Diagonal ray sensors. During THRUST they bounce the player off surfaces hit in the direction of
+/// Diagonal ray sensors. During BURST they bounce the player off surfaces hit in the direction of
 /// travel, and in most states they detect hazards and crumbling blocks.
 /// </summary>
 public class BurstRays : MonoBehaviour {
@@ -96,7 +96,7 @@ public class BurstRays : MonoBehaviour {
         {
             // Bouncing only happens on the ray whose quadrant matches the thrust direction, so a
             // surface behind the player never reflects it.
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST && PlayerStateMaster.instance.currentState.direction.y > 0 && PlayerStateMaster.instance.currentState.direction.x < 0)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST && PlayerStateMaster.instance.currentState.direction.y > 0 && PlayerStateMaster.instance.currentState.direction.x < 0)
             {
                 BurstLogic(upLeft);
             }
@@ -113,7 +113,7 @@ public class BurstRays : MonoBehaviour {
 		}
         if (Physics.Raycast(pos, currDir, out upRight, rayLenght, layerMask))
         {
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
             {
                 if (PlayerStateMaster.instance.currentState.direction.y > 0 && PlayerStateMaster.instance.currentState.direction.x > 0)
                 {
@@ -132,7 +132,7 @@ public class BurstRays : MonoBehaviour {
 		}
         if (Physics.Raycast(pos, currDir, out downLeft, rayLenght, layerMask))
         {
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
             {
                 if (PlayerStateMaster.instance.currentState.direction.y < 0 && PlayerStateMaster.instance.currentState.direction.x < 0)
                 {
@@ -151,7 +151,7 @@ public class BurstRays : MonoBehaviour {
 		}
         if (Physics.Raycast(pos, currDir, out downRight, rayLenght, layerMask))
         {
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
             {
                 if (PlayerStateMaster.instance.currentState.direction.y < 0 && PlayerStateMaster.instance.currentState.direction.x > 0)
                 {
@@ -251,10 +251,10 @@ public class BurstRays : MonoBehaviour {
             PlayerStateMaster.wallComboCount++;
         }
 
-        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)Sounds.Jump1) && !SoundManager.instance.IsFxPlaying((int)Sounds.Jump2) && !SoundManager.instance.IsFxPlaying((int)Sounds.Jump3) && !SoundManager.instance.IsFxPlaying((int)Sounds.Jump4))
+        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE1) && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE2) && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE3) && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE4))
         {
-            // The int Range upper bound is exclusive, so the +1 makes Jump4 selectable.
-            SoundManager.instance.PlayFX(Random.Range((int)Sounds.Jump1, (int)Sounds.Jump4 + 1), .2f);
+            // The int Range upper bound is exclusive, so the +1 makes BOUNCE4 selectable.
+            SoundManager.instance.PlayFX(Random.Range((int)SOUNDFX.BOUNCE1, (int)SOUNDFX.BOUNCE4 + 1), .2f);
         }
     }
 
@@ -262,7 +262,7 @@ public class BurstRays : MonoBehaviour {
     private void RayLogic(RaycastHit tempRay)
     {
         //If player is not flying then he's prone to death
-        if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.STATE.FLY)
+        if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.JETPACK)
         {
             //IS KILLER LAYER?
             if (tempRay.collider.gameObject.layer == LayerMask.NameToLayer("Hazzard"))
@@ -270,23 +270,23 @@ public class BurstRays : MonoBehaviour {
 
                 if (tempRay.collider.gameObject.tag == "Saw")
                 {
-                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)Sounds.Saw))
+                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW))
                     {
-                        SoundManager.instance.PlayFXOnce((int)Sounds.Saw);
+                        SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
                     }
                 }
 
                 else if (tempRay.collider.gameObject.tag == "KillerFloor")
                 {
-                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)Sounds.KillerFloor))
+                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BURN))
                     {
-                        SoundManager.instance.PlayFXOnce((int)Sounds.KillerFloor);
+                        SoundManager.instance.PlayFXOnce((int)SOUNDFX.BURN);
                     }
 
-                    // KillerFloor particles are skipped once the player is DEAD, so they do not
+                    // KillerFloor particles are skipped once the player is in DEATH, so they do not
                     // pile up every step after death.
                     if(ParticleManager.instance != null && PlayerStateMaster.instance.currentState.Name 
-                    != PlayerStateMaster.STATE.DEAD) {
+                    != PlayerStateMaster.DEATH) {
                         ParticleManager.instance.CallPoolTypePartSystem(FXID.KILLERFLOOR, 
                         tempRay.collider.ClosestPointOnBounds(PlayerStateMaster.instance.transform.position));
                     }
@@ -294,30 +294,30 @@ public class BurstRays : MonoBehaviour {
 
                 else if (tempRay.collider.gameObject.tag == "MoveKillerFloor")
                 {
-                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)Sounds.Saw))
+                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW))
                     {
-                        SoundManager.instance.PlayFXOnce((int)Sounds.Saw);
+                        SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
                     }
                 }
 
                 else if (tempRay.collider.gameObject.tag == "Spike")
                 {
-                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)Sounds.Spike))
+                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SPIKE))
                     {
-                        SoundManager.instance.PlayFXOnce((int)Sounds.Spike);
+                        SoundManager.instance.PlayFXOnce((int)SOUNDFX.SPIKE);
                     }
                 }
 
                 else if (tempRay.collider.gameObject.tag == "TheWall")
                 {
-                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)Sounds.TheWall))
+                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.THEWALLDRILL))
                     {
-                        SoundManager.instance.PlayFXOnce((int)Sounds.TheWall);
+                        SoundManager.instance.PlayFXOnce((int)SOUNDFX.THEWALLDRILL);
                     }
                 }
 
-                // OnDeath is called on every step a hazard ray hits, unless the state is ALIVE.
-                if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.STATE.ALIVE)
+                // OnDeath is called on every step a hazard ray hits, unless the state is GOAL.
+                if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.GOAL)
                 {
                     PlayerStateMaster.instance.OnDeath();
                 }

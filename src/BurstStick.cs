@@ -50,7 +50,7 @@ public class BurstStick : BaseState
 		// already holds.
 		stickTimer -= Time.deltaTime;
 		if (stickTimer <= 0)
-			SwapState ((int)PLAYER_STATES.CLIMB);
+			SwapState (PlayerStateMaster.WALL);
 	}
 	
 	public override void Update ()
@@ -60,7 +60,7 @@ public class BurstStick : BaseState
 			// With the keyboard, pressing down drops into Air; with the gamepad only OnDown runs.
 			if (Input.GetAxisRaw ("Vertical") == -1) {
 				OnDown ();
-				SwapState ((int)PLAYER_STATES.AIR);
+				SwapState (PlayerStateMaster.AIR);
 			} 
 
 		} else {
@@ -74,21 +74,21 @@ public class BurstStick : BaseState
 	
 	public override void DoJump ()
 	{
-		SwapState ((int)PLAYER_STATES.JUMP);
+		SwapState (PlayerStateMaster.JUMP);
 	}
 	
 	public override void Fly ()
 	{
-		SwapState ((int)PLAYER_STATES.FLY);
+		SwapState (PlayerStateMaster.JETPACK);
 	}
 	
 	public override void Unavailable ()
 	{
-		SwapState ((int)PLAYER_STATES.UNAVAILABLE);
+		SwapState (PlayerStateMaster.INACTIVE);
 	}
 	
 	public override void Stuned ()
 	{
-		SwapState ((int)PLAYER_STATES.STUN);
+		SwapState (PlayerStateMaster.STUN);
 	}
 }

@@ -223,7 +223,7 @@ public class CameraBoss : MonoBehaviour {
 		scrollY = false;
 		clampY = false;
 	
-		if(dir == DirectionType.ARRIBA){
+		if(dir == DirectionType.UP){
 			continueY = true;
 			Scrollspeed = speed;
 			continueX = false;

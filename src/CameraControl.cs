@@ -245,7 +245,7 @@ public class CameraControl : MonoBehaviour
 		// pos + continueOffset.y.
 		if ( continueY )
 		{
-			if ( PlayerStateMaster.instance.currentState.Name != PlayerState.Idle )
+			if ( PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.IDLE )
 			{
 				pos.y += Scrollspeed * Time.deltaTime;
 			}

@@ -29,7 +29,7 @@ public class Cling : BaseState
 	
 	public override void  Awake ()
 	{
-		name = (int)PLAYER_STATES.CLING;
+		name = PlayerStateMaster.CLING;
 		GetSpeedStats ();
 
 	}
@@ -58,7 +58,7 @@ public class Cling : BaseState
 		//extra care on floors
 		if (PlayerStateMaster.clingDir.y == 1) {
 			characterAnimation.Play ("idle");
-			SwapState ((int)PLAYER_STATES.GROUND);
+			SwapState (PlayerStateMaster.IDLE);
 		}
 		
 		LocateModel ();
@@ -68,9 +68,9 @@ public class Cling : BaseState
 	{
 		if (timer <= 0) {
 			if (PlayerStateMaster.clingDir.y == -1)
-				SwapState ((int)PLAYER_STATES.CLIMB);
+				SwapState (PlayerStateMaster.WALL);
 			else if (PlayerStateMaster.clingDir.x != 0)
-				SwapState ((int)PLAYER_STATES.CLIMB);
+				SwapState (PlayerStateMaster.WALL);
 		} else
 			timer -= Time.deltaTime;
 		
@@ -89,18 +89,18 @@ public class Cling : BaseState
 			if (Input.GetAxisRaw ("Jump") == 1) {
 				// A jump from a wall is a real jump; from a floor or roof it only drops into Air.
 				if (PlayerStateMaster.clingDir.y == 0)
-					SwapState ((int)PLAYER_STATES.JUMP);
+					SwapState (PlayerStateMaster.JUMP);
 				else
-					SwapState ((int)PLAYER_STATES.AIR);
+					SwapState (PlayerStateMaster.AIR);
 			}
 			
 			//ATTACH
 			else if (Input.GetAxisRaw ("Horizontal") != 0 || Input.GetAxisRaw ("Vertical") != 0) {
 				//roof
 				if (PlayerStateMaster.clingDir.y == -1) {
-					SwapState ((int)PLAYER_STATES.AIR);
+					SwapState (PlayerStateMaster.AIR);
 				} else if ((PlayerStateMaster.clingDir.x == -1 && Input.GetAxisRaw ("Horizontal") > 0) || (PlayerStateMaster.clingDir.x == 1 && Input.GetAxisRaw ("Horizontal") < 0)) {
-					SwapState ((int)PLAYER_STATES.CLIMB);
+					SwapState (PlayerStateMaster.WALL);
 				}
 			}
 		}
@@ -155,27 +155,27 @@ public class Cling : BaseState
 	
 	public override void Fly ()
 	{
-		SwapState ((int)PLAYER_STATES.FLY);
+		SwapState (PlayerStateMaster.JETPACK);
 	}
 	
 	public override void Thrust ()
 	{
 		if (rdyForBurst <= 0)
-			SwapState ((int)PLAYER_STATES.BURST);
+			SwapState (PlayerStateMaster.BURST);
 	}
 	
 	public override void Unavailable ()
 	{
-		SwapState ((int)PLAYER_STATES.UNAVAILABLE);
+		SwapState (PlayerStateMaster.INACTIVE);
 	}
 	
 	public override void Stuned ()
 	{
-		SwapState ((int)PLAYER_STATES.STUN);
+		SwapState (PlayerStateMaster.STUN);
 	}
 	
 	public override void OnDeath ()
 	{
-		SwapState ((int)PLAYER_STATES.DEATH);
+		SwapState (PlayerStateMaster.DEATH);
 	}
 }

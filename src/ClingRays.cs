@@ -63,7 +63,7 @@ public class ClingRays : MonoBehaviour {
 		
         if (Physics.Raycast(handOffset, currDir, out upLeft, straightRayLenght, layerMask))
         {
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
             {
                 BurstLogic(upLeft);
             }
@@ -75,7 +75,7 @@ public class ClingRays : MonoBehaviour {
 		handOffset = new Vector3(pos.x,pos.y + straightOffset,pos.z);
 		if (Physics.Raycast(handOffset, currDir, out upRight, straightRayLenght, layerMask))
         {
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
             {
                 BurstLogic(upRight);
             }
@@ -87,7 +87,7 @@ public class ClingRays : MonoBehaviour {
 		handOffset = new Vector3(pos.x,pos.y - straightOffset,pos.z);
 		if (Physics.Raycast(handOffset, currDir, out downLeft, straightRayLenght, layerMask))
         {
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
             {
                 BurstLogic(downLeft);
             }
@@ -99,7 +99,7 @@ public class ClingRays : MonoBehaviour {
 		handOffset = new Vector3(pos.x,pos.y - straightOffset,pos.z);
 		if (Physics.Raycast(handOffset, currDir, out downRight, straightRayLenght, layerMask))
         {
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
             {
                 BurstLogic(downRight);
             }
@@ -114,7 +114,7 @@ public class ClingRays : MonoBehaviour {
         // Vertical rays are cast from x ± straightOffset so they sample both edges of the body.
         if (Physics.Raycast(striaghtLeft, Vector3.up, out straightUpLeft, straightRayLenght, layerMask))
         {
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
             {
                 BurstLogic(straightUpLeft);
             }
@@ -124,7 +124,7 @@ public class ClingRays : MonoBehaviour {
 
         if (Physics.Raycast(striaghtLeft, Vector3.down, out straightDownLeft, straightRayLenght, layerMask))
         {
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
             {
                 BurstLogic(straightDownLeft);
             }
@@ -140,7 +140,7 @@ public class ClingRays : MonoBehaviour {
 
         if (Physics.Raycast(striaghtRight, Vector3.up, out straightUpRight, straightRayLenght, layerMask))
         {
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
             {
                 BurstLogic(straightUpRight);
             }
@@ -150,7 +150,7 @@ public class ClingRays : MonoBehaviour {
 
         if (Physics.Raycast(striaghtRight, Vector3.down, out straightDownRight, straightRayLenght, layerMask))
         {
-            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.STATE.THRUST)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
             {
                 BurstLogic(straightDownRight);
             }

@@ -103,8 +103,8 @@ public class CutScene : MonoBehaviour
 	void Update(){
 		if(Application.loadedLevelName == "Tutorial1"){
 			if(SoundManager.instance!=null){
-				if(SoundManager.instance.IsFxPlaying(SFXType.Background4)){
-					SoundManager.instance.FadeOutFX (SFXType.Background4,1.5f);
+				if(SoundManager.instance.IsFxPlaying((int)SOUNDFX.FINALPIANO)){
+					SoundManager.instance.FadeOutFX ((int)SOUNDFX.FINALPIANO,1.5f);
 				}
 			}
 		}

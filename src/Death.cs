@@ -18,7 +18,7 @@ public class Death : BaseState
 
     public override void Awake()
     {
-        this.Name = StateName.Death;
+        name = PlayerStateMaster.DEATH;
     }
     public override void Start()
     {

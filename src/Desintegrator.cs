@@ -35,19 +35,19 @@ public class Desintegrator : MonoBehaviour
 
                 if (SoundManager.instance != null)
                 {
-                    SoundManager.instance.PlayFX((int)SoundID.TILE_FALL, 0.5f);
+                    SoundManager.instance.PlayFX((int)SOUNDFX.LOOSEFLOOR, 0.5f);
                 }
             }
 
             if (vanishTimer <= 0f)
             {
-                // A player clinging to this tile is released to ALLOW_MOVE, so they do not stay
+                // A player clinging to this tile is released to AIR, so they do not stay
                 // held by a tile with no collider.
-                if ((PlayerStateMaster.clingCollider != null) && (PlayerStateMaster.instance.currentState.Name == (int)PlayerStateID.HELD))
+                if ((PlayerStateMaster.clingCollider != null) && (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.CLING))
                 {
                     if (PlayerStateMaster.clingCollider.transform.position == transform.position)
                     {
-                        PlayerStateMaster.instance.currentState.SwapState((int)PlayerStateID.ALLOW_MOVE);
+                        PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.AIR);
                     }
                 }
                 // Cleared so this branch runs once; nothing here restores the tile.

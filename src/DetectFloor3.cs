@@ -57,7 +57,7 @@ public class DetectFloor3 : MonoBehaviour {
         if (Physics.Raycast(pos, Vector3.down, out floor, rayLenght, layerMask)){
             // While exiting, the floor still snaps the player but hazards, destructible blocks and
             // cling targets are ignored.
-            if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.exit){
+            if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.GOAL){
                 //Storing close platform, passing in for wall/ceil checks to allow for clinging
                 PlayerStateMaster.clingCollider = floor.collider.gameObject;
 
@@ -78,23 +78,23 @@ public class DetectFloor3 : MonoBehaviour {
                         
                         // Each sound is started only when it is not already playing, so a hazard
                         // touched every physics step does not restart its sound.
-                        if (SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)GFX.Saw))
+                        if (SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Saw);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
                         }
                         
                     }
                     else if (floor.collider.gameObject.tag == "KillerFloor")
                     {
                         
-                        if( SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.Mech))
+                        if( SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BURN))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Mech);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.BURN);
                         }
 
                         // Particles are skipped once the player is dying, so repeated hits after
                         // death do not keep spawning effects.
-                        if(ParticleManager.instance != null  && PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.die)
+                        if(ParticleManager.instance != null  && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH)
                         {
                             ParticleManager.instance.CallPoolTypePartSystem
                             (
@@ -105,56 +105,56 @@ public class DetectFloor3 : MonoBehaviour {
                     }
                     else if (floor.collider.gameObject.tag == "MoveKillerFloor")
                     {
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.Saw))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Saw);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
 
                         }
                     }
                     else if(floor.collider.gameObject.tag == "Spike")
                     {
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.Spike))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SPIKE))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Spike);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SPIKE);
 
                         }
                     }
                     else if(floor.collider.gameObject.tag == "TheWall")
                     {
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.TheWall))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.THEWALLDRILL))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.TheWall);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.THEWALLDRILL);
 
                         }
                     }
                     
                     //Unless the player is currently invincible thanks to a powerup
-                    if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.invincible){
+                    if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.JETPACK){
 
                         // Runs on every physics step the ray touches a hazard, so OnDeath may be
-                        // called several times before the state changes to die.
+                        // called several times before the state changes to DEATH.
                         PlayerStateMaster.instance.OnDeath();
                     }
                     
 
                 }
-                // The run sound is restarted only after the previous one finishes.
-                if (PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.run)
+                // The landing sound is restarted only after the previous one finishes.
+                if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.AIR)
                 {
-                    if( SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.Run)){
-                        SoundManager.instance.PlayFX((int)GFX.Run, 0.35f);
+                    if( SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.FLOORIMPACT)){
+                        SoundManager.instance.PlayFX((int)SOUNDFX.FLOORIMPACT, 0.35f);
                     }
                 }
             }
             
-            // Floor snapping is skipped while clinging, on walls, in FrozenBlocks or dying, so
-            // those states keep their own vertical motion.
-            if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.cling &&
+            // Floor snapping is skipped while bursting, launched by an offblast pad, flying the
+            // jetpack, clinging or dying, so those states keep their own vertical motion.
+            if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.BURST &&
                     
-                    PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.wallLeft &&
-                    PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.FrozenBlocks &&
-                    PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.wallRight &&
-                    PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.die
+                    PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.OFFBLAST &&
+                    PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.CLING &&
+                    PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.JETPACK &&
+                    PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH
 
                 )
             {
@@ -177,7 +177,7 @@ public class DetectFloor3 : MonoBehaviour {
             }
                     
             #region CLING
-            if (PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.cling){
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST){
                 PlayerStateMaster.instance.Stick(PlayerStateMaster.instance.transform.position, Vector2.up);
 
                 // A sideways normal lets the player move only vertically, and an upward normal
@@ -210,9 +210,9 @@ public class DetectFloor3 : MonoBehaviour {
                         PlayerStateMaster.wallComboCount++;
                     }
 
-                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.CLING1)
-                        && !SoundManager.instance.IsFxPlaying((int)GFX.CLING2) && !SoundManager.instance.IsFxPlaying((int)GFX.CLING3)
-                        && !SoundManager.instance.IsFxPlaying((int)GFX.CLING4))
+                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE1)
+                        && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE2) && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE3)
+                        && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE4))
                     {
                         // Random.Range with ints excludes the upper bound, so this picks a sound
                         // index from 2 to 5; it is skipped while any cling sound is still playing.
@@ -229,11 +229,11 @@ public class DetectFloor3 : MonoBehaviour {
             // With no floor under the player, only rotation stays frozen so gravity can move it
             // again.
             PlayerStateMaster.instance.rigidbody.constraints = RigidbodyConstraints.FreezeRotation;
-            // Jump, cling and dying keep their own state when the floor disappears; every other
+            // Wall, burst and dying keep their own state when the floor disappears; every other
             // state switches to the air state.
-            if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.jump &&
-                PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.cling &&
-                PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.die){
+            if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.WALL &&
+                PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.BURST &&
+                PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH){
                 PlayerStateMaster.instance.OnAir();
             }
         }
@@ -243,7 +243,7 @@ public class DetectFloor3 : MonoBehaviour {
         if (Physics.Raycast(ceilPos, Vector3.up, out ceil, rayLenghtCeil, layerMask)){
             #region CLING
             // Cling is handled before the hazard check here, the reverse of the floor ray's order.
-            if (PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.cling){
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST){
                 PlayerStateMaster.instance.Stick(PlayerStateMaster.instance.transform.position, -Vector2.up);
 
                 // Reflects only while moving up into the ceiling.
@@ -259,9 +259,9 @@ public class DetectFloor3 : MonoBehaviour {
                         PlayerStateMaster.wallComboCount++;
                     }
 
-                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.CLING1)
-                        && !SoundManager.instance.IsFxPlaying((int)GFX.CLING2) && !SoundManager.instance.IsFxPlaying((int)GFX.CLING3)
-                        && !SoundManager.instance.IsFxPlaying((int)GFX.CLING4))
+                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE1)
+                        && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE2) && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE3)
+                        && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE4))
                     {
                         SoundManager.instance.PlayFX(Random.Range(2, 6), 0.2f);
 
@@ -270,7 +270,7 @@ public class DetectFloor3 : MonoBehaviour {
             }
             #endregion
 
-            if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.exit){
+            if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.GOAL){
                 //Storing close platform, passing in for wall/ceil checks to allow for clinging
                 PlayerStateMaster.clingCollider = ceil.collider.gameObject;
 
@@ -288,22 +288,22 @@ public class DetectFloor3 : MonoBehaviour {
                     if (ceil.collider.gameObject.tag == "Saw")
                     {
                         
-                        if (SoundManager.instance != null  && !SoundManager.instance.IsFxPlaying((int)GFX.Saw))
+                        if (SoundManager.instance != null  && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Saw);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
 
                         }
                         
                     }
                     else if (ceil.collider.gameObject.tag == "KillerFloor")
                     {
-                        if (SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)GFX.Mech))
+                        if (SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BURN))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Mech);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.BURN);
 
                         }
 
-                        if(ParticleManager.instance != null && PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.die)
+                        if(ParticleManager.instance != null && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH)
                         {
                             ParticleManager.instance.CallPoolTypePartSystem
                             (
@@ -314,31 +314,31 @@ public class DetectFloor3 : MonoBehaviour {
                     }
                     else if (ceil.collider.gameObject.tag == "MoveKillerFloor")
                     {
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.Saw))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Saw);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
                             
                         }
                     }
                     else if(ceil.collider.gameObject.tag == "Spike")
                     {
                         
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.Spike))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SPIKE))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Spike);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SPIKE);
                         }
                     }
                     else if(ceil.collider.gameObject.tag == "TheWall")
                     {
                         
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.TheWall))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.THEWALLDRILL))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.TheWall);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.THEWALLDRILL);
                         }
                     }
 
                     //Unless the player is currently invincible from a power up
-                    if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.invincible){
+                    if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.JETPACK){
 
                         PlayerStateMaster.instance.OnDeath();
                     }

@@ -98,8 +98,8 @@ public class DetectWall : MonoBehaviour {
         }
 
         // Walled is read here before being cleared, so it reflects only the hits from this step.
-        if(!PlayerStateMaster.Walled && PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.jump){
-            PlayerStateMaster.instance.currentState.SwapState((int)PlayerStateMaster.StateName.run);
+        if(!PlayerStateMaster.Walled && PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.WALL){
+            PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.AIR);
             
         }
         // Cleared at the end of each step; the next step's rays must set it again.
@@ -145,7 +145,7 @@ public class DetectWall : MonoBehaviour {
             
             // As with floors, while exiting nothing is destroyed, killed or stored as a cling
             // target, but the wall still blocks the player below.
-            if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.exit)
+            if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.GOAL)
             {
                 //Storing wall, passing for floor in cling situation...
                 PlayerStateMaster.clingCollider = tempRay.collider.gameObject;
@@ -165,9 +165,9 @@ public class DetectWall : MonoBehaviour {
                     if (tempRay.collider.gameObject.tag == "Saw")
                     {
                         
-                        if (SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)GFX.Saw))
+                        if (SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Saw);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
 
                         }
                         
@@ -175,13 +175,13 @@ public class DetectWall : MonoBehaviour {
                     else if (tempRay.collider.gameObject.tag == "KillerFloor")
                     {
                         
-                        if(SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)GFX.Mech))
+                        if(SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BURN))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Mech);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.BURN);
                         }
 
                         if(ParticleManager.instance != null 
-                            && PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.die)
+                            && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH)
                         {
                             ParticleManager.instance.CallPoolTypePartSystem
                             (
@@ -192,31 +192,31 @@ public class DetectWall : MonoBehaviour {
                     }
                     else if (tempRay.collider.gameObject.tag == "MoveKillerFloor")
                     {
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.Saw))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Saw);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
 
                         }
                     }
                     else if(tempRay.collider.gameObject.tag == "Spike")
                     {
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.Spike))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SPIKE))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Spike);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SPIKE);
 
                         }
                     }
                     else if(tempRay.collider.gameObject.tag == "TheWall")
                     {
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.TheWall))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.THEWALLDRILL))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.TheWall);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.THEWALLDRILL);
 
                         }
                     }
 
                     //Unless the player is currently invincible from a powerup..
-                    if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.invincible)
+                    if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.JETPACK)
                     {
 
                         PlayerStateMaster.instance.OnDeath();
@@ -225,13 +225,13 @@ public class DetectWall : MonoBehaviour {
                 }
             }
 
-            // Set even during exit, so a wall touched while exiting still keeps the jump state
-            // from switching to run.
+            // Set even during exit, so a wall touched while exiting still keeps the wall state
+            // from switching to air.
             PlayerStateMaster.Walled = true;
-            if (PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.jump 
-                 || PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.run ||
-                PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.bounce
-                 || PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.fall)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.WALL 
+                 || PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.AIR ||
+                PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.OFFBLAST
+                 || PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.RUN)
             {
                 PlayerStateMaster.leftRight = -1;
                 #region movement
@@ -241,12 +241,12 @@ public class DetectWall : MonoBehaviour {
                 //if the rigidbody velocity is moving left (we are hitting a wall to the left)
                     if(PlayerStateMaster.instance.rigidbody.velocity.x < 0){
 
-                            if(PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.bounce ){ //IF WE JUST BOUNCED, RESEE OAT
+                            if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.OFFBLAST ){ //IF WE JUST BOUNCED, RESEE OAT
                                 // The bump sound plays only after a bounce faster than 2 units per
                                 // second into the wall; this call does not check whether the sound
                                 // is already playing.
                                 if(PlayerStateMaster.instance.rigidbody.velocity.x < -2 && SoundManager.instance != null){ //A CERTSAIND AOUNT OF V....
-                                        SoundManager.instance.PlayFX((int)GFX.BumbWall);
+                                        SoundManager.instance.PlayFX((int)SOUNDFX.WALLSTAMP);
                                 }
                             }
                             
@@ -263,10 +263,10 @@ public class DetectWall : MonoBehaviour {
                         PlayerStateMaster.instance.rigidbody.position = rePos;
                         
                         
-                // Falling and bouncing are pushed out of the wall but keep their state instead of
-                // becoming a wall state.
-                if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.fall
-                    && PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.bounce)
+                // Running and offblast launches are pushed out of the wall but keep their state
+                // instead of becoming a wall state.
+                if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.RUN
+                    && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.OFFBLAST)
                      {
                                 PlayerStateMaster.instance.OnWall();
                      }
@@ -275,10 +275,10 @@ public class DetectWall : MonoBehaviour {
                 #endregion
             }//RUN AND JUMP
 
-            if(PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.cling){ // NOw were cliung and were hitting a leftt wallll
+            if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST){ // Now we're bursting and hitting a left wall
                 PlayerStateMaster.instance.Stick(PlayerStateMaster.instance.transform.position, Vector2.right);
 
-                // Reflects only while the cling direction still points into the wall.
+                // Reflects only while the burst direction still points into the wall.
                 if(PlayerStateMaster.instance.currentState.direction.x < 0){
 
                     if(tempRay.normal.x != 0){
@@ -300,9 +300,9 @@ public class DetectWall : MonoBehaviour {
                         PlayerStateMaster.wallComboCount++;
                     }
 
-                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.CLING1)
-                        && !SoundManager.instance.IsFxPlaying((int)GFX.CLING2) && !SoundManager.instance.IsFxPlaying((int)GFX.CLING3)
-                        && !SoundManager.instance.IsFxPlaying((int)GFX.CLING4))
+                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE1)
+                        && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE2) && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE3)
+                        && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE4))
                     {
                         SoundManager.instance.PlayFX(Random.Range(2, 6), 0.2f);
                     }
@@ -310,7 +310,7 @@ public class DetectWall : MonoBehaviour {
             }//CLING
             // During a burst the wall only records which side it is on; the player is not pushed
             // out.
-            if(PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.burst){
+            if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST){
                     PlayerStateMaster.leftRight = -1;
             }
                  
@@ -322,7 +322,7 @@ public class DetectWall : MonoBehaviour {
         {
             
 
-            if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.exit)
+            if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.GOAL)
             {
                 //Storing past close wall, passing for floor in the cling checks
                 PlayerStateMaster.clingCollider = tempRay.collider.gameObject;
@@ -342,9 +342,9 @@ public class DetectWall : MonoBehaviour {
                     if (tempRay.collider.gameObject.tag == "Saw")
                     {
                         
-                        if (SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)GFX.Saw))
+                        if (SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Saw);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
 
                         }
                         
@@ -352,12 +352,12 @@ public class DetectWall : MonoBehaviour {
                     else if (tempRay.collider.gameObject.tag == "KillerFloor")
                     {
                         
-                        if(SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)GFX.Mech))
+                        if(SoundManager.instance != null &&  !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BURN))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Mech);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.BURN);
                         }
 
-                        if(ParticleManager.instance != null && PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.die)
+                        if(ParticleManager.instance != null && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH)
                         {
                             ParticleManager.instance.CallPoolTypePartSystem
                             (
@@ -368,31 +368,31 @@ public class DetectWall : MonoBehaviour {
                     }
                     else if (tempRay.collider.gameObject.tag == "MoveKillerFloor")
                     {
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.Saw))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Saw);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
 
                         }
                     }
                     else if(tempRay.collider.gameObject.tag == "Spike")
                     {
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.Spike))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SPIKE))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.Spike);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.SPIKE);
 
                         }
                     }
                     else if(tempRay.collider.gameObject.tag == "TheWall")
                     {
-                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.TheWall))
+                        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.THEWALLDRILL))
                         {
-                            SoundManager.instance.PlayFXOnce((int)GFX.TheWall);
+                            SoundManager.instance.PlayFXOnce((int)SOUNDFX.THEWALLDRILL);
 
                         }
                     }
 
                     // Unless the player is currently invincible from a powerup
-                    if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.invincible)
+                    if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.JETPACK)
                     {
 
                         PlayerStateMaster.instance.OnDeath();
@@ -404,10 +404,10 @@ public class DetectWall : MonoBehaviour {
             }
 
           
-                             if (PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.jump   //ALLOWED MOVEMENTS
-                    || PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.run || 
-                    PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.bounce
-                     || PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.fall)
+                             if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.WALL   //ALLOWED MOVEMENTS
+                    || PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.AIR || 
+                    PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.OFFBLAST
+                     || PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.RUN)
             {
                 PlayerStateMaster.leftRight = 1;
                 #region movement
@@ -415,10 +415,10 @@ public class DetectWall : MonoBehaviour {
                 //if the rigidbody velocity is moving right (we are hitting a wall to the right)
                     if( PlayerStateMaster.instance.rigidbody.velocity.x > 0){
                             
-                            if(PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.bounce ){ //IF WE JUST BOUNCED, RESEE OAT
+                            if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.OFFBLAST ){ //IF WE JUST BOUNCED, RESEE OAT
                                 
                                   if(PlayerStateMaster.instance.rigidbody.velocity.x > 2 && SoundManager.instance != null){ //A CERTSAIND AOUNT OF V....
-                                         SoundManager.instance.PlayFX((int)GFX.BumbWall);
+                                         SoundManager.instance.PlayFX((int)SOUNDFX.WALLSTAMP);
                                   }
                             }
                             
@@ -434,8 +434,8 @@ public class DetectWall : MonoBehaviour {
                             PlayerStateMaster.instance.rigidbody.position = rePos;
 
                 
-                if (PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.fall
-                    && PlayerStateMaster.instance.currentState.Name != (int)PlayerStateMaster.StateName.bounce)
+                if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.RUN
+                    && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.OFFBLAST)
                      {
                                 PlayerStateMaster.instance.OnWall();
                      }
@@ -445,7 +445,7 @@ public class DetectWall : MonoBehaviour {
             }//RUN AND JUMP
 
                 PlayerStateMaster.Walled = true;
-            if(PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.cling ){
+            if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST ){
                 PlayerStateMaster.instance.Stick(PlayerStateMaster.instance.transform.position, -Vector2.right);
 
                 if(PlayerStateMaster.instance.currentState.direction.x > 0){
@@ -471,16 +471,16 @@ public class DetectWall : MonoBehaviour {
                         PlayerStateMaster.wallComboCount++;
                     }
 
-                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)GFX.CLING1)
-                        && !SoundManager.instance.IsFxPlaying((int)GFX.CLING2) && !SoundManager.instance.IsFxPlaying((int)GFX.CLING3)
-                        && !SoundManager.instance.IsFxPlaying((int)GFX.CLING4))
+                    if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE1)
+                        && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE2) && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE3)
+                        && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE4))
                     {
                         SoundManager.instance.PlayFX(Random.Range(2, 6), 0.2f);
                     }
                 }
             }//CLING
             
-            if(PlayerStateMaster.instance.currentState.Name == (int)PlayerStateMaster.StateName.burst){
+            if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST){
                     PlayerStateMaster.leftRight = 1;
             }
         }

@@ -106,9 +106,9 @@ public class Elevator : MonoBehaviour
         // Grinding only plays while the platform is on screen and not already playing.
         if (childRender.isVisible)
         {
-            if ((SoundManager.instance !=null) && (!SoundManager.instance.IsFxPlaying((int)SoundID.ELEVATOR_GRIND)))
+            if ((SoundManager.instance !=null) && (!SoundManager.instance.IsFxPlaying((int)SOUNDFX.RAILWAY)))
             {
-                SoundManager.instance.PlayFX((int)SoundID.ELEVATOR_GRIND, 0.3f);
+                SoundManager.instance.PlayFX((int)SOUNDFX.RAILWAY, 0.3f);
             }
         }
     }

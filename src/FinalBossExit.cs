@@ -29,7 +29,7 @@ public class FinalBossExit : MonoBehaviour {
         {
             if (blackOut.renderer.sharedMaterial.color.a >= 1f)
             {
-                PlayerStateMaster.instance.currentState.SwapState(6);
+                PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.AIR);
                 PlayerStateMaster.sleepWalking = false;
                 PlayerStateMaster.instance.rigidbody.useGravity = true;
 
@@ -70,7 +70,7 @@ public class FinalBossExit : MonoBehaviour {
             PlayerStateMaster.sleepWalking = true;
             PlayerStateMaster.Floored = false;
             PlayerStateMaster.instance.rigidbody.velocity = Vector3.zero;
-            PlayerStateMaster.instance.currentState.SwapState(6);
+            PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.AIR);
 
             if (AchievementManager.instance != null)
             {

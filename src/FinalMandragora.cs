@@ -37,7 +37,7 @@ public class FinalMandragora : MonoBehaviour {
 				if(transform.position == finalPos){
 					if(chompSound){
 						if(SoundManager.instance != null)
-							SoundManager.instance.PlayFX(SoundManager.Sound.BOSSSPIKE);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BOSS2CHOMP);
 						chompSound = false;
 					}
 					

@@ -450,8 +450,8 @@ public class GameGUI : MonoBehaviour {
 	// Update function called each frame after Update
 	void LateUpdate () {
 		// crosshair updating
-		if (Camera.mainCamera!= null && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.LEVELEND 
-			&& PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.MOVIE && !Options.OnPause){
+		if (Camera.mainCamera!= null && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.INACTIVE 
+			&& PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.GOAL && !Options.OnPause){
 			
 			if (joyPad){
 				if (crossHair.active)
@@ -948,7 +948,7 @@ public class GameGUI : MonoBehaviour {
 			if (PlayerStateMaster.instance != null){
 				// While paused or at level end, the 3D crosshair is hidden and the flat texture is
 				// drawn at the mouse position instead.
-				if (Options.OnPause || PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.LEVELEND){
+				if (Options.OnPause || PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.INACTIVE){
 					if (crossHair.active)
 						crossHair.SetActiveRecursively(false);
 					

@@ -17,7 +17,7 @@ public class Goal : BaseState
 
     public override void Awake()
     {
-        this.Name = StateName.Goal;
+        name = PlayerStateMaster.GOAL;
     }
     public override void Start()
     {
@@ -50,9 +50,9 @@ public class Goal : BaseState
         {
             character.transform.eulerAngles = new Vector3(0f, 270f, 0f);
         }
-        // Coming from Charge swaps to the burst renderer and uses the orbit path in FixedUpdate;
+        // Coming from Burst swaps to the burst renderer and uses the orbit path in FixedUpdate;
         // otherwise the jump pose is frozen halfway through.
-        if (PlayerStateMaster.instance.currentState.LastState.Name == StateName.Charge) {
+        if (PlayerStateMaster.instance.currentState.LastState.Name == PlayerStateMaster.BURST) {
             PlayerStateMaster.instance.render.enabled = false;
             PlayerStateMaster.instance.burstRender.enabled = true;
         }
@@ -221,7 +221,7 @@ public class Goal : BaseState
                     if (LevelLoader.Instance.getCurrent() + 1 < LevelLoader.maxLevels)
                     {
                         GameGUI.SetGoal(true);
-                        SwapState(StateName.Inactive);
+                        SwapState(PlayerStateMaster.INACTIVE);
                     }
                     else
                     {

@@ -51,7 +51,7 @@ public class Idle : BaseState
     }
     public override void Awake()
     {
-        this.Name = StateName.Idle;
+        name = PlayerStateMaster.IDLE;
         GetSpeedStats();
     }
     public override void Start()
@@ -110,12 +110,12 @@ public class Idle : BaseState
         doPoint = false;
         pointTimer = UnityEngine.Random.Range(minPoint, maxPoint);
         pointHold = maxPointHold;
-        if (LastState.Name == StateName.Fall)
+        if (LastState.Name == PlayerStateMaster.AIR)
         {
             characterAnimation.Play("landing");
         }
-        // A skid plays only when arriving from Walk faster than 8 units per second.
-        if (character.rigidbody.velocity.magnitude > 8f && LastState.Name == StateName.Walk)
+        // A skid plays only when arriving from Run faster than 8 units per second.
+        if (character.rigidbody.velocity.magnitude > 8f && LastState.Name == PlayerStateMaster.RUN)
         {
             characterAnimation.CrossFade("skid");
         }
@@ -331,36 +331,36 @@ public class Idle : BaseState
     }
     public override void Fall()
     {
-        SwapState(StateName.Fall);
+        SwapState(PlayerStateMaster.AIR);
     }
     public override void Move()
     {
-        SwapState(StateName.Walk);
+        SwapState(PlayerStateMaster.RUN);
     }
     public override void DoJump()
     {
-        SwapState(StateName.Jump);
+        SwapState(PlayerStateMaster.JUMP);
     }
     public override void Thrust()
     {
-        SwapState(StateName.Charge);
+        SwapState(PlayerStateMaster.BURST);
     }
 
     public override void Fly()
     {
-        SwapState(StateName.JetPack);
+        SwapState(PlayerStateMaster.JETPACK);
     }
     public override void Unavailable()
     {
-        SwapState(StateName.Inactive);
+        SwapState(PlayerStateMaster.INACTIVE);
     }
     public override void Stuned()
     {
-        SwapState(StateName.Stuned);
+        SwapState(PlayerStateMaster.STUN);
     }
     public override void OnDeath()
     {
-        SwapState(StateName.Death);
+        SwapState(PlayerStateMaster.DEATH);
     }
     #endregion
 }

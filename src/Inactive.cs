@@ -15,7 +15,7 @@ public class Inactive : BaseState
 
     public override void Awake()
     {
-        this.Name = StateName.Inactive;
+        name = PlayerStateMaster.INACTIVE;
         GetSpeedStats();
     }
     public override void Wake()
@@ -36,18 +36,18 @@ public class Inactive : BaseState
     }
     public override void Thrust()
     {
-        SwapState(StateName.Charge);
+        SwapState(PlayerStateMaster.BURST);
     }
     public override void Fall()
     {
-        SwapState(StateName.Fall);
+        SwapState(PlayerStateMaster.AIR);
     }
     public override void Move()
     {
-        SwapState(StateName.Walk);
+        SwapState(PlayerStateMaster.RUN);
     }
     public override void Ground()
     {
-        SwapState(StateName.Idle);
+        SwapState(PlayerStateMaster.IDLE);
     }
 }

@@ -13,7 +13,7 @@ public class Jetpack : BaseState
 
     public override void Awake()
     {
-        this.Name = StateName.JetPack;
+        name = PlayerStateMaster.JETPACK;
     }
     public override void Wake()
     {
@@ -47,7 +47,7 @@ public class Jetpack : BaseState
             // Letting go of Fire2 ends flight.
             if (Input.GetButtonUp("Fire2"))
             {
-                SwapState(StateName.Idle);
+                SwapState(PlayerStateMaster.IDLE);
             }
         }
     }

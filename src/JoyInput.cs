@@ -31,7 +31,7 @@ public class JoyInput : MonoBehaviour
 
 	public void Update()
 	{
-		if(PlayerStateMaster.instance.currentState.Name != State.DEATH && PlayerStateMaster.instance.currentState.Name != State.FALL && PlayerStateMaster.instance.currentState.Name != State.IDLE && !PlayerStateMaster.sleepWalking)
+		if(PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.GOAL && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.INACTIVE && !PlayerStateMaster.sleepWalking)
 		{
 			// Clearing jumpUp only on release makes a held button trigger one jump per press.
 			if(Input.GetButton("JoyJump") == false)
@@ -45,18 +45,18 @@ public class JoyInput : MonoBehaviour
 	public void JoyHandleInput()
 	{
 		
-		if(PlayerStateMaster.instance.currentState.Name != State.DEATH && PlayerStateMaster.instance.currentState.Name != State.FALL && PlayerStateMaster.instance.currentState.Name != State.IDLE && !PlayerStateMaster.sleepWalking)
+		if(PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.GOAL && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.INACTIVE && !PlayerStateMaster.sleepWalking)
 		{
 
 			if(Input.GetAxisRaw("JoyHorizontal") != 0)
 			{
 				if(Input.GetAxisRaw("JoyHorizontal") > 0)
 				{
-					// Facing only flips on the ground, so the model keeps its direction while
-					// jumping, thrusting or sliding down.
-					if(PlayerStateMaster.instance.currentState.Name != State.JUMP
-					   && PlayerStateMaster.instance.currentState.Name != State.THRUST
-					   && PlayerStateMaster.instance.currentState.Name != State.SLIDEDOWN)
+					// Facing is not flipped in the air, while bursting or on a wall, so the model
+					// keeps its direction there.
+					if(PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.AIR
+					   && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.BURST
+					   && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.WALL)
 					{
 						PlayerStateMaster.instance.modelTransform.localScale = new Vector3(1,1,1);
 					}
@@ -64,9 +64,9 @@ public class JoyInput : MonoBehaviour
 				else
 				{
 
-					if(PlayerStateMaster.instance.currentState.Name != State.JUMP
-					   && PlayerStateMaster.instance.currentState.Name != State.THRUST
-					   && PlayerStateMaster.instance.currentState.Name != State.SLIDEDOWN)
+					if(PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.AIR
+					   && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.BURST
+					   && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.WALL)
 					{
 						PlayerStateMaster.instance.modelTransform.localScale = new Vector3(1,1,-1);
 					}
@@ -83,7 +83,7 @@ public class JoyInput : MonoBehaviour
 			}
 			// Charging continues while the button is held. Releasing it falls through to the
 			// release branch exactly once, because chargeBurst is cleared there.
-			if(Input.GetButton("JoyBurst") && PlayerStateMaster.instance.currentState.Name != State.CLING)
+			if(Input.GetButton("JoyBurst") && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.BURST)
 			{
 				PlayerStateMaster.chargeBurst = true;
 				
@@ -111,12 +111,12 @@ public class JoyInput : MonoBehaviour
 					PlayerStateMaster.cancelBurst = false;
 					//to start the burst, on top of here
 					PlayerStateMaster.instance.currentState.Thrust();
-				}else if(PlayerStateMaster.instance.currentState.Name == State.JUMP)
+				}else if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.AIR)
 				{
 					PlayerStateMaster.cancelInAir = true;
 				}
 			}
-			if(PlayerStateMaster.instance.currentState.Name == State.CLING)
+			if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
 			{
 				// Aim is nudged .01 per physics step and stops once an axis reaches magnitude 1,
 				// possibly slightly past it.
@@ -131,7 +131,7 @@ public class JoyInput : MonoBehaviour
 				
 				if(Input.GetButton("JoyCancelBurst") && !PlayerStateMaster.sleepWalking)
 				{
-					PlayerStateMaster.instance.currentState.SwapState(6);
+					PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.AIR);
 				}
 				if(Input.GetButton("JoyBurst"))
 				{
@@ -140,10 +140,10 @@ public class JoyInput : MonoBehaviour
 			}
 			// Cancelling only marks the charge. The release branch above reads cancelBurst and
 			// clears it.
-			if(Input.GetButton("JoyCancelBurst") && PlayerStateMaster.instance.currentState.Name != State.CLING && PlayerStateMaster.chargeBurst)
+			if(Input.GetButton("JoyCancelBurst") && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.BURST && PlayerStateMaster.chargeBurst)
 			{
 				PlayerStateMaster.cancelBurst = true;
-				if(PlayerStateMaster.instance.currentState.Name == State.JUMP)
+				if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.AIR)
 				{
 					PlayerStateMaster.cancelInAir = true;
 				}
@@ -154,7 +154,7 @@ public class JoyInput : MonoBehaviour
 
 	public void JoyRun()
 	{
-		if(PlayerStateMaster.instance.currentState.Name != State.DEATH && PlayerStateMaster.instance.currentState.Name != State.FALL && PlayerStateMaster.instance.currentState.Name != State.IDLE && !PlayerStateMaster.sleepWalking)
+		if(PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.GOAL && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.INACTIVE && !PlayerStateMaster.sleepWalking)
 		{
 
 			if(Input.GetAxisRaw("JoyHorizontal") > 0)
@@ -217,14 +217,14 @@ public class JoyInput : MonoBehaviour
 			if(Input.GetAxisRaw("JoyHorizontal") == 0)
 			{
 				
-				PlayerStateMaster.instance.currentState.SwapState(2);
+				PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.IDLE);
 			}
 		}
 	}
 
 	public void JoyAir()
 	{
-		if(PlayerStateMaster.instance.currentState.Name != State.DEATH && PlayerStateMaster.instance.currentState.Name != State.FALL && PlayerStateMaster.instance.currentState.Name != State.IDLE && !PlayerStateMaster.sleepWalking)
+		if(PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.GOAL && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.INACTIVE && !PlayerStateMaster.sleepWalking)
 		{
 			if(Mathf.Abs(PlayerStateMaster.instance.rigidbody.velocity.x) < us.GetSpeed())
 			{

@@ -15,7 +15,7 @@ public class Jump : BaseState
 
     public override void Awake()
     {
-        this.Name = StateName.Jump;
+        name = PlayerStateMaster.JUMP;
         GetSpeedStats();
         GetUpgrades();
         // Both start at the minimum jump speed so the first step pushes with it.
@@ -64,21 +64,21 @@ public class Jump : BaseState
     {
         // Normal jump: force is added each step until the button is released or the accumulated
         // power reaches the upgrade cap.
-        if (LastState.Name != StateName.WallCling && LastState.Name != StateName.CrouchJump)
+        if (LastState.Name != PlayerStateMaster.WALL && LastState.Name != PlayerStateMaster.CLING)
         {
             character.rigidbody.AddForceAtPosition(Vector3.up * addPower, character.transform.position, ss.jumpMode);
             if (!PlayerStateMaster.JoyOn)
             {
                 if ( Input.GetAxisRaw("Jump") == 0 || currentPower >= us.GetJump())
                 {
-                    SwapState(StateName.Fall);
+                    SwapState(PlayerStateMaster.AIR);
                 }
             }
             else
             {
                 if ( !Input.GetButton("JoyJump") || currentPower >= us.GetJump())
                 {
-                    SwapState(StateName.Fall);
+                    SwapState(PlayerStateMaster.AIR);
                 }
             }
             // powerConst / deltaTime makes the per-step amount depend on the frame time; for
@@ -86,45 +86,45 @@ public class Jump : BaseState
             addPower = powerConst / Time.deltaTime;
             currentPower += powerConst / Time.deltaTime;
         }
-        else if (LastState.Name == StateName.CrouchJump)
+        else if (LastState.Name == PlayerStateMaster.CLING)
         {
             character.rigidbody.velocity = Vector3.zero;
             // The crouch jump pushes off only for a purely horizontal clingDir; either way it goes
-            // straight to Fall.
+            // straight to Air.
             if (PlayerStateMaster.clingDir.y == 0 && PlayerStateMaster.clingDir.x != 0)
             {
 				character.rigidbody.AddForce(PlayerStateMaster.clingDir.x * ss.wallJumpSpeedX, ss.wallJumpSpeedY, 0f, ss.jumpMode);
             }
-            SwapState(StateName.Fall);
+            SwapState(PlayerStateMaster.AIR);
         }
         else
         {
             character.rigidbody.velocity = Vector3.zero;
             // A wall jump pushes away from the wall on the side given by leftRight.
             character.rigidbody.AddForce(-PlayerStateMaster.leftRight * ss.wallJumpSpeedX, ss.wallJumpSpeedY, 0f, ss.jumpMode);
-            SwapState(StateName.Fall);
+            SwapState(PlayerStateMaster.AIR);
         }
     }
     #region Inactive
     public override void Fly()
     {
-        SwapState(StateName.JetPack);
+        SwapState(PlayerStateMaster.JETPACK);
     }
     public override void Unavailable()
     {
-        SwapState(StateName.Inactive);
+        SwapState(PlayerStateMaster.INACTIVE);
     }
     public override void Stuned()
     {
-        SwapState(StateName.Stuned);
+        SwapState(PlayerStateMaster.STUN);
     }
     public override void OnDeath()
     {
-        SwapState(StateName.Death);
+        SwapState(PlayerStateMaster.DEATH);
     }
     public override void Thrust()
     {
-        SwapState(StateName.Charge);
+        SwapState(PlayerStateMaster.BURST);
     }
     #endregion
 }

@@ -29,7 +29,7 @@ public class LabBossExit : MonoBehaviour {
             // Runs every LateUpdate once opaque until the load takes over.
             if (blackOut.renderer.sharedMaterial.color.a >= 1f)
             {
-                PlayerStateMaster.instance.currentState.SwapState(6);
+                PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.AIR);
                 PlayerStateMaster.sleepWalking = false;
                 PlayerStateMaster.instance.rigidbody.useGravity = true;
                 ScoreManager.OnLevelWasLoaded();
@@ -73,7 +73,7 @@ public class LabBossExit : MonoBehaviour {
             PlayerStateMaster.sleepWalking = true;
             PlayerStateMaster.Floored = false;
             PlayerStateMaster.instance.rigidbody.velocity = Vector3.zero;
-            PlayerStateMaster.instance.currentState.SwapState(6);
+            PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.AIR);
 
             if (AchievementManager.instance != null)
             {

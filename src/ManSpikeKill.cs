@@ -14,11 +14,11 @@ public class ManSpikeKill : MonoBehaviour {
 	void FixedUpdate ()
 	{
 		transform.position = new Vector3 (Mathf.MoveTowards (transform.position.x, mandy.transform.position.x, Time.deltaTime * speed), mandy.transform.position.y, transform.position.z);
-		// After reaching it, waits 5 seconds, then swaps the player to a single hit every step.
+		// After reaching it, waits 5 seconds, then swaps the player to DEATH every step.
 		if (transform.position.x == mandy.transform.position.x)
 		{
 			if(timer <= 0)
-				PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.CurrentState.SINGLEHIT);
+				PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.DEATH);
 			else
 				timer -= Time.deltaTime;
 		}

@@ -695,7 +695,7 @@ public class Mandragora : MonoBehaviour {
 					PlayerStateMaster.instance.rigidbody.velocity = Vector3.zero;
 					PlayerStateMaster.Floored = false;
 					PlayerStateMaster.instance.transform.localScale = Vector3.zero;
-					PlayerStateMaster.instance.currentState.SwapState(0);//Makes so that that thing doesnt collide with its transform
+					PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.INACTIVE);//Makes so that that thing doesnt collide with its transform
 				}
 				//Stops the animation to give out a scary effect where the player is standing
 				if(GetComponentInChildren<Animation>()["chomp3"].time >= 0.2f)
@@ -748,7 +748,7 @@ public class Mandragora : MonoBehaviour {
 					// special case for Wraith Pass
 					if(LevelLoader.GetLvRaw() == 32)
 					{
-						PlayerStateMaster.instance.currentState.SwapState(6);
+						PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.AIR);
 						PlayerStateMaster.sleepWalking = false;
 						PlayerStateMaster.instance.rigidbody.useGravity = true;
 						if(AchievementManager.instance != null)

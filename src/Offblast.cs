@@ -1,7 +1,7 @@
 using UnityEngine;
 /// <summary>
 /// Offblast state: the blast pad launch. It fixes the limb pose, shows the burst renderer and
-/// returns to Fall after a set duration.
+/// returns to Air after a set duration.
 /// </summary>
 public class Offblast : BaseState
 {
@@ -22,8 +22,8 @@ public class Offblast : BaseState
 
     public override void Awake()
     {
-        // Registered under the Projectile state name, not a name of its own.
-        this.Name = StateName.Projectile;
+        // Registered as OFFBLAST, its index in states.
+        name = PlayerStateMaster.OFFBLAST;
         GetSpeedStats();
         // Bones are found by their rig names; a renamed bone leaves its field null and LateUpdate
         // then fails.
@@ -117,7 +117,7 @@ public class Offblast : BaseState
         if (maxDuration <= 0f)
         {
             
-            SwapState(StateName.Fall);
+            SwapState(PlayerStateMaster.AIR);
         }
     }
     public override void LateUpdate()
@@ -131,20 +131,20 @@ public class Offblast : BaseState
     #region Inactive
     public override void Unavailable()
     {
-        SwapState(StateName.Inactive);
+        SwapState(PlayerStateMaster.INACTIVE);
     }
 
     public override void Fly()
     {
-        SwapState(StateName.JetPack);
+        SwapState(PlayerStateMaster.JETPACK);
     }
     public override void Stuned()
     {
-        SwapState(StateName.Stuned);
+        SwapState(PlayerStateMaster.STUN);
     }
     public override void OnDeath()
     {
-        SwapState(StateName.Death);
+        SwapState(PlayerStateMaster.DEATH);
     }
     #endregion
 }

@@ -72,37 +72,37 @@ public class OffblastTrigger : MonoBehaviour
 
                 //if a push sound is already playing, the new one would make it fade out too early
                 //so stop them
-                if (SoundManager.instance.IsFxPlaying((int)SoundID.PUSH_START) && SoundManager.instance.GetClipTimer((int)SoundID.PUSH_START) >= 0.1f)
+                if (SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUMPER) && SoundManager.instance.GetClipTimer((int)SOUNDFX.BUMPER) >= 0.1f)
                 {
-                    SoundManager.instance.StopFX((int)SoundID.PUSH_START);
+                    SoundManager.instance.StopFX((int)SOUNDFX.BUMPER);
                 }
 
-                if (SoundManager.instance.IsFxPlaying((int)SoundID.PUSH_START_1))
+                if (SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUMPER2))
                 {
-                    Debug.Log(SoundManager.instance.GetClipTimer((int)SoundID.PUSH_START_1));
-                    if (SoundManager.instance.GetClipTimer((int)SoundID.PUSH_START_1) >= 0.1f)
+                    Debug.Log(SoundManager.instance.GetClipTimer((int)SOUNDFX.BUMPER2));
+                    if (SoundManager.instance.GetClipTimer((int)SOUNDFX.BUMPER2) >= 0.1f)
                     {
-                        SoundManager.instance.StopFX((int)SoundID.PUSH_START_1);
+                        SoundManager.instance.StopFX((int)SOUNDFX.BUMPER2);
                     }
                 }
 
-                if (SoundManager.instance.IsFxPlaying((int)SoundID.PUSH_START_2) && SoundManager.instance.GetClipTimer((int)SoundID.PUSH_START_2) >= 0.1f)
+                if (SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUMPER3) && SoundManager.instance.GetClipTimer((int)SOUNDFX.BUMPER3) >= 0.1f)
                 {
-                    SoundManager.instance.StopFX((int)SoundID.PUSH_START_2);
+                    SoundManager.instance.StopFX((int)SOUNDFX.BUMPER3);
                 }
 
                 switch (n)
                 {
                     case 0:
-                        n = (int)SoundID.PUSH_START;
+                        n = (int)SOUNDFX.BUMPER;
                         SoundManager.instance.PlayFXWithCounter(n, 1);
                         break;
                     case 1:
-                        n = (int)SoundID.PUSH_START_1;
+                        n = (int)SOUNDFX.BUMPER2;
                         SoundManager.instance.PlayFXWithCounter(n, 1);
                         break;
                     case 2:
-                        n = (int)SoundID.PUSH_START_2;
+                        n = (int)SOUNDFX.BUMPER3;
                         SoundManager.instance.PlayFXWithCounter(n, 1);
                         break;
                 }

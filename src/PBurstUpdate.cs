@@ -14,7 +14,7 @@ public class PBurstUpdate : MonoBehaviour
 	// Update is called once per frame
 	void FixedUpdate () 
     {
-       if (PlayerStateMaster.instance.currentState.Name == 5)
+       if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
        {
            particleEmitter.emit = true;
        }

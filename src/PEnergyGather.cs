@@ -18,9 +18,9 @@ public class PEnergyGather : MonoBehaviour
 	void FixedUpdate () 
     {
         if (PlayerStateMaster.chargeBurst && !PlayerStateMaster.cancelBurst &&
-            PlayerStateMaster.instance.currentState.Name != CharacterFSM.Burst &&
-            PlayerStateMaster.instance.currentState.Name != CharacterFSM.Frozen &&
-            PlayerStateMaster.instance.currentState.Name != CharacterFSM.Warp)
+            PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.BURST &&
+            PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH &&
+            PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.WARP)
         {
             particleEmitter.emit = true;
             // The int overload gives a length scale of 1, 2 or 3 each step, which flickers the

@@ -83,7 +83,7 @@ public class PPlayerRun : MonoBehaviour
 
         if (type == ParticleType.Jump)
         {
-            if (PlayerStateMaster.instance.currentState.Name == CharacterFSM.Jump)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.JUMP)
             {
                 particleSystem.enableEmission = true;
                 // Each jump-state step refills the timer, so emission lasts maxJumpTimer seconds
@@ -101,7 +101,7 @@ public class PPlayerRun : MonoBehaviour
     {
         if (type == ParticleType.Run)
         {
-            if (PlayerStateMaster.instance.currentState.Name == CharacterFSM.Run)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.RUN)
             {
                 // Both branches enable emission, so direction does not matter here.
                 if (PlayerStateMaster.instance.currentState.direction.x > 0)
@@ -121,7 +121,7 @@ public class PPlayerRun : MonoBehaviour
 
         if (type == ParticleType.Wall)
         {
-            if (PlayerStateMaster.instance.currentState.Name == CharacterFSM.Wall)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.WALL)
             {
                 particleSystem.enableEmission = true;
             }

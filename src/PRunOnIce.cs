@@ -21,7 +21,7 @@ public class PRunOnIce : MonoBehaviour
 	void FixedUpdate () 
     {
 
-        if (PlayerStateMaster.instance.currentState.Name == CharacterFSM.Run)
+        if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.RUN)
         {
             if (PlayerStateMaster.instance.currentState.direction.x > 0)
             {

@@ -20,7 +20,7 @@ public class PRunOnIceFlip : MonoBehaviour
 	void FixedUpdate () 
     {
 
-        if (PlayerStateMaster.instance.currentState.Name == CharacterFSM.Run)
+        if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.RUN)
         {
             if (PlayerStateMaster.instance.currentState.direction.x < 0)
             {

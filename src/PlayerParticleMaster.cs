@@ -28,9 +28,9 @@ public class PlayerParticleMaster : MonoBehaviour
 		if(PlayerStateMaster.instance != null)
 		{
 			transform.position = PlayerStateMaster.instance.transform.position;
-			if(PlayerStateMaster.instance.currentState.Name == State.MOVE)
+			if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.RUN)
 			{
-				// With direction.x exactly 0 in MOVE, both emitters keep their previous state.
+				// With direction.x exactly 0 in RUN, both emitters keep their previous state.
 				if(PlayerStateMaster.instance.currentState.direction.x > 0)
 				{
 					TurnEmmision(true,false);

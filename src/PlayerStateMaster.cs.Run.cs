@@ -10,7 +10,7 @@ public class Run: BaseState{
 	public Run():base(){}
 	
 	public override void Awake(){
-		name = PlayerStateMaster.STATE.RUN;
+		name = PlayerStateMaster.RUN;
 		GetSpeedStats();
 	}
 	
@@ -64,7 +64,7 @@ public class Run: BaseState{
 	}
 	
 	public override void DoJump(){
-		SwapState(PlayerStateMaster.STATE.JUMP);	
+		SwapState(PlayerStateMaster.JUMP);	
 	}
 	
 	/// <summary>
@@ -85,13 +85,13 @@ public class Run: BaseState{
             // acts while moving slower than the input, e.g. still sliding left.
             if (character.rigidbody.velocity.x < Input.GetAxisRaw("Horizontal"))
             {
-                if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)Sounds.Running))
+                if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SKID))
                 {
-                    // The running sound only starts when x velocity is at or below minus a third
+                    // The skid sound only starts when x velocity is at or below minus a third
                     // of the speed, i.e. when reversing out of fast leftward motion.
                     if (character.rigidbody.velocity.x <= -(us.GetSpeed() / 3))
                     {
-                        SoundManager.instance.PlayFX((int)Sounds.Running, .4f);
+                        SoundManager.instance.PlayFX((int)SOUNDFX.SKID, .4f);
                     }
                 }
                 // Overwrites x velocity with the raw axis value while keeping y, so a reversal
@@ -104,11 +104,11 @@ public class Run: BaseState{
         {
             if (character.rigidbody.velocity.x > Input.GetAxisRaw("Horizontal"))
             {
-                if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)Sounds.Running))
+                if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.SKID))
                 {
                     if (character.rigidbody.velocity.x >= us.GetSpeed() / 3)
                     {
-                        SoundManager.instance.PlayFX((int)Sounds.Running, .4f);
+                        SoundManager.instance.PlayFX((int)SOUNDFX.SKID, .4f);
                     }
                 }
                 character.rigidbody.velocity = new Vector3(Input.GetAxisRaw("Horizontal"), character.rigidbody.velocity.y, 0);
@@ -129,38 +129,38 @@ public class Run: BaseState{
             character.rigidbody.AddForce(-direction.x, -character.rigidbody.velocity.y, 0, ss.runMode);
         }
         
-        // With no horizontal input the run state always ends and hands over to SLIDE.
+        // With no horizontal input the run state always ends and hands over to IDLE.
         if (!(Input.GetAxisRaw("Horizontal") > 0)){
             if (!(Input.GetAxisRaw("Horizontal") < 0)) {
-                SwapState(PlayerStateMaster.STATE.SLIDE);
+                SwapState(PlayerStateMaster.IDLE);
             }
         }
     }
 
     public override void Fly() {
-        SwapState(PlayerStateMaster.STATE.FLY);
+        SwapState(PlayerStateMaster.JETPACK);
     }
 
     public override void Fall(){
 		
-		SwapState(PlayerStateMaster.STATE.FALL);
+		SwapState(PlayerStateMaster.AIR);
 		
 	}
 	
 	public override void Thrust(){
-		SwapState(PlayerStateMaster.STATE.THRUST);		
+		SwapState(PlayerStateMaster.BURST);		
 	}
 	
 	public override void Unavailable(){
-		SwapState(PlayerStateMaster.STATE.STAY);
+		SwapState(PlayerStateMaster.INACTIVE);
 	}
 	
 	public override void Stuned(){
-		SwapState(PlayerStateMaster.STATE.STUN);
+		SwapState(PlayerStateMaster.STUN);
 	}
 
     public override void OnDeath()
     {
-        SwapState(PlayerStateMaster.STATE.DEAD);
+        SwapState(PlayerStateMaster.DEATH);
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Short stun: the player ignores input for maxStun seconds, then moves to SLIDE. Only death can
+/// Short stun: the player ignores input for maxStun seconds, then moves to IDLE. Only death can
 /// interrupt it.
 /// </summary>
 public class Stun: BaseState{
@@ -12,7 +12,7 @@ public class Stun: BaseState{
 	public Stun():base(){}
 	
 	public override void Awake(){
-		name = PlayerStateMaster.STATE.STUN;
+		name = PlayerStateMaster.STUN;
 		
 	}
 	
@@ -28,12 +28,12 @@ public class Stun: BaseState{
 		stopedTimer -= Time.deltaTime;
 		
 		if(stopedTimer <= 0){
-			SwapState(PlayerStateMaster.STATE.SLIDE);
+			SwapState(PlayerStateMaster.IDLE);
 		}
 		
 	}
 	
 	public override void OnDeath(){
-		SwapState(PlayerStateMaster.STATE.DEAD);	
+		SwapState(PlayerStateMaster.DEATH);	
 	}
 }

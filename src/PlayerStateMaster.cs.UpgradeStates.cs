@@ -39,7 +39,7 @@ public class UpgradeStats : MonoBehaviour {
 
         // Arrays indexed by shop level must have at least as many entries as the highest level, or
         // the lookup throws.
-        burstLevel = SceneShop.currentValue[(int)Upgrades.BURST];
+        burstLevel = SceneShop.currentValue[(int)Upgrades.Burst];
     }
 	
 	public float GetSpeed(){
@@ -52,7 +52,7 @@ public class UpgradeStats : MonoBehaviour {
 			}
 			return speed[0];
 		}else{
-			return speed[SceneShop.currentValue[(int)Upgrades.SPEED]];
+			return speed[SceneShop.currentValue[(int)Upgrades.Speed]];
 		}
 	}
 	
@@ -68,7 +68,7 @@ public class UpgradeStats : MonoBehaviour {
 			}
 			return burst[0];
 		}else{
-			return burst[SceneShop.currentValue[(int)Upgrades.BURST]];
+			return burst[SceneShop.currentValue[(int)Upgrades.Burst]];
 		}
 	}
 
@@ -78,7 +78,7 @@ public class UpgradeStats : MonoBehaviour {
             return burstLevel;
         }
         else {
-            return SceneShop.currentValue[(int)Upgrades.BURST];
+            return SceneShop.currentValue[(int)Upgrades.Burst];
         }
     }
 
@@ -95,7 +95,7 @@ public class UpgradeStats : MonoBehaviour {
 			}
 			return wallGrip[0];
 		}else{
-			return wallGrip[SceneShop.currentValue[(int)Upgrades.WALL]];
+			return wallGrip[SceneShop.currentValue[(int)Upgrades.WallGrip]];
 		}
 	}
 	
@@ -122,7 +122,7 @@ public class UpgradeStats : MonoBehaviour {
 			}
 			return jump[0];
 		}else{
-			return jump[SceneShop.currentValue[(int)Upgrades.JUMP]];
+			return jump[SceneShop.currentValue[(int)Upgrades.Jump]];
 		}
 	}
 

@@ -13,7 +13,7 @@ public class Wall: BaseState{
 	public Wall():base(){}
 	
 	public override void Awake(){
-		name = PlayerStateMaster.STATE.WALL;
+		name = PlayerStateMaster.WALL;
 		GetSpeedStats();
 	}
 	
@@ -33,22 +33,22 @@ public class Wall: BaseState{
             int sndRnd = Random.Range(0, 2);
             if (sndRnd == 0)
             {
-                if (!SoundManager.instance.IsFxPlaying((int)Sounds.Cling))
+                if (!SoundManager.instance.IsFxPlaying((int)SOUNDFX.WALLSTAMP))
                 {
-                    SoundManager.instance.PlayFX((int)Sounds.Cling);
+                    SoundManager.instance.PlayFX((int)SOUNDFX.WALLSTAMP);
                 }
             }
             else
             {
-                if (!SoundManager.instance.IsFxPlaying((int)Sounds.Cling2))
+                if (!SoundManager.instance.IsFxPlaying((int)SOUNDFX.WALLSTAMP2))
                 {
-                    SoundManager.instance.PlayFX((int)Sounds.Cling2);
+                    SoundManager.instance.PlayFX((int)SOUNDFX.WALLSTAMP2);
                 }
             }
 
             // The slide loop started here is stopped in Sleep, so every exit has to go through
             // Sleep.
-            SoundManager.instance.PlayFXLoop((int)Sounds.WallSlide, .15f);
+            SoundManager.instance.PlayFXLoop((int)SOUNDFX.SLIDE, .15f);
         }
 		characterAnimation.Play("wallCling");
 		LocateModel();
@@ -104,7 +104,7 @@ public class Wall: BaseState{
 		character.rigidbody.useGravity = true;
 		characterAnimation.Stop("wallCling");
 		if(SoundManager.instance != null){
-			SoundManager.instance.StopFXLoop((int)Sounds.WallSlide);
+			SoundManager.instance.StopFXLoop((int)SOUNDFX.SLIDE);
 		}
 		// Sleep puts back the resting model offset and rotation that were cached in Start.
 		PlayerStateMaster.instance.modelTransform.localPosition = localPos;
@@ -128,30 +128,30 @@ public class Wall: BaseState{
 	}
 		
 	public override void Ground(){
-		SwapState(PlayerStateMaster.STATE.SLIDE);	
+		SwapState(PlayerStateMaster.IDLE);	
 	}
 	
 	public override void DoJump(){
-		SwapState(PlayerStateMaster.STATE.JUMP);
+		SwapState(PlayerStateMaster.JUMP);
 	}
 	
 	public override void Fly() {
-		SwapState(PlayerStateMaster.STATE.FLY);
+		SwapState(PlayerStateMaster.JETPACK);
 	}
 
 	public override void Thrust(){
-		SwapState(PlayerStateMaster.STATE.THRUST);	
+		SwapState(PlayerStateMaster.BURST);	
 	}
 	
 	public override void Unavailable(){
-		SwapState(PlayerStateMaster.STATE.STAY);
+		SwapState(PlayerStateMaster.INACTIVE);
 	}
 	
 	public override void Stuned(){
-		SwapState(PlayerStateMaster.STATE.STUN);
+		SwapState(PlayerStateMaster.STUN);
 	}
 	
 	public override void OnDeath(){
-		SwapState(PlayerStateMaster.STATE.DEAD);
+		SwapState(PlayerStateMaster.DEATH);
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Level-start warp-in: scales the player up from zero while spinning, then drops into FALL.
+/// Level-start warp-in: scales the player up from zero while spinning, then drops into AIR.
 /// </summary>
 public class Warp : BaseState{
 	
@@ -12,7 +12,7 @@ public class Warp : BaseState{
 	public Warp():base(){}
 	
 	public override void Awake(){
-		name = PlayerStateMaster.STATE.WARP;
+		name = PlayerStateMaster.WARP;
 	}
 	
 	public override void Start(){
@@ -59,7 +59,7 @@ public class Warp : BaseState{
 		PlayerStateMaster.instance.transform.Rotate(200 * Mathf.Deg2Rad, 0, 0);
 		
 		if(time > 1){
-			SwapState(PlayerStateMaster.STATE.FALL);
+			SwapState(PlayerStateMaster.AIR);
 		}
 	}
 	

@@ -41,18 +41,18 @@ public class SpotLight : MonoBehaviour
 		transform.position = pos;
 
 		// Other states leave the angle as it is.
-		if ( PlayerStateMaster.instance.currentState.Name == PlayerState.HoldLeft )
+		if ( PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.IDLE )
 		{
 			currentRange -= Time.deltaTime * dimScale;
 			if ( currentRange <= minSpot )
 				currentRange = minSpot;
 		}
 
-		else if ( PlayerStateMaster.instance.currentState.Name == PlayerState.Falling 
-			|| PlayerStateMaster.instance.currentState.Name == PlayerState.Moving 
-			|| PlayerStateMaster.instance.currentState.Name == PlayerState.Jumping
-			|| PlayerStateMaster.instance.currentState.Name == PlayerState.PowerUp
-			|| PlayerStateMaster.instance.currentState.Name == PlayerState.Bounce )
+		else if ( PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.AIR 
+			|| PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.RUN 
+			|| PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.JUMP
+			|| PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST
+			|| PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.OFFBLAST )
 		{
 
 			currentRange += Time.deltaTime * lightScale;

@@ -252,8 +252,8 @@ public class TheWall : MonoBehaviour {
             }
             else
             {
-                // The wall holds still while the player is in the REZ state.
-                if(PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.States.REZ)
+                // The wall holds still while the player is in the DEATH state.
+                if(PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.DEATH)
                 {
                     // Advance only along x; y is held at the starting height.
                     transform.position = new Vector3( Mathf.MoveTowards(transform.position.x, endPoint.x, Time.deltaTime*speed), initPos.y, transform.position.z);

@@ -9,7 +9,7 @@ public class TutorialAchievement : MonoBehaviour {
     {
         if(AchievementManager.instance != null)
         {
-            if (PlayerStateMaster.instance.currentState.Name == 9)
+            if (PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.DEATH)
             {
                 AchievementManager.SetAchievementStat("TUTORIALDEATH", 1, false);
             }

@@ -34,7 +34,7 @@ public class TutorialBlink : MonoBehaviour {
 	
 	void FixedUpdate () {
 
-        if(PlayerStateMaster.instance.currentState.Name == 5)//disabled
+        if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)//disabled
         {
             if (bankA.renderer.sharedMaterial.color.a >= 1f)
             {

@@ -12,7 +12,7 @@ public class TutorialStart : MonoBehaviour {
         once = false;
         Camera.mainCamera.GetComponent<CameraControl>().setRumble(0.5f, 0.1f);
         PlayerStateMaster.sleepWalking = true;
-        PlayerStateMaster.instance.currentState.SwapState(8);
+        PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.JETPACK);
         PlayerStateMaster.instance.rigidbody.useGravity = false;
         PlayerStateMaster.Floored = false;
 	}
@@ -23,8 +23,8 @@ public class TutorialStart : MonoBehaviour {
         // happens once.
         if (!once && !Camera.mainCamera.GetComponent<CameraControl>().rumble)
         {
-            PlayerStateMaster.instance.states[5].direction = new Vector3(1f, 0f, 0f);//const RIGHT
-            PlayerStateMaster.instance.currentState.SwapState(5);
+            PlayerStateMaster.instance.states[PlayerStateMaster.BURST].direction = new Vector3(1f, 0f, 0f);//const RIGHT
+            PlayerStateMaster.instance.currentState.SwapState(PlayerStateMaster.BURST);
             once = true;
         }
 
