@@ -1,0 +1,99 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Player
+{
+	/// <summary>
+	/// Scene stand-ins: builds the objects of a build scene by name (the objects and components the code of
+	/// that scene looks up, with plain inspector values). Groups of scenes live in partial files
+	/// (Scenes.FrontEnd.cs, Scenes.Tutorial.cs, Scenes.Level.cs, Scenes.Bosses.cs); a scene with no builder is empty.
+	/// </summary>
+	public static partial class Scenes
+	{
+		public static void Build(int index, string name)
+		{
+			EngineHost.Print($"scene {index} {name}");
+			if (name == "Logo") Logo();
+			else if (name.StartsWith("Tutorial")) Tutorial(name);
+			else if (name.StartsWith("Level")) { Level(name); Bosses(name); }
+			else FrontEnd(name);
+		}
+
+		static partial void FrontEnd(string name);
+		static partial void Tutorial(string name);
+		static partial void Level(string name);
+		static partial void Bosses(string name);
+
+		static void Logo()
+		{
+			Managers();
+			MainCamera();
+			Add(new GameObject("Logo"), "Logo", ("maxLogoTimer", 2f), ("alphaScale", 1f));
+		}
+
+		/// <summary>The managers object, made once in Logo and kept across loads.</summary>
+		static void Managers()
+		{
+			if (GameObject.Find("Managers") != null) return;
+			var m = new GameObject("Managers");
+			Object.DontDestroyOnLoad(m);
+			Add(m, "custom_inputs");
+			Add(m, "LvNames", ("world1", LevelNames(1)), ("world2", LevelNames(2)), ("world3", LevelNames(3)));
+			Add(m, "Tips");
+			Add(m, "SoundManager", ("clips", Enum.GetNames(typeof(SOUNDFX)).Select(n => EngineHost.NewClip(n, n.EndsWith("MUSIC") ? 60 : 1)).ToArray()));
+			Add(m, "AchievementManager");
+			Add(m, "ParticleManager", ("_pool", Enum.GetNames(typeof(FXID)).Select(FxPrefab).ToArray()));
+			Add(m, "GameGUI", ("cInput", m));
+		}
+
+		/// <summary>A blank effect prefab: a particle system, tagged with its FXID name (the pool matches prefabs by tag).</summary>
+		static GameObject FxPrefab(string name)
+		{
+			var go = EngineHost.NewAsset(name);
+			go.tag = name;
+			go.AddComponent<ParticleSystem>();
+			return go;
+		}
+
+		/// <summary>The level names of a world: its scene names in the build list.</summary>
+		public static string[] LevelNames(int world) => Shell.BuildList.Where(s => s.StartsWith("Level" + world + "-")).ToArray();
+
+		public static Camera MainCamera()
+		{
+			var go = new GameObject("Main Camera") { tag = "MainCamera" };
+			go.transform.position = new Vector3(0, 0, -10);
+			return go.AddComponent<Camera>();
+		}
+
+		/// <summary>
+		/// Adds the script named type, when it is compiled in (else returns null), fills its unset serialized fields the way
+		/// Unity's loader does (empty arrays and lists, new styles, blank art named after the field), then sets the given values.
+		/// </summary>
+		public static Component Add(GameObject go, string type, params (string field, object value)[] values)
+		{
+			var t = Type.GetType(type + ", Assembly-CSharp");
+			if (t == null) return null;
+			var c = go.AddComponent(type);
+			foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (f.GetValue(c) == null && !f.IsDefined(typeof(NonSerializedAttribute), false)) f.SetValue(c, Blank(f.FieldType, f.Name));
+			foreach (var (field, value) in values)
+				(t.GetField(field) ?? throw new MissingFieldException(type, field)).SetValue(c, value);
+			return c;
+		}
+
+		static object Blank(Type t, string name)
+		{
+			if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+			if (t == typeof(string)) return "";
+			if (t == typeof(GUIStyle) || (t.IsGenericType && typeof(IList).IsAssignableFrom(t))) return Activator.CreateInstance(t);
+			if (t == typeof(Texture2D) || t == typeof(Texture)) return new Texture2D(128, 128) { name = name };
+			if (t == typeof(GUISkin) || t == typeof(Material) || t == typeof(Font)) return Activator.CreateInstance(t);
+			if (t == typeof(AudioClip)) return EngineHost.NewClip(name, 1);
+			return null;
+		}
+	}
+}
