@@ -14,11 +14,12 @@ namespace Player
 				EngineHost.AddResource("BackG's/" + bg, Backdrop(bg, bg.StartsWith("Black") ? Color.black : Color.white));
 			EngineHost.AddResource("BackG's/BlackBGAlpha", Backdrop("BlackBGAlpha", new Color(0, 0, 0, 0)));
 			var cross = EngineHost.NewAsset("crossHair");
-			foreach (var ring in new[] { "outerRing", "midRing" })
+			foreach (var ring in new[] { "outerRing", "midRing", "innerRing" })
 				EngineHost.NewAsset(ring, cross.transform).AddComponent<MeshRenderer>().sharedMaterial = new Material { name = ring };
 			EngineHost.AddResource("GUI/crossHair", cross);
 			var diamond = EngineHost.NewAsset("FakeDiamond");
-			Scenes.Add(diamond, "DiamondUpdate");
+			diamond.AddComponent<MeshRenderer>();
+			Scenes.Add(diamond, "DiamondUpdate", ("speed", 10f));
 			EngineHost.AddResource("Diamond/FakeDiamond", diamond);
 			var guide = EngineHost.NewAsset("ElectricGuide");
 			guide.AddComponent<ParticleEmitter>();

@@ -10,7 +10,8 @@ namespace Player
 	/// <summary>
 	/// Scene stand-ins: builds the objects of a build scene by name (the objects and components the code of
 	/// that scene looks up, with plain inspector values). Groups of scenes live in partial files
-	/// (Scenes.FrontEnd.cs, Scenes.Tutorial.cs, Scenes.Level.cs, Scenes.Bosses.cs); a scene with no builder is empty.
+	/// (Scenes.FrontEnd.cs: Splash, Loader, Shop; Scenes.Tutorial.cs: the tutorials, FinalCut, SecretRoom;
+	/// Scenes.Level.cs and Scenes.Bosses.cs: the levels); a scene with no builder is empty.
 	/// </summary>
 	public static partial class Scenes
 	{
@@ -18,7 +19,7 @@ namespace Player
 		{
 			EngineHost.Print($"scene {index} {name}");
 			if (name == "Logo") Logo();
-			else if (name.StartsWith("Tutorial")) Tutorial(name);
+			else if (name.StartsWith("Tutorial") || name == "FinalCut" || name == "SecretRoom") Tutorial(name);
 			else if (name.StartsWith("Level")) { Level(name); Bosses(name); }
 			else FrontEnd(name);
 		}
@@ -31,7 +32,6 @@ namespace Player
 		static void Logo()
 		{
 			Managers();
-			MainCamera();
 			Add(new GameObject("Logo"), "Logo", ("maxLogoTimer", 2f), ("alphaScale", 1f));
 		}
 
@@ -47,7 +47,18 @@ namespace Player
 			Add(m, "SoundManager", ("clips", Enum.GetNames(typeof(SOUNDFX)).Select(n => EngineHost.NewClip(n, n.EndsWith("MUSIC") ? 60 : 1)).ToArray()));
 			Add(m, "AchievementManager");
 			Add(m, "ParticleManager", ("_pool", Enum.GetNames(typeof(FXID)).Select(FxPrefab).ToArray()));
-			Add(m, "GameGUI", ("cInput", m));
+			// GameGUI's HUD, pause and goal menus (rects in the 1042x768 GUI space), the crosshair's colour cycles
+			// (two colours each: an empty one throws in the level's LateUpdate) and the level-name intro's timing.
+			Color[] cycle = { Color.white, Color.red };
+			Add(m, "GameGUI", ("cInput", m), ("money", new Rect(20, 20, 150, 40)), ("skipTutorial", new Rect(900, 700, 120, 50)),
+				("pauseButtonRect", new Rect(371, 200, 300, 380)), ("currentLvRect", new Rect(321, 100, 400, 50)), ("currentLvNumRect", new Rect(321, 150, 400, 40)),
+				("resume", new Rect(421, 250, 200, 50)), ("retryRect", new Rect(421, 310, 200, 50)), ("mainMenu", new Rect(421, 370, 200, 50)),
+				("muteRect", new Rect(421, 430, 200, 50)), ("mutePic", new Rect(631, 430, 50, 50)), ("volume", new Rect(421, 500, 200, 30)),
+				("goalContainer", new Rect(221, 150, 600, 450)), ("goalTitle", new Rect(251, 170, 540, 50)), ("goalNextLvName", new Rect(251, 230, 540, 40)),
+				("goalTips", new Rect(251, 280, 540, 80)), ("goalContinue", new Rect(251, 520, 120, 60)), ("goalRetry", new Rect(391, 520, 120, 60)),
+				("goalShop", new Rect(531, 520, 120, 60)), ("goalMain", new Rect(671, 520, 120, 60)),
+				("midColorArr", cycle), ("arrowColorArr", cycle.ToArray()), ("dotColorArr", cycle.ToArray()),
+				("maxIntroT", 2f), ("lvInVel", 1f), ("lvOutVel", 1f));
 		}
 
 		/// <summary>A blank effect prefab: a particle system, tagged with its FXID name (the pool matches prefabs by tag).</summary>
@@ -56,8 +67,12 @@ namespace Player
 			var go = EngineHost.NewAsset(name);
 			go.tag = name;
 			go.AddComponent<ParticleSystem>();
+			FxScripts(go, name);
 			return go;
 		}
+
+		/// <summary>The scripts an effect prefab carries where the code looks them up on it (Scenes.Bosses.cs).</summary>
+		static partial void FxScripts(GameObject fx, string name);
 
 		/// <summary>The level names of a world: its scene names in the build list.</summary>
 		public static string[] LevelNames(int world) => Shell.BuildList.Where(s => s.StartsWith("Level" + world + "-")).ToArray();
@@ -85,13 +100,25 @@ namespace Player
 			return c;
 		}
 
+		/// <summary>A style whose state backgrounds are blank art named after the state, so `gui` tells a pad-focused button ("hover") and a pressed one ("active").</summary>
+		static GUIStyle Style()
+		{
+			var s = new GUIStyle();
+			s.normal.background = new Texture2D(128, 128) { name = "normal" };
+			s.hover.background = new Texture2D(128, 128) { name = "hover" };
+			s.active.background = new Texture2D(128, 128) { name = "active" };
+			return s;
+		}
+
 		static object Blank(Type t, string name)
 		{
 			if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
 			if (t == typeof(string)) return "";
-			if (t == typeof(GUIStyle) || (t.IsGenericType && typeof(IList).IsAssignableFrom(t))) return Activator.CreateInstance(t);
+			if (t.IsGenericType && typeof(IList).IsAssignableFrom(t)) return Activator.CreateInstance(t);
+			if (t == typeof(GUIStyle)) return Style();
+			if (t == typeof(GUISkin)) return new GUISkin { button = Style(), customStyles = Enumerable.Range(0, 40).Select(i => Style()).ToArray() };
 			if (t == typeof(Texture2D) || t == typeof(Texture)) return new Texture2D(128, 128) { name = name };
-			if (t == typeof(GUISkin) || t == typeof(Material) || t == typeof(Font)) return Activator.CreateInstance(t);
+			if (t == typeof(Material) || t == typeof(Font)) return Activator.CreateInstance(t);
 			if (t == typeof(AudioClip)) return EngineHost.NewClip(name, 1);
 			return null;
 		}

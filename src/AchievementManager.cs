@@ -35,9 +35,11 @@ public class AchievementManager : MonoBehaviour {
 		}
 	}
 
+	static bool allHoodies;
+
 	/// <summary>
 	/// Tells whether HOODY1 to HOODY7 (the seven levels where the hoody peeks out) are all set,
-	/// by a line in the log once they are.
+	/// by a line in the log the first time they are (TheFearPopup calls it every step).
 	/// </summary>
 	public static void CheckAllHoodie() {
 		for (int i = 1; i <= 7; i++) {
@@ -46,6 +48,9 @@ public class AchievementManager : MonoBehaviour {
 			if (stat == 0)
 				return;
 		}
-		Debug.Log("Achievement: all hoodies found");
+		if (!allHoodies) {
+			allHoodies = true;
+			Debug.Log("Achievement: all hoodies found");
+		}
 	}
 }

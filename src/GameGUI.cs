@@ -1129,14 +1129,14 @@ public class GameGUI : MonoBehaviour {
 	}
 	
 	private static void findTip(){
-		// Range(int,int) excludes its upper bound, so with GetTipLen() - 1 as the bound the last
-		// tip is never picked. The loop only ends once the roll passes that tip's percentage and
+		// Range(int,int) excludes its upper bound, so GetTipLen() as the bound lets every tip be
+		// picked. The loop only ends once the roll passes that tip's percentage and
 		// differs from the last tip. With a single selectable index equal to oldTip, or
 		// percentages that never pass, it loops forever.
-		int findTip = UnityEngine.Random.Range(0,gameTips.GetTipLen() - 1);
+		int findTip = UnityEngine.Random.Range(0,gameTips.GetTipLen());
 		bool foundTip = false;
 		while (!foundTip){
-			findTip = UnityEngine.Random.Range(0,gameTips.GetTipLen() - 1);
+			findTip = UnityEngine.Random.Range(0,gameTips.GetTipLen());
 			// A tip with percentage 30 is accepted on about 30 of 100 rolls, since Range(0,100)
 			// yields 0..99.
 			if (oldTip != findTip && gameTips.GetTipPercentage(findTip) >= UnityEngine.Random.Range(0,100)){
@@ -1173,21 +1173,20 @@ public class GameGUI : MonoBehaviour {
 		if (Application.loadedLevelName.Contains("Tutorial")){
 			nextLvName = "Turorial";
 		} else if (LevelLoader.currentWorld == 0){
-			// Boss detection here compares against worldMaxLv + 1, while GetCurrentLvName compares
-			// against worldMaxLv; the two methods use different offsets.
-			if (LevelLoader.GetRealLv() == LevelLoader.worldMaxLv[LevelLoader.currentWorld] + 1)
+			// The next level is the boss when this one is the level before worldMaxLv, as in GetNextLv.
+			if (LevelLoader.GetRealLv() + 1 == LevelLoader.worldMaxLv[LevelLoader.currentWorld])
 				nextLvName = ("B O S S : " + levelNames.world1[LevelLoader.Instance.getCurrent() + 1]);
 			else
 				nextLvName = ("Next : " + levelNames.world1[LevelLoader.Instance.getCurrent() + 1]);
 		} else {
 			if (LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent()) == 1){
-				if (LevelLoader.GetLvRaw() == LevelLoader.worldMaxLv[LevelLoader.currentWorld] + 1)
+				if (LevelLoader.GetLvRaw() + 1 == LevelLoader.worldMaxLv[LevelLoader.currentWorld])
 					nextLvName = ("B O S S : " + levelNames.world2[(LevelLoader.Instance.getCurrent() + 1) - levelNames.world1.Length]);
 				else
 					nextLvName = ("Next : " + levelNames.world2[(LevelLoader.Instance.getCurrent() + 1) - levelNames.world1.Length]);
 			}
 			if (LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent()) == 2){
-				if (LevelLoader.GetLvRaw() == LevelLoader.worldMaxLv[LevelLoader.currentWorld] + 1)
+				if (LevelLoader.GetLvRaw() + 1 == LevelLoader.worldMaxLv[LevelLoader.currentWorld])
 					nextLvName = ("B O S S : " + levelNames.world3[(LevelLoader.Instance.getCurrent() + 1) - levelNames.world1.Length - levelNames.world2.Length]);
 				else
 					nextLvName = ("Next : " + levelNames.world3[(LevelLoader.Instance.getCurrent() + 1) - levelNames.world1.Length - levelNames.world2.Length]);

@@ -203,11 +203,11 @@ public class Items : MonoBehaviour {
     }
     
     /// <summary>
-    /// This also runs after a failed purchase. It then re-selects the same next level and saves
-    /// with unchanged values.
+    /// This also runs after a failed purchase. It shows the item above the level bought, so this
+    /// item stays after a failed one, and saves.
     /// </summary>
     public void HidePurchase() {
-        upSelect.LevelUp(level+1);
+        upSelect.LevelUp(SceneShop.currentValue[(int)id] + 1);
         if (Application.loadedLevelName != "Splash") { 
             GameDataXml.SaveForMobilShop();
         } else {

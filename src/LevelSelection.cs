@@ -456,7 +456,7 @@ public class LevelSelection : MonoBehaviour {
 								}
 								else if (JoyLabMenu.GetLastFocused() == 0)
 								{
-									for (int i = joyLabRect.Length; i >= 0; --i)
+									for (int i = joyLabRect.Length - 1; i >= 0; --i)
 									{
 										if (!locked[i])
 										{
@@ -519,7 +519,7 @@ public class LevelSelection : MonoBehaviour {
 								}
 								else if (JoyDgnMenu.GetLastFocused() == 0)
 								{
-									for (int i = joyDgnRect.Length; i >= 0; --i)
+									for (int i = joyDgnRect.Length - 1; i >= 0; --i)
 									{
 										if (!locked[(LevelLoader.worldMaxLv[0] + 1) + i])
 										{
@@ -580,7 +580,7 @@ public class LevelSelection : MonoBehaviour {
 								}
 								else if (JoyPrisonMenu.GetLastFocused() == 0)
 								{
-									for (int i = joyPrisonRect.Length; i >= 0; --i)
+									for (int i = joyPrisonRect.Length - 1; i >= 0; --i)
 									{
 										if (!locked[(LevelLoader.worldMaxLv[1] + 1) + i])
 										{

@@ -520,8 +520,8 @@ public class SceneShop : MonoBehaviour
 			name = "Turorial";
 		else if(LevelLoader.currentWorld == 0)
 		{
-			// Boss check uses worldMaxLv + 1, unlike the label in OnEnable which uses worldMaxLv.
-			if(LevelLoader.GetRealLv() == LevelLoader.worldMaxLv[LevelLoader.currentWorld] + 1)
+			// The next level is the boss when this one is the level before worldMaxLv.
+			if(LevelLoader.GetRealLv() + 1 == LevelLoader.worldMaxLv[LevelLoader.currentWorld])
 				name = "B O S S : " + GameGUI.instance.levelNames.world1[LevelLoader.Instance.getCurrent() + 1];
 			else
 				name = "Next : " + GameGUI.instance.levelNames.world1[LevelLoader.Instance.getCurrent() + 1];
@@ -533,7 +533,7 @@ public class SceneShop : MonoBehaviour
 				// Levels are numbered across worlds, so world 2's index subtracts world 1's count;
 				// e.g. with 10 world-1 names, current 10 gives index 1.
 				int index = LevelLoader.Instance.getCurrent() + 1 - GameGUI.instance.levelNames.world1.Length;
-				if(LevelLoader.GetLvRaw() == LevelLoader.worldMaxLv[LevelLoader.currentWorld] + 1)
+				if(LevelLoader.GetLvRaw() + 1 == LevelLoader.worldMaxLv[LevelLoader.currentWorld])
 					name = "B O S S : " + GameGUI.instance.levelNames.world2[index];
 				else
 					name = "Next : " + GameGUI.instance.levelNames.world2[index];
@@ -541,7 +541,7 @@ public class SceneShop : MonoBehaviour
 			if(LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent()) == 2)
 			{
 				int index = LevelLoader.Instance.getCurrent() + 1 - GameGUI.instance.levelNames.world1.Length - GameGUI.instance.levelNames.world2.Length;
-				if(LevelLoader.GetLvRaw() == LevelLoader.worldMaxLv[LevelLoader.currentWorld] + 1)
+				if(LevelLoader.GetLvRaw() + 1 == LevelLoader.worldMaxLv[LevelLoader.currentWorld])
 					name = "B O S S : " + GameGUI.instance.levelNames.world3[index];
 				else
 					name = "Next : " + GameGUI.instance.levelNames.world3[index];

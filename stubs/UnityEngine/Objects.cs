@@ -83,8 +83,8 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component => transform.GetComponentsInChildren<T>(false);
-		public static GameObject Find(string name) => Engine.objects.Find(g => g.running && g.name == name);
-		public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.Find(g => g.running && g.tag == tag);
+		public static GameObject Find(string name) => Engine.objects.Find(g => Engine.InScene(g) && g.name == name);
+		public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.Find(g => Engine.InScene(g) && g.tag == tag);
 	}
 
 	public class Component : Object

@@ -135,7 +135,13 @@ namespace UnityEngine
 
 		internal static void Clear() { touching.Clear(); gravity = new Vector3(0, -9.81f, 0); }
 
-		static List<Collider> Colliders() => Engine.objects.Where(g => g.running).SelectMany(g => g.comps.OfType<Collider>()).Where(c => c.enabled).ToList();
+		static List<Collider> Colliders()
+		{
+			var list = new List<Collider>();
+			foreach (var g in Engine.objects)
+				if (g.running) foreach (var c in g.comps) if (c is Collider col && col.enabled) list.Add(col);
+			return list;
+		}
 
 		static float Ax(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
 		static Vector3 Unit(int i, float s) => new Vector3(i == 0 ? s : 0, i == 1 ? s : 0, i == 2 ? s : 0);

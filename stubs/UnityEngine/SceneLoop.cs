@@ -235,12 +235,15 @@ namespace UnityEngine
 			Broadcast("OnLevelWasLoaded", index, false);
 		}
 
+		// an active object of the scene, also while the scene is still being built or woken (before its Awake), as Unity's Find sees it
+		internal static bool InScene(GameObject go) => go.activeInHierarchy;
+
 		internal static Object[] FindAll(Type type)
 		{
 			var list = new List<Object>();
 			foreach (var go in objects)
 			{
-				if (!go.running) continue;
+				if (!InScene(go)) continue;
 				if (type.IsInstanceOfType(go)) list.Add(go);
 				foreach (var c in go.comps) if (type.IsInstanceOfType(c)) list.Add(c);
 			}

@@ -27,6 +27,8 @@ namespace Game.Tests
 			ResetGameStatics();
 			Directory.CreateDirectory(Data);
 			EngineHost.DataPath = Data;
+			// LevelLoader reads Application.dataPath once, when its class is first used, as in a new run of the player.
+			LevelLoader.dataPath = Data;
 			if (boot) Shell.Boot(Data);
 		}
 
