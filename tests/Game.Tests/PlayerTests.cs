@@ -20,13 +20,21 @@ namespace Game.Tests
 			Assert.Equal("Texture \"joystickEnable\" (457, 320, 128, 128)", w.Lines.Last());
 		}
 
+		class Thrower : MonoBehaviour
+		{
+			public int updates;
+			void Update() { updates++; if (name == "bad") throw new System.InvalidOperationException("boom"); }
+		}
+
 		[Fact]
-		public void AnyKeySkipsTheLogoToSplash()
+		public void ExceptionIsPrintedAndTheLoopGoesOn()
 		{
 			using var w = new Play();
-			w.Run("frames 2", "key Return down", "frames 1");
-			Assert.Contains("scene 1 Splash", w.Lines);
-			Assert.NotNull(GameObject.Find("Managers"));
+			new GameObject("bad").AddComponent<Thrower>();
+			var good = new GameObject("good").AddComponent<Thrower>();
+			w.Run("frames 3");
+			Assert.Equal(3, w.Lines.Count(l => l == "InvalidOperationException: boom at Thrower.Update ()"));
+			Assert.Equal(3, good.updates);
 		}
 
 		[Fact]
