@@ -15,7 +15,9 @@ namespace Player
 	///   Level1-Boss   TheWall chasing along one long floor to x 44, the camera following in x (FREEMODEX), a
 	///                 WallTrigger with two DestroyObj props, WallDestroyedBrick bricks, the boss smoke, LabBossExit
 	///   Level2-15     (level 32) the Mandragora rising under the room with its ChompTrigger objects, CallManDeath at
-	///                 the floor's end, ManSpikeKill (inactive: nothing in the code switches it on), MotionBlur on the camera
+	///                 the floor's end, ManSpikeKill (inactive: nothing in the code switches it on, and live it swaps the
+	///                 player to DEATH every step from about 6 s into the level, so the fight could never end), MotionBlur
+	///                 on the camera
 	///   Level3-15     (the last level) Mist with its bullets and MistTrigger zones, VaporFloor blocks over the pit,
 	///                 MistFinalTrigger, the final chomp's trigger and FinalBossExit on the floor, FinalMandragora in the pit
 	/// The room's Exit object becomes the boss exit (LabBossExit, CallManDeath, FinalBossExit) in the boss levels, on the

@@ -12,7 +12,7 @@ public class Bumper : MonoBehaviour {
     void OnCollisionEnter(Collision col)
     {
         velocityNormal = PlayerStateMaster.instance.transform.gameObject.rigidbody.velocity.normalized;
-        float entryDot = Vector3.Dot(velocityNormal, col.contacts[0].normal);
+        float entryDot = Vector3.Dot(velocityNormal, -col.contacts[0].normal);
 
         velocityNormal.x -= 2 * (entryDot * (col.contacts[0].normal.x));
         velocityNormal.y -= 2 * (entryDot * (col.contacts[0].normal.y));

@@ -241,6 +241,8 @@ namespace Game.Tests
 			for (i = 0; i < 40 && vy >= 0; i++) { p.Run("frames 1"); vy = Lv.Vel.y; }
 			Assert.True(Lv.Pos.y > 4.5f);
 			Assert.Equal(-12, vy, 1);
+			p.Run("frames 10");
+			Assert.True(Lv.Pos.y < 3.5f);                                            // out of it at once, going down
 		}
 
 		[Fact]

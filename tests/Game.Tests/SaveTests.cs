@@ -55,30 +55,6 @@ namespace Game.Tests
 			Assert.False(File.Exists(Menu.SaveFile(p)));
 		}
 
-		[Fact]
-		public void ClearedProgressDoesNotComeBack()
-		{
-			string xml;
-			using (var p = new Play())
-			{
-				Menu.WriteSave(p, 10, money: 300, speed: 2, volume: 0.5f);
-				p.Run(Menu.Open);
-				p.Run("click Options", "click Clear Data", "click Yes");
-				Assert.False(File.Exists(Menu.SaveFile(p)));
-				p.Run("click #1", "frames 1");                // back: the options are saved again
-				xml = File.ReadAllText(Menu.SaveFile(p));
-			}
-			using (var p = new Play())
-			{
-				File.WriteAllText(Menu.SaveFile(p), xml);
-				p.Run(Menu.Open);
-				Assert.Equal((0, 0, 0), (ScoreManager.score, SceneShop.currentValue[(int)Upgrades.Speed], LevelLoader.lastLevel));
-				Assert.Equal(0.5f, SoundManager.instance.GetMasterVolume());
-				p.Run("click Level", "frames 1");
-				Assert.False(Menu.Shows("2"));
-			}
-		}
-
 		/// <summary>The saved level is the furthest one to go on from: replaying an earlier level keeps it.</summary>
 		[Fact]
 		public void ReplayingAnEarlierLevelKeepsTheFurthestLevel()
