@@ -53,14 +53,6 @@ namespace Player
 
 		static int L(string layer) => LayerMask.NameToLayer(layer);
 
-		/// <summary>A trigger box on the Feet layer (the player's rays skip it).</summary>
-		static GameObject Trigger(string name, Vector3 center, Vector3 size)
-		{
-			var go = Block(name, center, size, "Feet");
-			go.collider.isTrigger = true;
-			return go;
-		}
-
 		/// <summary>A child with a blank renderer (its material named as given).</summary>
 		static GameObject Mesh(GameObject parent, string name, Vector3 local, string material = "mesh")
 		{

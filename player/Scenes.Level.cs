@@ -69,14 +69,16 @@ namespace Player
 			return go;
 		}
 
-		/// <summary>A coin trigger at (x, 1), on a layer the player's rays skip, so only the trigger acts.</summary>
-		static void Coin(CoinType type, float x)
+		/// <summary>A trigger box on the Feet layer (the player's rays skip it, so only the trigger acts).</summary>
+		static GameObject Trigger(string name, Vector3 center, Vector3 size)
 		{
-			var go = new GameObject("Coin" + type) { layer = LayerMask.NameToLayer("Feet") };
-			go.transform.position = new Vector3(x, 1, 0);
-			go.AddComponent<BoxCollider>().isTrigger = true;
-			Add(go, "CoinTrigger", ("type", type));
+			var go = Block(name, center, size, "Feet");
+			go.collider.isTrigger = true;
+			return go;
 		}
+
+		/// <summary>A coin trigger at (x, 1).</summary>
+		static void Coin(CoinType type, float x) => Add(Trigger("Coin" + type, new Vector3(x, 1, 0), Vector3.one), "CoinTrigger", ("type", type));
 
 		/// <summary>The Main Camera (orthographic view 20 high) following the player inside the bounds UpLeft/DownRight.</summary>
 		static void LevelCamera()

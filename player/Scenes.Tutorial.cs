@@ -98,13 +98,10 @@ namespace Player
 		/// <summary>The door triggers: a trigger box on the floor at x 3, which the player walks into going right.</summary>
 		static void Door(string type) => Trigger(type, new Vector3(3, 1, 0), type);
 
-		/// <summary>A trigger box 1 x 2 standing at the given centre, on a layer the player's rays skip, so only the trigger acts.</summary>
+		/// <summary>A trigger box 1 x 2 standing at the given centre (Scenes.Level.cs's Trigger) with the script type.</summary>
 		static GameObject Trigger(string name, Vector3 at, string type, params (string, object)[] values)
 		{
-			var go = new GameObject(name) { layer = LayerMask.NameToLayer("Feet") };
-			go.transform.position = at;
-			go.transform.localScale = new Vector3(1, 2, 1);
-			go.AddComponent<BoxCollider>().isTrigger = true;
+			var go = Trigger(name, at, new Vector3(1, 2, 1));
 			Add(go, type, values);
 			return go;
 		}
