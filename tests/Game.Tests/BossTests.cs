@@ -1,10 +1,9 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Lv;
 
 namespace Game.Tests
 {
@@ -18,19 +17,11 @@ namespace Game.Tests
 		static Play Enter(int level, int upgrade = 0)
 		{
 			var p = new Play();
-			var d = new UserData.DemoData { level = level, world = level <= 17 ? 0 : level <= 32 ? 1 : 2, volume = 1, shopSpeed = upgrade, shopBurst = upgrade, shopWallGrip = upgrade, shopJump = upgrade };
-			using (var w = new StreamWriter(SaveFile(p))) new XmlSerializer(typeof(UserData.DemoData)).Serialize(w, d);
-			p.Run("key Return down", "frames 1", "key Return up", "mousebutton 0 down", "frames 1", "mousebutton 0 up", "frames 60", "click Play");
+			Menu.WriteSave(p, level, tier: upgrade);
+			p.Run(Menu.Open);
+			p.Run("click Play");
 			Until(p, () => Application.loadedLevel == level + 14, 200);
 			return p;
-		}
-
-		static string SaveFile(Play p) => Path.Combine(p.Data, "GameData.xml");
-
-		static int SavedLevel(Play p)
-		{
-			using var r = new StreamReader(SaveFile(p));
-			return ((UserData.DemoData)new XmlSerializer(typeof(UserData.DemoData)).Deserialize(r)).level;
 		}
 
 		/// <summary>Runs frames one at a time until the condition holds (at most max frames); returns the frames run.</summary>
@@ -45,20 +36,7 @@ namespace Game.Tests
 		/// <summary>A private field of a game object's script (its own state, read after driving it).</summary>
 		static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
 
-		static PlayerStateMaster P => PlayerStateMaster.instance;
-		static Vector3 Pos => P.transform.position;
-		static int State => P.currentState.Name;
-
-		/// <summary>The command that puts the mouse on the screen point of a world point.</summary>
-		static string Mouse(float x, float y)
-		{
-			Vector3 s = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
-			return $"mouse {s.x:0.##} {s.y:0.##}";
-		}
-
 		static bool Played(Play p, string clip) => p.Lines.Contains("play " + clip + " vol 1");
-
-		static string[] Scenes(Play p) => p.Lines.Where(l => l.StartsWith("scene ")).ToArray();
 
 		/// <summary>The warp-in: the player stands at the start and takes input.</summary>
 		static void Stand(Play p) => Until(p, () => State == PlayerStateMaster.IDLE, 150);
@@ -67,7 +45,7 @@ namespace Game.Tests
 		public void WallBossAdvancesBreaksAndItsExitEndsWorldOne()
 		{
 			using var p = Enter(17);
-			Assert.Equal("scene 31 Level1-Boss", Scenes(p).Last());
+			Assert.Equal("scene 31 Level1-Boss", Menu.Scenes(p).Last());
 			var wall = GameObject.Find("TheWall").GetComponent<TheWall>();
 			Assert.Equal(-18, wall.transform.position.x);
 			Stand(p);
@@ -102,8 +80,8 @@ namespace Game.Tests
 			p.Run("axis Horizontal 0");
 			Until(p, () => Application.loadedLevelName == "Level2-1", 100);
 			Assert.Contains("Achievement stat BOSS1 = 1", p.Lines);
-			Assert.Equal(new[] { "scene 2 Loader", "scene 32 Level2-1" }, Scenes(p).TakeLast(2));
-			Assert.Equal(18, SavedLevel(p));
+			Assert.Equal(new[] { "scene 2 Loader", "scene 32 Level2-1" }, Menu.Scenes(p).TakeLast(2));
+			Assert.Equal(18, Menu.ReadSave(p).level);
 		}
 
 		[Fact]
@@ -118,8 +96,8 @@ namespace Game.Tests
 			Assert.True(x < -5);
 			p.Run("frames 20");
 			Assert.Equal(x, wall.transform.position.x);                              // it waits over the dead player
-			Until(p, () => Scenes(p).Length == 5, 150);
-			Assert.Equal("scene 31 Level1-Boss", Scenes(p).Last());
+			Until(p, () => Menu.Scenes(p).Length == 5, 150);
+			Assert.Equal("scene 31 Level1-Boss", Menu.Scenes(p).Last());
 			Assert.Equal(-18, GameObject.Find("TheWall").transform.position.x);     // back at its start
 		}
 
@@ -127,7 +105,7 @@ namespace Game.Tests
 		public void MandragoraRisesChompsScreamsAndSwallowsThePlayer()
 		{
 			using var p = Enter(32);
-			Assert.Equal("scene 46 Level2-15", Scenes(p).Last());
+			Assert.Equal("scene 46 Level2-15", Menu.Scenes(p).Last());
 			var man = GameObject.Find("Mandragora").GetComponent<Mandragora>();
 			var blur = Camera.main.GetComponent<MotionBlur>();
 			Assert.False(blur.enabled);
@@ -158,8 +136,8 @@ namespace Game.Tests
 			Assert.Equal(Vector3.zero, P.transform.localScale);
 			Until(p, () => Application.loadedLevelName == "Level3-1", 300);
 			Assert.Contains("Achievement stat BOSS2 = 1", p.Lines);
-			Assert.Equal(new[] { "scene 2 Loader", "scene 47 Level3-1" }, Scenes(p).TakeLast(2));
-			Assert.Equal(33, SavedLevel(p));
+			Assert.Equal(new[] { "scene 2 Loader", "scene 47 Level3-1" }, Menu.Scenes(p).TakeLast(2));
+			Assert.Equal(33, Menu.ReadSave(p).level);
 		}
 
 		/// <summary>Mist's anchor i: SetMatrix's screen points at depth 5 before the camera.</summary>
@@ -173,7 +151,7 @@ namespace Game.Tests
 		public void MistFliesItsAnchorsShootsTheVaporTakesItsTriggersDiesAndItsExitLeadsToFinalCut()
 		{
 			using var p = Enter(47);
-			Assert.Equal("scene 61 Level3-15", Scenes(p).Last());
+			Assert.Equal("scene 61 Level3-15", Menu.Scenes(p).Last());
 			var mist = GameObject.Find("Mist").GetComponent<Mist>();
 			var vapors = GameObject.FindObjectsOfType(typeof(VaporCollider)).Cast<VaporCollider>().ToArray();
 			Assert.Equal(2, vapors.Length);
@@ -219,7 +197,7 @@ namespace Game.Tests
 			Until(p, () => Application.loadedLevelName == "FinalCut", 150);
 			Assert.Contains("Achievement stat BOSS3 = 1", p.Lines);
 			Assert.Contains("Achievement stat UPGRADELESS = 1", p.Lines);
-			Assert.Equal("scene 4 FinalCut", Scenes(p).Last());
+			Assert.Equal("scene 4 FinalCut", Menu.Scenes(p).Last());
 		}
 
 		[Fact]
@@ -241,7 +219,7 @@ namespace Game.Tests
 			Material Look(string name) => GameObject.Find(name).GetComponentInChildren<Renderer>().sharedMaterial;
 			using (var p = Enter(1))
 			{
-				Assert.Equal("scene 15 Level1-2", Scenes(p).Last());
+				Assert.Equal("scene 15 Level1-2", Menu.Scenes(p).Last());
 				var lift = GameObject.Find("Elevator");
 				var tile = GameObject.Find("DestructableFloor").GetComponent<Desintegrator>();
 				// all along: the saw left of the start pops up out of the floor, cruises along it and sinks back; the
@@ -388,7 +366,7 @@ namespace Game.Tests
 				float bottom = 0, head = 0;
 				Until(p, () =>
 				{
-					if (Scenes(p).Length == 5) return true;
+					if (Menu.Scenes(p).Length == 5) return true;
 					bottom = cam.position.y - 10;
 					head = P.collider.bounds.max.y;
 					return false;

@@ -38,10 +38,13 @@ namespace Game.Tests
 
 		public static string SaveFile(Play p) => Path.Combine(p.Data, "GameData.xml");
 
-		/// <summary>A save as an earlier run leaves it.</summary>
-		public static void WriteSave(Play p, int level, int money = 0, bool joy = false, float volume = 1, int speed = 0)
+		public static string[] Scenes(Play p) => p.Lines.Where(l => l.StartsWith("scene ")).ToArray();
+
+		/// <summary>A save as an earlier run leaves it, with the given shop tier bought in every tab.</summary>
+		public static void WriteSave(Play p, int level, int money = 0, bool joy = false, float volume = 1, int tier = 0)
 		{
-			var d = new UserData.DemoData { level = level, world = level <= 17 ? 0 : level <= 32 ? 1 : 2, money = money, joyInput = joy, volume = volume, shopSpeed = speed };
+			var d = new UserData.DemoData { level = level, world = level <= 17 ? 0 : level <= 32 ? 1 : 2, money = money, joyInput = joy, volume = volume,
+				shopSpeed = tier, shopBurst = tier, shopWallGrip = tier, shopJump = tier };
 			using var w = new StreamWriter(SaveFile(p));
 			new XmlSerializer(typeof(UserData.DemoData)).Serialize(w, d);
 		}
@@ -264,7 +267,7 @@ namespace Game.Tests
 		public void OptionsSetControllerMuteVolumeClearDataAndBackSaves()
 		{
 			using var p = new Play();
-			Menu.WriteSave(p, 10, money: 300, speed: 2);
+			Menu.WriteSave(p, 10, money: 300, tier: 2);
 			p.Run(Menu.Open);
 			p.Run("click Options", "click Mouse&Keys");
 			Assert.False(GameGUI.joyPad);                        // no pad connected: only the click sound

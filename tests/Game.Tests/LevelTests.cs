@@ -63,7 +63,6 @@ namespace Game.Tests
 		}
 
 		public static EngineHost.GuiRecord Gui(string text) => EngineHost.Gui.FirstOrDefault(r => r.Text == text);
-		public static bool Shows(string text) => Gui(text) != null;
 	}
 
 	/// <summary>Playing a level (issue 7): each job from the player's typed input, then the rules they rest on.</summary>
@@ -92,7 +91,7 @@ namespace Game.Tests
 			p.Run("axis Horizontal 0", "frames 150");
 			Assert.Equal(PlayerStateMaster.IDLE, Lv.State);
 			Assert.Equal(1.03f, Lv.Pos.y, 3);
-			Assert.False(Lv.Shows("Level1-1"));                                      // slid out to the left
+			Assert.False(Menu.Shows("Level1-1"));                                      // slid out to the left
 		}
 
 		[Fact]
@@ -282,8 +281,8 @@ namespace Game.Tests
 			p.Run("axis Horizontal 0", "frames 1");
 			Assert.Equal(new[] { 5, 30 }, scores);                                  // bag 25, bar 50
 			Assert.Equal(2, PlayerStateMaster.comboHits);
-			Assert.True(Lv.Shows(" + 75 x 10 %"));
-			Assert.True(Lv.Shows("80"));
+			Assert.True(Menu.Shows(" + 75 x 10 %"));
+			Assert.True(Menu.Shows("80"));
 			p.Run("frames 60");
 			Assert.Equal(88, ScoreManager.score);                                    // 10 % of the combo (7.5) added
 			Assert.Equal(new Rect(20, 20, 150, 40), Lv.Gui("88").Rect);
@@ -297,8 +296,8 @@ namespace Game.Tests
 			Lv.ReachExit(p);
 			Assert.Equal(PlayerStateMaster.INACTIVE, Lv.State);
 			Assert.Contains("play LEVELPASSED vol 1", p.Lines);
-			Assert.True(Lv.Shows(" You Collect:  $    88"));
-			Assert.True(Lv.Shows("Next : Level1-6   ( 1 - 6 )"));
+			Assert.True(Menu.Shows(" You Collect:  $    88"));
+			Assert.True(Menu.Shows("Next : Level1-6   ( 1 - 6 )"));
 			Assert.Contains(EngineHost.Gui, r => r.Text.StartsWith(" TIP : "));
 			p.Run("click goalRetryTxt", "frames 1");
 			Assert.Equal(2, p.Lines.Count(l => l == "scene 18 Level1-5"));
@@ -331,7 +330,7 @@ namespace Game.Tests
 			Assert.Equal(0, LevelLoader.currentWorld);
 			Assert.Equal(88, ScoreManager.score);
 			p.Run("frames 20");
-			Assert.True(Lv.Shows("Level1-6"));                                       // the new level's banner
+			Assert.True(Menu.Shows("Level1-6"));                                       // the new level's banner
 			LevelLoader.Instance.SetCurrent(0);
 			Assert.True(GameDataXml.LoadPlayerStats());
 			Assert.Equal(5, LevelLoader.Instance.getCurrent());                      // saved where it goes on
@@ -346,7 +345,7 @@ namespace Game.Tests
 			Assert.Equal(0, Time.timeScale);
 			Assert.Equal(-6, Lv.Pos.x);                                              // nothing moves
 			Assert.False(GameGUI.instance.crossHair.active);
-			foreach (var b in new[] { "Resume Game", "Main Menu", "Retry", "Mute", "Level1-1", "Level  1 - 1" }) Assert.True(Lv.Shows(b), b);
+			foreach (var b in new[] { "Resume Game", "Main Menu", "Retry", "Mute", "Level1-1", "Level  1 - 1" }) Assert.True(Menu.Shows(b), b);
 			Assert.Contains(EngineHost.Gui, r => r.Kind == "Slider");
 			p.Run("click Mute");
 			Assert.True(SoundManager.instance.GetMasterMute());
@@ -411,9 +410,9 @@ namespace Game.Tests
 		{
 			using var p = Lv.Enter(16);                                              // Level1-17
 			Lv.ReachExit(p);
-			Assert.True(Lv.Shows("B O S S : Level1-Boss   ( B O S S )"));
+			Assert.True(Menu.Shows("B O S S : Level1-Boss   ( B O S S )"));
 			p.Run("click Shop", "frames 2");
-			Assert.True(Lv.Shows("B O S S : Level1-Boss 1 - 18"));
+			Assert.True(Menu.Shows("B O S S : Level1-Boss 1 - 18"));
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -21,19 +20,9 @@ namespace Game.Tests
 		/// <summary>In Tutorial1 from the menu: the page's SKIP ends the cutscene, then the intro burst runs out.</summary>
 		static readonly string[] EndIntro = { "frames 2", "click SKIP", "frames 80" };
 
-		static string[] Scenes(Play p) => p.Lines.Where(l => l.StartsWith("scene ")).ToArray();
-
 		static int Count(Play p, string line) => p.Lines.Count(l => l == line);
 
 		static string[] Skips(int n) => Enumerable.Repeat(new[] { "click SKIP", "frames 1" }, n).SelectMany(x => x).ToArray();
-
-		/// <summary>A save as an earlier run leaves it, with the given shop tier bought in every tab.</summary>
-		static void Save(Play p, int level, int tier)
-		{
-			var d = new UserData.DemoData { level = level, world = LevelLoader.LevelWorld(level), volume = 1, shopSpeed = tier, shopBurst = tier, shopWallGrip = tier, shopJump = tier };
-			using var w = new StreamWriter(Menu.SaveFile(p));
-			new XmlSerializer(typeof(UserData.DemoData)).Serialize(w, d);
-		}
 
 		[Fact]
 		public void TutorialsChainByExitOrSkipAndTheLastGoesToTheFirstLevelWithoutASave()
@@ -47,7 +36,7 @@ namespace Game.Tests
 			Assert.Contains("play LEVELPASSED vol 1", p.Lines);
 			p.Run(Skips(6));                                // Tutorial3 .. Tutorial8
 			Assert.Equal(new[] { "scene 0 Logo", "scene 1 Splash", "scene 6 Tutorial1", "scene 7 Tutorial2", "scene 8 Tutorial3",
-				"scene 9 Tutorial4", "scene 10 Tutorial5", "scene 11 Tutorial6", "scene 12 Tutorial7", "scene 13 Tutorial8", "scene 14 Level1-1" }, Scenes(p));
+				"scene 9 Tutorial4", "scene 10 Tutorial5", "scene 11 Tutorial6", "scene 12 Tutorial7", "scene 13 Tutorial8", "scene 14 Level1-1" }, Menu.Scenes(p));
 			Assert.Equal(0, LevelLoader.Instance.getCurrent());
 			Assert.False(File.Exists(Menu.SaveFile(p)));
 		}
@@ -60,20 +49,20 @@ namespace Game.Tests
 		public void WithASaveTutorial8ReturnsToSplashByExitOrByASkipFromTheMenu()
 		{
 			using var p = new Play();
-			Save(p, 5, 0);
+			Menu.WriteSave(p, 5);
 			p.Run(Menu.Open);
 			p.Run("click Tutorial");
 			p.Run(EndIntro);
 			p.Run(Skips(7));
-			Assert.Equal("scene 13 Tutorial8", Scenes(p).Last());
+			Assert.Equal("scene 13 Tutorial8", Menu.Scenes(p).Last());
 			p.Run("click SKIP", "frames 1");
-			Assert.Equal("scene 1 Splash", Scenes(p).Last());
+			Assert.Equal("scene 1 Splash", Menu.Scenes(p).Last());
 			p.Run("click Tutorial");
 			p.Run(EndIntro);
 			p.Run(Skips(7));
 			p.Run(Warp);
 			p.Run(ToExit);
-			Assert.Equal(new[] { "scene 13 Tutorial8", "scene 1 Splash" }, Scenes(p).TakeLast(2));
+			Assert.Equal(new[] { "scene 13 Tutorial8", "scene 1 Splash" }, Menu.Scenes(p).TakeLast(2));
 		}
 
 		[Fact]
@@ -103,7 +92,7 @@ namespace Game.Tests
 			Assert.Contains("play TUTORIALMUSIC vol 1", p.Lines);
 			Assert.Contains(EngineHost.Gui, r => r.Text == "SKIP" && r.Rect.y == 700);   // now the tutorial's SKIP
 			p.Run("frames 80", "axis Pause 1", "frames 1", "axis Pause 0", "click Retry", "frames 2");
-			Assert.Equal(new[] { "scene 6 Tutorial1", "scene 6 Tutorial1" }, Scenes(p).TakeLast(2));
+			Assert.Equal(new[] { "scene 6 Tutorial1", "scene 6 Tutorial1" }, Menu.Scenes(p).TakeLast(2));
 			Assert.False(CutScene.instance.enabled);         // played on the first entry only
 			Assert.Equal(1, Time.timeScale);
 		}
@@ -119,7 +108,7 @@ namespace Game.Tests
 			Menu.WriteSave(p, 0, joy: true);
 			p.Run(Menu.OpenPad);
 			p.Run(Menu.Tap("JoyVertical -1", "JoyVertical -1", "JoyVertical -1", "JoyJump"));   // Tutorial
-			Assert.Equal("scene 6 Tutorial1", Scenes(p).Last());
+			Assert.Equal("scene 6 Tutorial1", Menu.Scenes(p).Last());
 			Assert.Equal(0, Time.timeScale);
 			p.Run("key Escape down", "frames 1", "key Escape up", "frames 80");
 			Assert.False(CutScene.instance.enabled);
@@ -132,36 +121,36 @@ namespace Game.Tests
 		public void FinalCutPlaysToItsEndThenTheTutorialStartsAgain()
 		{
 			using var p = new Play();
-			Save(p, 0, 0);
+			Menu.WriteSave(p, 0);
 			p.Run(Menu.Open);
 			LevelLoader.Instance.FinalCut();                // as the last level's exit does
 			p.Run("frames 1", "key Escape down", "frames 3", "key Escape up", "frames 20");
-			Assert.Equal("scene 4 FinalCut", Scenes(p).Last());
+			Assert.Equal("scene 4 FinalCut", Menu.Scenes(p).Last());
 			Assert.DoesNotContain(EngineHost.Gui, r => r.Text == "SKIP");
 			Assert.Contains("play FINALPIANO vol 1", p.Lines);
 			p.Run("frames 100");
-			Assert.Equal("scene 4 FinalCut", Scenes(p).Last());
+			Assert.Equal("scene 4 FinalCut", Menu.Scenes(p).Last());
 			Assert.Contains("play PRISONDOOR vol 1", p.Lines);
 			p.Run("frames 100");
-			Assert.Equal("scene 6 Tutorial1", Scenes(p).Last());
+			Assert.Equal("scene 6 Tutorial1", Menu.Scenes(p).Last());
 			Assert.Equal(0, Time.timeScale);                // Tutorial1's own cutscene
 			p.Run(EndIntro);
 			p.Run(Skips(8));
-			Assert.Equal("scene 14 Level1-1", Scenes(p).Last());
+			Assert.Equal("scene 14 Level1-1", Menu.Scenes(p).Last());
 		}
 
 		[Fact]
 		public void SecretDoorLeadsToTheImaginariumWhoseDoorLeadsBackToLevel2_3()
 		{
 			using var p = new Play();
-			Save(p, 20, 0);
+			Menu.WriteSave(p, 20);
 			p.Run(Menu.Open);
 			p.Run("click Play", "frames 60");
-			Assert.Equal("scene 34 Level2-3", Scenes(p).Last());
+			Assert.Equal("scene 34 Level2-3", Menu.Scenes(p).Last());
 			p.Run(Warp);
 			p.Run(RunRight(80));
 			Assert.Equal(1, AchievementManager.stats["SECRETLEVEL"]);
-			Assert.Equal("scene 5 SecretRoom", Scenes(p).Last());
+			Assert.Equal("scene 5 SecretRoom", Menu.Scenes(p).Last());
 			Assert.Equal(80, ScoreManager.score);           // the level's coins are kept
 			p.Run(Warp, "axis Pause 1", "frames 1", "axis Pause 0", "frames 1");
 			Assert.Contains(EngineHost.Gui, r => r.Text == "Imaginarium");
@@ -169,40 +158,30 @@ namespace Game.Tests
 			p.Run("click Resume Game");
 			p.Run(RunRight(80));
 			p.Run("frames 60");
-			Assert.Equal("scene 34 Level2-3", Scenes(p).Last());
+			Assert.Equal("scene 34 Level2-3", Menu.Scenes(p).Last());
 		}
 
 		/// <summary>The fake ending keeps the save's progress; UPGRADELESS only comes with no upgrade bought.</summary>
 		[Fact]
 		public void FakeEndingSendsThePlayerBackToTheFirstLevel()
 		{
-			using var p = new Play();
-			Save(p, 44, 0);
-			p.Run(Menu.Open);
-			p.Run("click Play", "frames 60", Warp);
-			Assert.Equal("scene 58 Level3-12", Scenes(p).Last());
-			p.Run(RunRight(80));
-			p.Run("frames 60");
-			Assert.Equal("scene 14 Level1-1", Scenes(p).Last());
-			Assert.Equal(0, LevelLoader.Instance.getCurrent());
-			Assert.Equal(1, AchievementManager.stats["FAKEENDING"]);
-			Assert.Equal(1, AchievementManager.stats["UPGRADELESS"]);
-			Assert.Equal(1, Count(p, "Achievement stat FAKEENDING = 1"));
-			Assert.Equal(44, Menu.ReadSave(p).level);
-		}
-
-		[Fact]
-		public void FakeEndingWithAnUpgradeIsNotUpgradeless()
-		{
-			using var p = new Play();
-			Save(p, 44, 1);
-			p.Run(Menu.Open);
-			p.Run("click Play", "frames 60", Warp);
-			p.Run(RunRight(80));
-			p.Run("frames 60");
-			Assert.Equal("scene 14 Level1-1", Scenes(p).Last());
-			Assert.Equal(1, AchievementManager.stats["FAKEENDING"]);
-			Assert.False(AchievementManager.stats.ContainsKey("UPGRADELESS"));
+			foreach (int tier in new[] { 0, 1 })
+			{
+				using var p = new Play();
+				Menu.WriteSave(p, 44, tier: tier);
+				p.Run(Menu.Open);
+				p.Run("click Play", "frames 60", Warp);
+				Assert.Equal("scene 58 Level3-12", Menu.Scenes(p).Last());
+				p.Run(RunRight(80));
+				p.Run("frames 60");
+				Assert.Equal("scene 14 Level1-1", Menu.Scenes(p).Last());
+				Assert.Equal(0, LevelLoader.Instance.getCurrent());
+				Assert.Equal(1, AchievementManager.stats["FAKEENDING"]);
+				if (tier == 0) Assert.Equal(1, AchievementManager.stats["UPGRADELESS"]);
+				else Assert.False(AchievementManager.stats.ContainsKey("UPGRADELESS"));
+				Assert.Equal(1, Count(p, "Achievement stat FAKEENDING = 1"));
+				Assert.Equal(44, Menu.ReadSave(p).level);
+			}
 		}
 
 		/// <summary>
@@ -214,11 +193,11 @@ namespace Game.Tests
 		public void AchievementHooksRecordTheirStats()
 		{
 			using var p = new Play();
-			Save(p, 41, 0);
+			Menu.WriteSave(p, 41);
 			p.Run(Menu.Open);
 			for (int i = 1; i <= 6; i++) AchievementManager.stats["HOODY" + i] = 1;   // found in earlier runs
 			p.Run("click Level", "frames 1", "click #18", "click #15", "click 9", "frames 60");   // the prison's level 9
-			Assert.Equal("scene 55 Level3-9", Scenes(p).Last());
+			Assert.Equal("scene 55 Level3-9", Menu.Scenes(p).Last());
 			p.Run("frames 200");
 			Assert.Equal(1, AchievementManager.stats["HOODY7"]);
 			Assert.Equal(1, Count(p, "Achievement: all hoodies found"));
@@ -228,17 +207,17 @@ namespace Game.Tests
 			p.Run("click SKIP", "frames 1", Warp);
 			p.Run(RunRight(120));                               // into the pit
 			p.Run("frames 30");
-			Assert.Equal(new[] { "scene 7 Tutorial2", "scene 7 Tutorial2" }, Scenes(p).TakeLast(2));
+			Assert.Equal(new[] { "scene 7 Tutorial2", "scene 7 Tutorial2" }, Menu.Scenes(p).TakeLast(2));
 			Assert.Equal(1, AchievementManager.stats["TUTORIALDEATH"]);
 
 			p.Run(Skips(7));                                    // Tutorial8's SKIP: back to the menu
 			p.Run("click Level", "frames 1", "click 1", "frames 60", Warp);
-			Assert.Equal("scene 14 Level1-1", Scenes(p).Last());
+			Assert.Equal("scene 14 Level1-1", Menu.Scenes(p).Last());
 			p.Run(ToExit);                                      // every coin on the way
 			Assert.Equal(1, Count(p, "Achievement stat RISKANDREWARD = 1"));
 			Assert.Equal(88, AchievementManager.stats["MONEY"]);    // 80 and the combo's 10 %
 			p.Run("click goalRetryTxt", "frames 1", Warp);
-			Assert.Equal(new[] { "scene 14 Level1-1", "scene 14 Level1-1" }, Scenes(p).TakeLast(2));
+			Assert.Equal(new[] { "scene 14 Level1-1", "scene 14 Level1-1" }, Menu.Scenes(p).TakeLast(2));
 			p.Run(ToExit);
 			Assert.Equal(176, AchievementManager.stats["MONEY"]);
 			Assert.Equal(1, Count(p, "Achievement stat RISKANDREWARD = 1"));
@@ -248,7 +227,7 @@ namespace Game.Tests
 		public void AllUpgradesIsRecordedWhenTheShopHasEveryTabAtItsTopTier()
 		{
 			using var p = new Play();
-			Save(p, 0, 3);
+			Menu.WriteSave(p, 0, tier: 3);
 			p.Run(Menu.Open);
 			p.Run("frames 5");
 			Assert.False(AchievementManager.stats.ContainsKey("ALLUPGRADES"));    // the shop page is not open
