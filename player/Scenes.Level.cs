@@ -32,7 +32,8 @@ namespace Player
 			Add(pad, "OffblastTrigger");
 			// the bumper acts by collision only: on a layer the player's rays skip, they do not stop the player before it.
 			// Its speed is negative: Bumper keeps the velocity it is handed going the same way, as Unity hands it over after
-			// its solver (already leaving); the stand-in has no solver and hands over the incoming one, so the sign turns it out.
+			// its solver (already leaving); the stand-in sends the messages before its solver and hands over the incoming one,
+			// so the sign turns it out.
 			Add(Block("Bumper", new Vector3(2, 6, 0), Vector3.one, "Feet"), "Bumper", ("speed", -24f));
 			LevelStory(name);
 		}

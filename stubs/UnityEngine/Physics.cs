@@ -1,5 +1,5 @@
 // Stands in for part of the Unity engine: plain physics (rigidbody integration, axis-aligned collider bounds,
-// raycasts against them, trigger and collision messages from bounds overlap; no solver).
+// raycasts against them, trigger and collision messages from bounds overlap, dynamic bodies kept out of static solids).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -224,6 +224,35 @@ namespace UnityEngine
 			foreach (var p in touching)
 				if (!now.Contains(p) && cols.Contains(p.Item1) && cols.Contains(p.Item2)) { Notify(p.Item1, p.Item2, "Exit"); Notify(p.Item2, p.Item1, "Exit"); }
 			touching = now;
+			Solve();
+		}
+
+		// a dynamic body's solid collider is moved out of each static or kinematic solid collider along the axis of
+		// least overlap, and loses its velocity into that surface (after the messages, which keep the overlap's normal)
+		static void Solve()
+		{
+			var cols = Colliders().Where(c => !c.isTrigger).ToList();
+			foreach (var c in cols)
+			{
+				var rb = c.attachedRigidbody;
+				if (rb == null || rb.isKinematic || rb.destroyed) continue;
+				foreach (var o in cols)
+				{
+					var orb = o.attachedRigidbody;
+					if (orb != null && !orb.isKinematic || o.destroyed) continue;
+					Bounds a = c.bounds, b = o.bounds;
+					if (!Overlap(a, b)) continue;
+					int axis = 0; float best = float.MaxValue;
+					for (int i = 0; i < 3; i++)
+					{
+						float d = Math.Min(Ax(a.max, i), Ax(b.max, i)) - Math.Max(Ax(a.min, i), Ax(b.min, i));
+						if (d < best) { best = d; axis = i; }
+					}
+					float side = Ax(a.center, axis) >= Ax(b.center, axis) ? 1 : -1;
+					rb.transform.position += Unit(axis, side * best);
+					if (Ax(rb.velocity, axis) * side < 0) rb.velocity -= Unit(axis, Ax(rb.velocity, axis));
+				}
+			}
 		}
 
 		static void Notify(Collider self, Collider other, string stage)

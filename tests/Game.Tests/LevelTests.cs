@@ -213,8 +213,12 @@ namespace Game.Tests
 			p.Run("axis Fire1 1", "frames 30");
 			Assert.Equal(PlayerStateMaster.CLING, Lv.State);
 			p.Run("frames 50");
-			Assert.NotEqual(PlayerStateMaster.CLING, Lv.State);                     // the grip (1 s) ran out
+			Assert.Equal(PlayerStateMaster.WALL, Lv.State);                         // the grip (1 s) ran out: it slides down
 			Assert.True(Lv.Vel.y < 0);
+			p.Run("frames 150");
+			Assert.Equal(PlayerStateMaster.IDLE, Lv.State);                         // down to the floor, at the wall's face
+			Assert.InRange(Lv.Pos.x, -11.5f, -11.3f);
+			Assert.Single(p.Lines, l => l.StartsWith("scene 14"));                   // never reloaded
 		}
 
 		[Fact]
