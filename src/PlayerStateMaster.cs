@@ -288,8 +288,8 @@ public class PlayerStateMaster : MonoBehaviour {
 				if(!GetComponent<JoyInput>().enabled){
 					GetComponent<JoyInput>().enabled = GameGUI.joyPad;
 				}
-				JoyOn = GameGUI.joyPad;
 			}
+			JoyOn = GameGUI.joyPad;
 			//GET INPUT IN THE PLAYER STATE MASTER
 			if(!JoyOn){
 				if(!GetComponent<JoyInput>().enabled){

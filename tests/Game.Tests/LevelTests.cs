@@ -371,7 +371,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void GamepadRunsJumpsAndBurstsWithTheStick()
+		public void GamepadRunsJumpsAndBurstsWithTheStickAndUnpluggingItGivesTheKeyboardBack()
 		{
 			using var p = Lv.Enter(0, true, "joystick on", "mousebutton 0 down", "frames 1", "mousebutton 0 up", "frames 60", "click Options", "click Mouse&Keys");
 			Assert.True(GameGUI.joyPad);
@@ -389,6 +389,10 @@ namespace Game.Tests
 			Assert.Equal(new Vector3(-20, 20, 0), Lv.Vel);                           // along the stick (AnaX, AnaY)
 			p.Run("axis AnaX 0", "axis AnaY 0", "axis JoyCancelBurst 1", "frames 2");
 			Assert.Equal(PlayerStateMaster.AIR, Lv.State);
+			// unplugged mid-level: the keyboard takes over again (a wall jump, on the left wall)
+			p.Run("joystick off", "frames 20", "axis Jump 1", "frames 2");
+			Assert.False(PlayerStateMaster.JoyOn);
+			Assert.Equal("play JUMP vol 1", p.Lines.Last());
 		}
 
 		/// <summary>Slip 10.1: the goal screen's tip is drawn from every tip, the last one (index 23) too.</summary>
