@@ -19,7 +19,7 @@ namespace Player
 	///                 player to DEATH every step from about 6 s into the level, so the fight could never end), MotionBlur
 	///                 on the camera
 	///   Level3-15     (the last level) Mist with its bullets and MistTrigger zones, VaporFloor blocks over the pit,
-	///                 MistFinalTrigger, the final chomp's trigger and FinalBossExit on the floor, FinalMandragora in the pit
+	///                 MistFinalTrigger, the final chomp's trigger and FinalBossExit on the ledge, FinalMandragora in the pit
 	/// The room's Exit object becomes the boss exit (LabBossExit, CallManDeath, FinalBossExit) in the boss levels, on the
 	/// "Feet" layer like the other triggers, so the player's rays pass through it and it does not end the level as a goal.
 	/// </summary>
@@ -297,8 +297,8 @@ namespace Player
 		/// <summary>
 		/// The last level: Mist flies in from its place above the room and takes the screen anchors (the camera stays put);
 		/// the first MistTrigger lies on the first anchor (bottom left, where the intro ends), the death one on the right
-		/// anchors' column. VaporFloor blocks bridge the pit; MistFinalTrigger, the final chomp's trigger and FinalBossExit
-		/// follow each other on the floor before it, the final chomp comes up in the pit.
+		/// anchors' column over the ledge. VaporFloor blocks bridge the pit; MistFinalTrigger, the final chomp's trigger and
+		/// FinalBossExit follow each other on the ledge under the death zone, past the pit, where the final chomp comes up.
 		/// </summary>
 		static void MistBoss()
 		{
@@ -334,18 +334,18 @@ namespace Player
 				Add(vapor, "VaporCollider");
 			}
 
-			Add(Trigger("MistFinalTrigger", new Vector3(0.5f, 1.5f, 0), new Vector3(1, 3, 1)), "MistFinalTrigger", ("Boss3", mist));
+			Add(Trigger("MistFinalTrigger", new Vector3(8.5f, 5.5f, 0), new Vector3(1, 3, 1)), "MistFinalTrigger", ("Boss3", mist));
 			var chomper = new GameObject("FinalMandragora") { layer = L("Hazzard") };
 			chomper.transform.position = new Vector3(6, -8, 0);
 			chomper.AddComponent<BoxCollider>().size = new Vector3(3, 4, 2);
 			Part(chomper, "Model", Vector3.zero).AddComponent<Animation>();
 			var finalChomp = (FinalMandragora)Add(chomper, "FinalMandragora", ("chompOffset", new Vector3(0, 6, 0)));
-			Add(Trigger("FinalMandragoraChompTrigger", new Vector3(2, 1.5f, 0), new Vector3(1, 3, 1)), "FinalMandragoraChompTrigger",
+			Add(Trigger("FinalMandragoraChompTrigger", new Vector3(9.5f, 5.5f, 0), new Vector3(1, 3, 1)), "FinalMandragoraChompTrigger",
 				("specialGuest", finalChomp));
 
-			var exit = BossExit(new Vector3(3.5f, 1.5f, 0));
+			var exit = BossExit(new Vector3(11, 5.5f, 0));
 			exit.transform.localScale = new Vector3(1, 3, 1);
-			Add(exit, "FinalBossExit", ("alphaSpeed", 1f));
+			Add(exit, "FinalBossExit");
 		}
 
 		static void MistZone(Vector3 center, Vector3 size, float minTimer, float maxTimer, int minBlast, int maxBlast, bool beginDeath)

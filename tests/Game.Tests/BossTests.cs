@@ -178,23 +178,19 @@ namespace Game.Tests
 			}, 1000);
 			Assert.True(seen.Count >= 2);
 			Until(p, () => mist.transform.position.y < -20, 100);
-			// the player's trigger brings it up to its death point, where it blows up
-			p.Run("axis Horizontal 1");
-			Until(p, () => mist.dieAlready, 150);
-			p.Run("axis Horizontal 0");
+			// a burst over the pit onto the ledge: the player's trigger brings it up to its death point, where it blows up
+			p.Run("axis Horizontal 1", "frames 50", "axis Horizontal 0", "frames 20", Mouse(9.5f, 6));
+			p.Run(Burst());
+			Until(p, () => mist.dieAlready, 100);
 			Until(p, () => !mist.hoodyMesh.active, 100);
 			Assert.Equal(new Vector3(0, 8, -5), mist.transform.position);
 			Assert.NotNull(GameObject.Find("FakeDiamond(Clone)"));
 			Until(p, () => Played(p, "SCRATCH"), 100);                              // the boss music stops once the death has played
 			Assert.False(SoundManager.instance.IsMusicPlaying((int)SOUNDFX.BOSSMUSIC));
-			// the final chomp comes up in the pit a second after its trigger, and the exit leads to the final cut
-			p.Run("axis Horizontal 1");
-			Until(p, () => Pos.x > 1.2f, 50);
-			p.Run("axis Horizontal 0");
-			Until(p, () => Played(p, "BOSS2CHOMP"), 100);
+			// the final chomp came up in the pit a second after its trigger, and the exit (where the burst ended) leads to the final cut
+			Assert.True(Played(p, "BOSS2CHOMP"));
 			Assert.Equal(-2, GameObject.Find("FinalMandragora").transform.position.y, 3);
-			p.Run("axis Horizontal 1", "frames 20", "axis Horizontal 0");
-			Until(p, () => Application.loadedLevelName == "FinalCut", 150);
+			Until(p, () => Application.loadedLevelName == "FinalCut", 500);
 			Assert.Contains("Achievement stat BOSS3 = 1", p.Lines);
 			Assert.Contains("Achievement stat UPGRADELESS = 1", p.Lines);
 			Assert.Equal("scene 4 FinalCut", Menu.Scenes(p).Last());
@@ -206,8 +202,9 @@ namespace Game.Tests
 			using var p = Enter(47, 1);
 			var mist = GameObject.Find("Mist").GetComponent<Mist>();
 			Stand(p);
-			p.Run("axis Horizontal 1", "frames 80", "axis Horizontal 0");
-			Until(p, () => Application.loadedLevelName == "FinalCut", 150);
+			p.Run("axis Horizontal 1", "frames 50", "axis Horizontal 0", "frames 20", Mouse(9.5f, 6));
+			p.Run(Burst());
+			Until(p, () => Application.loadedLevelName == "FinalCut", 600);
 			Assert.Contains("Achievement stat BOSS3 = 1", p.Lines);
 			Assert.DoesNotContain("Achievement stat UPGRADELESS = 1", p.Lines);
 			Assert.DoesNotContain("play SCRATCH vol 1", p.Lines);                    // Mist was still flying
