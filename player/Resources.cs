@@ -14,8 +14,14 @@ namespace Player
 				EngineHost.AddResource("BackG's/" + bg, Backdrop(bg, bg.StartsWith("Black") ? Color.black : Color.white));
 			EngineHost.AddResource("BackG's/BlackBGAlpha", Backdrop("BlackBGAlpha", new Color(0, 0, 0, 0)));
 			var cross = EngineHost.NewAsset("crossHair");
+			// the crosshair is kept across loads: RecoverTexture guards each ring's material and texture
 			foreach (var ring in new[] { "outerRing", "midRing", "innerRing" })
-				EngineHost.NewAsset(ring, cross.transform).AddComponent<MeshRenderer>().sharedMaterial = new Material { name = ring };
+			{
+				var mat = new Material { name = ring, mainTexture = new Texture2D(128, 128) { name = ring } };
+				var go = EngineHost.NewAsset(ring, cross.transform);
+				go.AddComponent<MeshRenderer>().sharedMaterial = mat;
+				Scenes.Add(go, "RecoverTexture", ("originalMaterial", mat), ("originalTexture", mat.mainTexture));
+			}
 			EngineHost.AddResource("GUI/crossHair", cross);
 			var diamond = EngineHost.NewAsset("FakeDiamond");
 			diamond.AddComponent<MeshRenderer>();

@@ -11,7 +11,8 @@ namespace Player
 	///                 AlphaBlockArea and AlphaBlockAreaReverse over the floor, a MusicTrigger on the ledge
 	///   Level1-3      the camera: a SetLimitPos and a CameraTrigger (CLAMP) over the launch pad, a CameraTrigger
 	///                 (CONTINUE UP) on the floor; the top bound starts at the room's top, the spike is over the ledge
-	///   Level1-4      enemy bullets: a Standart one crossing the room high up, a Seeker homing on the player
+	///   Level1-4      enemy bullets: a Standart one crossing the room high up, a Seeker homing on the player, each with a
+	///                 spark of the kind Bullet declares (PSpark2)
 	///   Level1-Boss   TheWall chasing along one long floor to x 44, the camera following in x (FREEMODEX), a
 	///                 WallTrigger with two DestroyObj props, WallDestroyedBrick bricks, the boss smoke, LabBossExit
 	///   Level2-15     (level 32) the Mandragora rising under the room with its ChompTrigger objects, CallManDeath at
@@ -34,21 +35,6 @@ namespace Player
 			else if (name == "Level1-Boss") WallBoss();
 			else if (name == "Level2-15") MandragoraBoss();
 			else if (name == "Level3-15") MistBoss();
-		}
-
-		/// <summary>
-		/// LOOSEFLOOR is the crumbling floor's debris (Desintegrator hands itself to its PDebrisDirt, which drives three
-		/// debris systems); PSEEKER is a seeker bullet's trail (Bullet turns its PSeeker off on a hit).
-		/// </summary>
-		static partial void FxScripts(GameObject fx, string name)
-		{
-			if (name == "LOOSEFLOOR")
-			{
-				var debris = new ParticleSystem[3];
-				for (int i = 0; i < 3; i++) debris[i] = EngineHost.NewAsset("Debris" + i, fx.transform).AddComponent<ParticleSystem>();
-				Add(fx, "PDebrisDirt", ("debris", debris));
-			}
-			else if (name == "PSEEKER") Add(fx, "PSeeker");
 		}
 
 		static int L(string layer) => LayerMask.NameToLayer(layer);
@@ -185,6 +171,9 @@ namespace Player
 			go.AddComponent<BoxCollider>().isTrigger = true;
 			go.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 			Mesh(go, "Tiled_Mesh", Vector3.zero);
+			var spark = Part(go, "Spark", Vector3.zero);
+			spark.AddComponent<ParticleSystem>();
+			Add(spark, "PSpark2", ("maxSparkTimer", 0.2f));
 			Add(go, "Bullet", ("type", type), ("speed", speed), ("mode", ForceMode.VelocityChange));
 			return go;
 		}

@@ -39,7 +39,8 @@ namespace Player
 
 		/// <summary>
 		/// The common part of every playable scene: the managers (when the scene is entered without Logo), the room,
-		/// the player, initPos, the Exit, the Main Camera with its "Boss Camera", Options and ScoreManager. Returns the player.
+		/// the player, initPos, the Exit, the Main Camera with its "Boss Camera", Options, ScoreManager and the effects
+		/// (Scenes.Effects.cs). Returns the player.
 		/// </summary>
 		public static GameObject PlayableScene(string name)
 		{
@@ -55,6 +56,7 @@ namespace Player
 			LevelCamera();
 			Add(new GameObject("Options"), "Options");
 			Add(new GameObject("ScoreManager"), "ScoreManager");
+			Effects(name);
 			return PlayerObject();
 		}
 
@@ -102,7 +104,7 @@ namespace Player
 		/// <summary>
 		/// The player: Rigidbody, CapsuleCollider (radius 0.5, height 2), the tuning (SpeedStats, UpgradeStats by shop level
 		/// 0-3), the state machine and its sensors, JoyInput (off: PlayerStateMaster turns it on when the pad is in use),
-		/// and the model's parts the code looks up by name.
+		/// and the model's parts the code looks up by name (TestOverrideTransform holds its body's local rotation).
 		/// </summary>
 		static GameObject PlayerObject()
 		{
@@ -128,6 +130,7 @@ namespace Player
 			Add(p, "ClingRays");
 			var model = Part(p, "escapist", new Vector3(0, -1, 0));
 			model.AddComponent<Animation>();
+			Add(model, "TestOverrideTransform", ("tName", "Bip001"));
 			var bip = Part(model, "Bip001", Vector3.zero);
 			bip.AddComponent<MeshRenderer>();
 			foreach (var bone in new[] { "Bip001 L Calf", "Bip001 R Calf", "Bip001 L Clavicle", "Bip001 R Clavicle" })

@@ -11,7 +11,8 @@ namespace Player
 	/// Scene stand-ins: builds the objects of a build scene by name (the objects and components the code of
 	/// that scene looks up, with plain inspector values). Groups of scenes live in partial files
 	/// (Scenes.FrontEnd.cs: Splash, Loader, Shop; Scenes.Tutorial.cs: the tutorials, FinalCut, SecretRoom;
-	/// Scenes.Level.cs and Scenes.Bosses.cs: the levels); a scene with no builder is empty.
+	/// Scenes.Level.cs and Scenes.Bosses.cs: the levels;
+	/// Scenes.Effects.cs: the effects); a scene with no builder is empty.
 	/// </summary>
 	public static partial class Scenes
 	{
@@ -71,7 +72,7 @@ namespace Player
 			return go;
 		}
 
-		/// <summary>The scripts an effect prefab carries where the code looks them up on it (Scenes.Bosses.cs).</summary>
+		/// <summary>The scripts an effect prefab carries where the code looks them up on it (Scenes.Effects.cs).</summary>
 		static partial void FxScripts(GameObject fx, string name);
 
 		/// <summary>The level names of a world: its scene names in the build list.</summary>

@@ -52,6 +52,7 @@ public class DNAGroup : MonoBehaviour
         for (int i = 0; i < pRender.materials.Length; i++)
         {
             txt2d[i] = pRender.materials[i].mainTexture as Texture2D;   
+            renderArr[i] = pRender;
             renderArr[i].material.mainTexture = txt2d[i];
 
             // Copies every pixel into colorData[x][y] before the texture is changed, so the reveal

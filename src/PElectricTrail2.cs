@@ -135,7 +135,7 @@ public class PElectricTrail2 : MonoBehaviour
                 stallTimer = UnityEngine.Random.Range(minStall, maxStall);
             }
         }
-        else
+        else if (once)
         {
             // The walk ends once every particle has been visited once or the emitter is empty.
             if (particleEmitter.particleCount > 0 && loopCount < particleEmitter.particles.Length)

@@ -197,10 +197,13 @@ namespace UnityEngine
 		public float startRotation { get; set; }
 		public float startSize { get; set; } = 1;
 		[NonSerialized] bool playing;
+		[NonSerialized] float played;
 		[NonSerialized] Particle[] parts = new Particle[0];
 		public bool isPlaying => playing;
-		public void Play() => playing = true;
+		public void Play() { if (!playing) played = 0; playing = true; }
 		public void Stop() => playing = false;
+		// the frame loop's tick: a system that has played for its duration stops by itself
+		internal void Tick(float dt) { if (playing && (played += dt) >= duration) playing = false; }
 		public void Clear() => parts = new Particle[0];
 		public int GetParticles(Particle[] particles)
 		{

@@ -55,6 +55,7 @@ namespace UnityEngine
 
 		internal static void Wake(Component c)
 		{
+			if (c is ParticleSystem ps && ps.playOnAwake && c.go.running) ps.Play();   // plays once its object is live
 			if (!(c is MonoBehaviour mb) || !c.go.running) return;
 			if (!mb.awoken) { mb.awoken = true; Send(mb, "Awake"); }
 			if (mb.enabled && c.go.running && !mb.destroyed) Send(mb, "OnEnable");
@@ -136,7 +137,11 @@ namespace UnityEngine
 			}
 			Broadcast("Update");
 			foreach (var go in objects.ToArray())
-				if (go.running) foreach (var a in go.comps.OfType<Animation>()) a.Tick(Time.deltaTime);
+				if (go.running)
+				{
+					foreach (var a in go.comps.OfType<Animation>()) a.Tick(Time.deltaTime);
+					foreach (var s in go.comps.OfType<ParticleSystem>()) s.Tick(Time.deltaTime);
+				}
 			RunTimers();
 			Broadcast("LateUpdate");
 			foreach (var mb in Behaviours())

@@ -84,6 +84,27 @@ namespace Game.Tests
 			Assert.Equal(18, Menu.ReadSave(p).level);
 		}
 
+		/// <summary>Issue 14: the charge bar shows over the player while Fire1 is held; the backdrop tile the camera leaves behind goes to the row's far end.</summary>
+		[Fact]
+		public void TheChargeBarShowsWhileFire1IsHeldAndTheBackdropTileLeftBehindGoesToTheRowsEnd()
+		{
+			using var p = Enter(17);
+			var bar = GameObject.Find("BurstBar").GetComponent<BurstBar>().backObj;
+			var tile = GameObject.Find("BackTile(Clone)").transform;
+			Assert.Equal(0, tile.position.x);                                         // the first of three 10 wide, from the camera's x
+			Stand(p);
+			Assert.False(bar[0].active);
+			p.Run("axis Fire1 1", "frames 5");
+			Assert.All(bar, b => Assert.True(b.active));
+			Assert.Equal(Pos.x, bar[0].transform.position.x);                       // over the player
+			Assert.Equal(Pos.y + 2, bar[0].transform.position.y, 3);
+			p.Run("axis CancelBurst 1", "frames 1", "axis Fire1 0", "frames 1", "axis CancelBurst 0", "frames 1");
+			Assert.False(bar[0].active);
+			p.Run("axis Horizontal 1");
+			Until(p, () => Camera.main.transform.position.x > 24, 200);
+			Assert.Equal(30, tile.position.x);                                        // past the third
+		}
+
 		[Fact]
 		public void TheWallHoldsOverTheDeadPlayerAndTheLevelStartsAgain()
 		{

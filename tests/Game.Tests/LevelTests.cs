@@ -387,6 +387,21 @@ namespace Game.Tests
 			Assert.Equal(PlayerStateMaster.AIR, Lv.State);
 		}
 
+		/// <summary>Issue 14: a pooled effect stops once played for its duration, so coins taken one after another, more than the 20 of CASH_A's pool, each show theirs.</summary>
+		[Fact]
+		public void EachCoinShowsItsEffectWhenMoreAreTakenThanThePoolHolds()
+		{
+			using var p = Lv.Enter();
+			var coin = GameObject.Find("Coincoin");
+			for (int i = 0; i < 25; i++)
+			{
+				float y = 0.5f + i * 0.05f;
+				Object.Instantiate(coin, new Vector3(-6, y, 0), Quaternion.identity);      // a coin where the player stands
+				p.Run("frames 15");
+				Assert.Contains(ParticleManager.particleSystemPool, s => s.tag == "CASH_A" && s.isPlaying && s.transform.position.y == y);
+			}
+		}
+
 		/// <summary>Slip 10.1: the goal screen's tip is drawn from every tip, the last one (index 23) too.</summary>
 		[Fact]
 		public void GoalTipsIncludeTheLastTip()
