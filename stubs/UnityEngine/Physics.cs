@@ -242,17 +242,24 @@ namespace UnityEngine
 					if (orb != null && !orb.isKinematic || o.destroyed) continue;
 					Bounds a = c.bounds, b = o.bounds;
 					if (!Overlap(a, b)) continue;
-					int axis = 0; float best = float.MaxValue;
-					for (int i = 0; i < 3; i++)
-					{
-						float d = Math.Min(Ax(a.max, i), Ax(b.max, i)) - Math.Max(Ax(a.min, i), Ax(b.min, i));
-						if (d < best) { best = d; axis = i; }
-					}
-					float side = Ax(a.center, axis) >= Ax(b.center, axis) ? 1 : -1;
-					rb.transform.position += Unit(axis, side * best);
+					int axis = Separation(a, b, out float depth, out float side);
+					rb.transform.position += Unit(axis, side * depth);
 					if (Ax(rb.velocity, axis) * side < 0) rb.velocity -= Unit(axis, Ax(rb.velocity, axis));
 				}
 			}
+		}
+
+		// the axis of least overlap of two boxes, its depth, and the side of b that a lies on (1 or -1)
+		static int Separation(Bounds a, Bounds b, out float depth, out float side)
+		{
+			int axis = 0; depth = float.MaxValue;
+			for (int i = 0; i < 3; i++)
+			{
+				float o = Math.Min(Ax(a.max, i), Ax(b.max, i)) - Math.Max(Ax(a.min, i), Ax(b.min, i));
+				if (o < depth) { depth = o; axis = i; }
+			}
+			side = Ax(a.center, axis) >= Ax(b.center, axis) ? 1 : -1;
+			return axis;
 		}
 
 		static void Notify(Collider self, Collider other, string stage)
@@ -263,13 +270,8 @@ namespace UnityEngine
 			if (!trig)
 			{
 				Bounds a = self.bounds, b = other.bounds;
-				int axis = 0; float best = float.MaxValue;
-				for (int i = 0; i < 3; i++)
-				{
-					float o = Math.Min(Ax(a.max, i), Ax(b.max, i)) - Math.Max(Ax(a.min, i), Ax(b.min, i));
-					if (o < best) { best = o; axis = i; }
-				}
-				Vector3 n = Unit(axis, Ax(a.center, axis) >= Ax(b.center, axis) ? 1 : -1);
+				int axis = Separation(a, b, out _, out float side);
+				Vector3 n = Unit(axis, side);
 				Vector3 mn = new Vector3(Math.Max(a.min.x, b.min.x), Math.Max(a.min.y, b.min.y), Math.Max(a.min.z, b.min.z));
 				Vector3 mx = new Vector3(Math.Min(a.max.x, b.max.x), Math.Min(a.max.y, b.max.y), Math.Min(a.max.z, b.max.z));
 				arg = new Collision { collider = other, contacts = new[] { new ContactPoint { point = (mn + mx) * 0.5f, normal = n } } };
