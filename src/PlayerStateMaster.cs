@@ -292,7 +292,7 @@ public class PlayerStateMaster : MonoBehaviour {
 			JoyOn = GameGUI.joyPad;
 			//GET INPUT IN THE PLAYER STATE MASTER
 			if(!JoyOn){
-				if(!GetComponent<JoyInput>().enabled){
+				if(GetComponent<JoyInput>().enabled){
 					GetComponent<JoyInput>().enabled = GameGUI.joyPad;
 				}
 				if( Input.GetButtonUp("Jump") ){

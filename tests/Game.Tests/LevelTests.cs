@@ -393,6 +393,10 @@ namespace Game.Tests
 			p.Run("joystick off", "frames 20", "axis Jump 1", "frames 2");
 			Assert.False(PlayerStateMaster.JoyOn);
 			Assert.Equal("play JUMP vol 1", p.Lines.Last());
+			p.Run("axis Jump 0", "frames 100", Lv.Mouse(5, 6));                   // and the keyboard's burst fires (issue 18)
+			int seen = p.Lines.Count;
+			p.Run(Lv.Burst());
+			Assert.Contains("play BURST vol 1", p.Lines.Skip(seen));
 		}
 
 		/// <summary>Issue 14: a pooled effect stops once played for its duration, so coins taken one after another, more than the 20 of CASH_A's pool, each show theirs.</summary>
