@@ -8,8 +8,11 @@ namespace Player
 	/// (a CutScene and its CutPage pages), and the story pieces placed in levels (LevelStory). Where the code does not
 	/// say which tutorial a piece belongs to, each tutorial gets one:
 	///   Tutorial1  CutScene (one page), TutorialStart (shake, hover, burst right), TheFearPopup (HOODY1); no warp,
-	///              so the player starts where the scene puts it: at the left wall, just clear of the floor, so the
-	///              intro burst (10 right) and its glide land on the floor short of the pit
+	///              so the player starts where the scene puts it: at the left wall, just clear of the floor. The intro
+	///              burst's length follows the bought Burst level (10 to 20.8 right), so the floor runs on to x 16 and
+	///              the pit, ledge, exit, right wall and the camera's DownRight bound move 12 right; the intro and its
+	///              glide end at x 3.4 to 14.6. The camera does not scroll in x here, so its view is 28 high (UpLeft
+	///              y 25) to show x -13..25
 	///   Tutorial2  TutorialFadeIn and TutorialFadeInJoystick (the keyboard and the pad hint)
 	///   Tutorial3  TutorialBlink (its two banners) and a blinking platform over the pit
 	///   Tutorial4  TextTyper with its TextTrigger
@@ -45,6 +48,11 @@ namespace Player
 			if (name == "Tutorial1")
 			{
 				player.transform.position = new Vector3(-11.4f, 1.3f, 0);
+				Block("FloorIntro", new Vector3(10, -0.5f, 0), new Vector3(12, 1, 2));
+				foreach (var moved in new[] { "Ledge", "Exit", "WallRight", "DownRight" })
+					GameObject.Find(moved).transform.position += new Vector3(12, 0, 0);
+				GameObject.Find("UpLeft").transform.position = new Vector3(-13, 25, 0);
+				GameObject.Find("Main Camera").GetComponent<Camera>().orthographicSize = 14;
 				Add(new GameObject("CutScene"), "CutScene", ("maxFadeTime", 0.25f), ("pages", new[] {
 					Page("Intro", new[] { "RUMBLE", "ALARM" }, new Rect(60, 134, 440, 500), new Rect(542, 134, 440, 500)) }));
 				Add(new GameObject("TutorialStart"), "TutorialStart");

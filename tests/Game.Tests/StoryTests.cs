@@ -41,6 +41,23 @@ namespace Game.Tests
 			Assert.False(File.Exists(Menu.SaveFile(p)));
 		}
 
+		/// <summary>Issue 19: with Burst 3 bought the intro's burst is longest; it and its glide still end on Tutorial1's floor, and control comes back.</summary>
+		[Fact]
+		public void WithBurst3BoughtTheIntroEndsOnTheFloorAndGivesControlBack()
+		{
+			using var p = new Play();
+			Menu.WriteSave(p, 4, tier: 3);
+			p.Run(Menu.Open);
+			p.Run("click Tutorial");
+			p.Run(EndIntro);
+			p.Run("frames 120");
+			Assert.Equal(PlayerStateMaster.IDLE, Lv.State);
+			Assert.False(PlayerStateMaster.sleepWalking);
+			p.Run("axis Jump 1", "frames 2");
+			Assert.Equal("play JUMP vol 1", p.Lines.Last());
+			Assert.Equal(1, Count(p, "scene 6 Tutorial1"));
+		}
+
 		/// <summary>
 		/// With a save, Tutorial8's exit goes back to Splash, and so does its SKIP when the tutorial was entered from the
 		/// menu (the final cut's test has the SKIP of a tutorial entered otherwise).
