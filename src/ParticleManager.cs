@@ -149,14 +149,13 @@ public class ParticleManager : MonoBehaviour {
     {
         for (int i = 0; i < _lvPool.Count; i++)
         {
-			// Setting active to true happens before the emit check, so an entry that is inactive
-			// but still emitting ends up enabled and the search moves on without positioning it.
+			// An entry that is inactive but still emitting is left as it is and the search moves on.
 			if (_lvPool[i].tag == _pool[(int)type].tag && _lvPool[i].particleEmitter != null && !_lvPool[i].active)
 			{
-				_lvPool[i].active = true;
 				if (_lvPool[i].particleEmitter.emit == false)
 				{
 	                // efeito liberado
+					_lvPool[i].active = true;
 					_lvPool[i].transform.position = pos;
 					_lvPool[i].particleEmitter.emit = true;
 					return; // para o for em caso de posicionar o efeito em um efeito dummy
@@ -193,10 +192,10 @@ public class ParticleManager : MonoBehaviour {
 						return _lvPool[i]; // para o for em caso de posicionar o efeito em um efeito dummy
 					}
                 }
-                else
+                else if (!_lvPool[i].active)
                 {
                     // Entries with neither an emitter nor a ParticleSystem are taken on the first
-                    // tag match, even if they are already active.
+                    // inactive tag match.
                     _lvPool[i].transform.position = pos;
                     _lvPool[i].SetActiveRecursively(true);
                     return _lvPool[i];
@@ -214,9 +213,9 @@ public class ParticleManager : MonoBehaviour {
 			{ 
 				_lvPool[i].particleEmitter.emit = false;
 			}
-			// Only objects that are already inactive are deactivated recursively, which also turns
-			// off any of their children that are still active.
-			if(!_lvPool[i].active)
+			// Every entry but the particle systems' is deactivated recursively, which also turns off
+			// any of its children that are still active; CallPoolTypePartSystem plays those in place.
+			if(!particleSystemPool.Contains(_lvPool[i].GetComponent<ParticleSystem>()))
 			{
                 _lvPool[i].SetActiveRecursively(false);
 			}

@@ -328,8 +328,11 @@ namespace Game.Tests
 		{
 			using var p = Lv.Enter(4);
 			Lv.ReachExit(p);
+			var trail = ParticleManager.instance.CallPoolTypeFXWithCopy(FXID.PSEEKER, Lv.Pos);   // a pooled effect still in use
 			p.Run("click goalContTxt", "frames 2");
 			Assert.Equal(new[] { "scene 2 Loader", "scene 19 Level1-6" }, p.Lines.Where(l => l.StartsWith("scene")).TakeLast(2));
+			Assert.False(trail.active);                                              // the pool is free again
+			Assert.All(ParticleManager.particleSystemPool, s => Assert.True(s.gameObject.active));   // the coins' effects still play
 			Assert.Equal(5, LevelLoader.Instance.getCurrent());
 			Assert.Equal(0, LevelLoader.currentWorld);
 			Assert.Equal(88, ScoreManager.score);
