@@ -13,6 +13,7 @@ public class PRealElectric : MonoBehaviour
 
     TrailRenderer theTrail;
     float rumbleRad;
+    Vector3 startPos;
 
 	// Use this for initialization
 	void Awake()
@@ -32,6 +33,7 @@ public class PRealElectric : MonoBehaviour
                 // skipped.
                 theTrail = GetComponent<TrailRenderer>();
                 rumbleRad = 1;
+                startPos = transform.position;
                 theTrail.time = 0.5f;
                 theTrail.startWidth = Random.Range(0.1f, 0.2f);
                 theTrail.endWidth = 0;
@@ -52,9 +54,8 @@ public class PRealElectric : MonoBehaviour
                 if (cycleSkip <= 0)
                 {
                     // The trail's transform is this object's transform, so each jump moves this
-                    // object by up to one unit on x and y from where it was, and the offsets
-                    // accumulate.
-                    theTrail.transform.position = transform.position + new Vector3(Random.Range(-rumbleRad, rumbleRad), Random.Range(-rumbleRad, rumbleRad), 0);
+                    // object to within one unit on x and y of where it stood at setup.
+                    theTrail.transform.position = startPos + new Vector3(Random.Range(-rumbleRad, rumbleRad), Random.Range(-rumbleRad, rumbleRad), 0);
                     cycleSkip = MAXSKIP;
                 }
                 else

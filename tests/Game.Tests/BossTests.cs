@@ -84,7 +84,7 @@ namespace Game.Tests
 			Assert.Equal(18, Menu.ReadSave(p).level);
 		}
 
-		/// <summary>Issue 14: the charge bar shows over the player while Fire1 is held; the backdrop tile the camera leaves behind goes to the row's far end.</summary>
+		/// <summary>Issue 14: the charge bar shows over the player while Fire1 is held; the backdrop tile the camera leaves behind goes to the row's far end; the lab's spark jitters about its place (issue 25).</summary>
 		[Fact]
 		public void TheChargeBarShowsWhileFire1IsHeldAndTheBackdropTileLeftBehindGoesToTheRowsEnd()
 		{
@@ -103,6 +103,8 @@ namespace Game.Tests
 			p.Run("axis Horizontal 1");
 			Until(p, () => Camera.main.transform.position.x > 24, 200);
 			Assert.Equal(30, tile.position.x);                                        // past the third
+			Vector3 spark = GameObject.Find("PRealElectric").transform.position;     // placed at (2, 12)
+			Assert.True(Mathf.Abs(spark.x - 2) <= 1 && Mathf.Abs(spark.y - 12) <= 1);   // it jitters about its place
 		}
 
 		[Fact]
