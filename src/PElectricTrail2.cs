@@ -137,8 +137,9 @@ public class PElectricTrail2 : MonoBehaviour
         }
         else if (once)
         {
-            // The walk ends once every particle has been visited once or the emitter is empty.
-            if (particleEmitter.particleCount > 0 && loopCount < particleEmitter.particles.Length)
+            // The walk ends once every particle has been visited once or current is past the live
+            // particles (the emitter is empty, or particles died during the walk).
+            if (current < particleEmitter.particleCount && loopCount < particleEmitter.particles.Length)
             {
                 if (stallTimer <= 0)
                 {
@@ -181,15 +182,16 @@ public class PElectricTrail2 : MonoBehaviour
 	}
 
     /// <summary>
-    /// Returns the nearest unused particle to particle curr and marks it used. If none is unused,
-    /// it returns 0 and marks it again.
+    /// Returns the nearest unused particle to particle curr and marks it used; particles past the
+    /// count the walk started with are not looked at. If none is unused, it returns 0 and marks it
+    /// again.
     /// </summary>
     int GetNextPoint(int curr)
     {
         int indexFix = 0;
         float shortest = 0;
         bool once = true;
-        for (int i = 0; i < particleEmitter.particleCount; i++)
+        for (int i = 0; i < particleEmitter.particleCount && i < used.Length; i++)
         {
             if (!used[i])
             {
