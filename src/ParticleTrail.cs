@@ -14,8 +14,8 @@ public class ParticleTrail : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-		// Runs once, on the first step with live particles, creating one TrailRenderer object per
-		// particle alive at that moment.
+		// Runs on the first step with live particles, and again on the first after they all died,
+		// creating one TrailRenderer object per particle alive at that moment.
 		if (!once) {
 			if (particleEmitter.particleCount > 0) {
 				gpart = new Particle[particleEmitter.particles.Length];
@@ -38,7 +38,7 @@ public class ParticleTrail : MonoBehaviour {
 		} else {
 			if (particleEmitter.particleCount > 0) {
 				gpart = particleEmitter.particles;
-				for (int i = 0; i < particleEmitter.particles.Length; i++) {
+				for (int i = 0; i < particleEmitter.particles.Length && i < oldlife.Length; i++) {
 					// A trail follows slot i only while that slot's startEnergy equals the value
 					// recorded at creation.
 					if (oldlife[i] == gpart[i].startEnergy) {
@@ -46,9 +46,12 @@ public class ParticleTrail : MonoBehaviour {
 					}
 				}
 			} else {
-				// When no particles remain, all trail objects are destroyed.
+				// When no particles remain, all trail objects are destroyed; the next particles get new
+				// ones.
 				for (int i = 0; i < gtrail.Count; i++)
 					DestroyImmediate(gtrail[i]);
+				gtrail.Clear();
+				once = false;
 			}
 		}
 		
