@@ -68,4 +68,9 @@ public class SpotLight : MonoBehaviour
 	{
 		RenderSettings.ambientLight = oldColor;
 	}
+
+	void OnDestroy()
+	{
+		Sleep();
+	}
 }
