@@ -5,7 +5,7 @@ namespace Player
 {
 	/// <summary>
 	/// The front end's scenes: Splash (SplashGUI and its four pages: 0 Main, 1 LevelSelection, 2 the shop, 3 OptionsS),
-	/// Loader (CameraLoader) and Shop (SceneShop). Rects are in the 1042x768 GUI space (y down); the buttons drawn at
+	/// Loader (CameraLoader on the Main Camera) and Shop (SceneShop). Rects are in the 1042x768 GUI space (y down); the buttons drawn at
 	/// the same time never overlap.
 	/// </summary>
 	public static partial class Scenes
@@ -15,7 +15,7 @@ namespace Player
 		static partial void FrontEnd(string name)
 		{
 			if (name == "Splash") Splash();
-			else if (name == "Loader") Add(new GameObject("Loader"), "CameraLoader");
+			else if (name == "Loader") Add(MainCamera().gameObject, "CameraLoader");
 			else if (name == "Shop") ShopPage(new GameObject("Shop"));
 		}
 

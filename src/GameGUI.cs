@@ -450,7 +450,7 @@ public class GameGUI : MonoBehaviour {
 	// Update function called each frame after Update
 	void LateUpdate () {
 		// crosshair updating
-		if (Camera.mainCamera!= null && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.INACTIVE 
+		if (Camera.mainCamera!= null && PlayerStateMaster.instance != null && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.INACTIVE 
 			&& PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.GOAL && !Options.OnPause){
 			
 			if (joyPad){

@@ -192,6 +192,7 @@ namespace Game.Tests
 			Assert.Equal("Level3-9", Application.loadedLevelName);
 			Assert.Equal(41, LevelLoader.Instance.getCurrent());
 			Assert.Equal(2, LevelLoader.currentWorld);
+			Assert.DoesNotContain(p.Lines, l => l.Contains("Exception"));   // the Loader's camera, and no player yet
 		}
 
 		[Fact]
