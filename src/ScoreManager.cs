@@ -81,8 +81,9 @@ public class ScoreManager : MonoBehaviour {
     }
     //clears out all score for a new save
     public static void ClearScore(){
-        // tempScore is kept, so a later ResetScore can bring back the old total.
+        // tempScore is cleared too, so a later ResetScore cannot bring back the old total.
         score = 0; 
+        tempScore = 0;
         lvCollect = 0;
     }
     public static void DebugScore(){

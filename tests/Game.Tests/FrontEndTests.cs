@@ -291,6 +291,8 @@ namespace Game.Tests
 			Assert.True(GameGUI.joyPad);
 			Assert.True(Menu.ReadSave(p).joyInput);
 			Assert.Equal("Joystick", Menu.Focus());              // the page now takes the pad
+			p.Run("joystick off", "frames 1", "click #1", "frames 1", "click Tutorial", "frames 1");
+			Assert.Equal(0, ScoreManager.score);                 // the new game after Clear Data starts with no money
 		}
 
 		[Fact]
