@@ -164,15 +164,16 @@ public class LevelLoader
             }
             else
             {
-                // resetGame is true only between here and the save below, so only that save sees
-                // it.
+                // resetGame is true only between here and the save below, so only the Loader
+                // load (left out, so the final cut plays) and that save see it.
                 resetGame = true;
                 FinalCut();
             }
 
-            GetWorld();
             levelSelected = currentLevel + offset;
-            Application.LoadLevel("Loader");
+            GetWorld();
+            if (!resetGame)
+                Application.LoadLevel("Loader");
             GameDataXml.SavePlayerStats();
             resetGame = false;
         }

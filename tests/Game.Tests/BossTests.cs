@@ -78,6 +78,8 @@ namespace Game.Tests
 			p.Run("axis Horizontal 1");
 			Until(p, () => PlayerStateMaster.sleepWalking, 150);
 			p.Run("axis Horizontal 0");
+			Until(p, () => Application.loadedLevelName == "Loader", 100);
+			Assert.Equal(1, LevelLoader.currentWorld);                              // the next level's world
 			Until(p, () => Application.loadedLevelName == "Level2-1", 100);
 			Assert.Contains("Achievement stat BOSS1 = 1", p.Lines);
 			Assert.Equal(new[] { "scene 2 Loader", "scene 32 Level2-1" }, Menu.Scenes(p).TakeLast(2));
