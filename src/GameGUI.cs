@@ -1170,22 +1170,23 @@ public class GameGUI : MonoBehaviour {
 	
 	private string GetNextLvName(){
 		string nextLvName = string.Empty;
+		// The next level's world picks the names, so a world's last level names the next world's first.
 		if (Application.loadedLevelName.Contains("Tutorial")){
 			nextLvName = "Turorial";
-		} else if (LevelLoader.currentWorld == 0){
+		} else if (LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent() + 1) == 0){
 			// The next level is the boss when this one is the level before worldMaxLv, as in GetNextLv.
 			if (LevelLoader.GetRealLv() + 1 == LevelLoader.worldMaxLv[LevelLoader.currentWorld])
 				nextLvName = ("B O S S : " + levelNames.world1[LevelLoader.Instance.getCurrent() + 1]);
 			else
 				nextLvName = ("Next : " + levelNames.world1[LevelLoader.Instance.getCurrent() + 1]);
 		} else {
-			if (LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent()) == 1){
+			if (LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent() + 1) == 1){
 				if (LevelLoader.GetLvRaw() + 1 == LevelLoader.worldMaxLv[LevelLoader.currentWorld])
 					nextLvName = ("B O S S : " + levelNames.world2[(LevelLoader.Instance.getCurrent() + 1) - levelNames.world1.Length]);
 				else
 					nextLvName = ("Next : " + levelNames.world2[(LevelLoader.Instance.getCurrent() + 1) - levelNames.world1.Length]);
 			}
-			if (LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent()) == 2){
+			if (LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent() + 1) == 2){
 				if (LevelLoader.GetLvRaw() + 1 == LevelLoader.worldMaxLv[LevelLoader.currentWorld])
 					nextLvName = ("B O S S : " + levelNames.world3[(LevelLoader.Instance.getCurrent() + 1) - levelNames.world1.Length - levelNames.world2.Length]);
 				else

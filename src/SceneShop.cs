@@ -185,8 +185,8 @@ public class SceneShop : MonoBehaviour
 		}
 		if(musicFade)
 			SoundManager.instance.MusicLowPassFilter(Mathf.Lerp(SoundManager.mainFrequence, SoundManager.instance.minMusicFrequence * 1.5f, musicFliterTimer), Mathf.Lerp(1, 2, musicFliterTimer));
-		// Dereferences SoundManager.instance without a null check, unlike the other sound calls.
-		musicFliterTimer += Time.deltaTime * SoundManager.instance.filterTimeScale;
+		if(SoundManager.instance != null)
+			musicFliterTimer += Time.deltaTime * SoundManager.instance.filterTimeScale;
 
 		if(mainBG != null)
 		{
@@ -282,13 +282,13 @@ public class SceneShop : MonoBehaviour
 			RectContain(back);
 			RectContain(main);
 			GUI.DrawTexture(btnBGRect, btnBGTxt);
-			if(GUI.Button(continueRect, continueTxt, menuButton) && !GetAbleness())
+			if(GUI.Button(continueRect, continueTxt, continueButton) && !GetAbleness())
 			{
 				if(SoundManager.instance != null)
 					SoundManager.instance.PlayFX(42);
 				LevelLoader.Instance.NextLevel();
 			}
-			if(GUI.Button(main, "Menu", continueButton) && !GetAbleness())
+			if(GUI.Button(main, "Menu", menuButton) && !GetAbleness())
 			{
 				if(SoundManager.instance != null)
 					SoundManager.instance.PlayFX(42);
@@ -516,9 +516,10 @@ public class SceneShop : MonoBehaviour
 	string GetNextLvName()
 	{
 		string name = string.Empty;
+		// The next level's world picks the names, so a world's last level names the next world's first.
 		if(Application.loadedLevelName.Contains("Tutorial"))
 			name = "Turorial";
-		else if(LevelLoader.currentWorld == 0)
+		else if(LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent() + 1) == 0)
 		{
 			// The next level is the boss when this one is the level before worldMaxLv.
 			if(LevelLoader.GetRealLv() + 1 == LevelLoader.worldMaxLv[LevelLoader.currentWorld])
@@ -528,7 +529,7 @@ public class SceneShop : MonoBehaviour
 		}
 		else
 		{
-			if(LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent()) == 1)
+			if(LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent() + 1) == 1)
 			{
 				// Levels are numbered across worlds, so world 2's index subtracts world 1's count;
 				// e.g. with 10 world-1 names, current 10 gives index 1.
@@ -538,7 +539,7 @@ public class SceneShop : MonoBehaviour
 				else
 					name = "Next : " + GameGUI.instance.levelNames.world2[index];
 			}
-			if(LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent()) == 2)
+			if(LevelLoader.LevelWorld(LevelLoader.Instance.getCurrent() + 1) == 2)
 			{
 				int index = LevelLoader.Instance.getCurrent() + 1 - GameGUI.instance.levelNames.world1.Length - GameGUI.instance.levelNames.world2.Length;
 				if(LevelLoader.GetLvRaw() + 1 == LevelLoader.worldMaxLv[LevelLoader.currentWorld])
