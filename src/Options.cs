@@ -65,9 +65,8 @@ public class Options : MonoBehaviour
 	            if (Input.GetButtonDown("Pause") && !PlayerStateMaster.sleepWalking)
 	            {
 					
-					// This reads SoundManager.instance without a null check, unlike the checks
-					// after it.
-					GameGUI.currVol = SoundManager.instance.GetMasterVolume();
+					if(SoundManager.instance!=null)
+						GameGUI.currVol = SoundManager.instance.GetMasterVolume();
 					
 					// The toggle reads Time.timeScale, so a freeze from the cutscene also counts
 					// as paused here.
