@@ -59,7 +59,8 @@ public class OptionsS : MonoBehaviour {
     
     /// <summary>
     /// Layout-space positions captured in Awake. OnGUI adds the AspectUtility offset to these each
-    /// frame, so the rects never drift as they would if the offset were added to themselves.
+    /// frame (not to Yes and No, which are window-relative), so the rects never drift as they
+    /// would if the offset were added to themselves.
     /// </summary>
     private Vector2 yesRectOff;
     private Vector2 noRectOff;
@@ -338,10 +339,11 @@ public class OptionsS : MonoBehaviour {
 	private void OnGUI () {
         GameGUI.SetAspect();
         if (AspectUtility.GetCam != null) {
-            yesRect.x = yesRectOff.x + AspectUtility.xOffset;
-            yesRect.y = yesRectOff.y + AspectUtility.yOffset;
-            noRect.x = noRectOff.x + AspectUtility.xOffset;
-            noRect.y = noRectOff.y + AspectUtility.yOffset;
+            // Yes and No sit inside the window, whose own rect takes the offset.
+            yesRect.x = yesRectOff.x;
+            yesRect.y = yesRectOff.y;
+            noRect.x = noRectOff.x;
+            noRect.y = noRectOff.y;
             securityRect.x = securityRectOff.x + AspectUtility.xOffset;
             securityRect.y = securityRectOff.y + AspectUtility.yOffset;
             
@@ -430,8 +432,9 @@ public class OptionsS : MonoBehaviour {
                 }
             }
             
-            // Escape also acts as Back, but not while the confirmation is open.
-            if ((GUI.Button(back, string.Empty, backStyle) && !setSecutity) || (Input.GetKeyDown( KeyCode.Escape) && !setSecutity)) {
+            // Escape also acts as Back, but not while the confirmation is open. Its key-down event
+            // comes once a press, while OnGUI runs for several events a frame.
+            if ((GUI.Button(back, string.Empty, backStyle) && !setSecutity) || (Event.current.type == EventType.KeyDown && Event.current.keyCode == KeyCode.Escape && !setSecutity)) {
                 
                 if (SoundManager.instance != null) {
                     SoundManager.instance.PlayFX(46);
