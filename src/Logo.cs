@@ -63,7 +63,8 @@ public class Logo : MonoBehaviour {
         {
             Init();
         }
-        else
+        // OnGUI runs for several events a frame; the fades and the timer advance on the repaint.
+        else if (Event.current.type == EventType.Repaint)
         {
             if (start)
             {
@@ -76,7 +77,7 @@ public class Logo : MonoBehaviour {
                 }
                 else
                 {
-                   // Every OnGUI pass starts another coroutine. Its first step draws the hint
+                   // Every repaint starts another coroutine. Its first step draws the hint
                    // within that pass, which keeps the hint visible. The first coroutine to finish
                    // waiting loads the scene.
                    StartCoroutine("JoystickPopup"); 
