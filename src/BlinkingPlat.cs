@@ -87,15 +87,15 @@ public class BlinkingPlat : MonoBehaviour {
 	
 	private void ResSize ( bool apear) {
 		if (apear) {
-			// Grows both axes by scaleSpeed per second until both reach the original scale. z is
+			// Grows both axes by scaleSpeed per second, each stopping at its original scale. z is
 			// always forced to .1.
 			if (meshTrans.localScale.x < mainScale.x || meshTrans.localScale.y < mainScale.y) {
-				meshTrans.localScale = new Vector3(meshTrans.localScale.x + Time.deltaTime * scaleSpeed, meshTrans.localScale.y + Time.deltaTime * scaleSpeed, .1f);
+				meshTrans.localScale = new Vector3(Mathf.Min(meshTrans.localScale.x + Time.deltaTime * scaleSpeed, mainScale.x), Mathf.Min(meshTrans.localScale.y + Time.deltaTime * scaleSpeed, mainScale.y), .1f);
 			}
         } else if (meshTrans.localScale.x > 0 || meshTrans.localScale.y > 0) {
-			// Shrinks while either axis is above zero. At scaleSpeed 5 with 0.02 s steps, that is
-			// 0.1 per step, so 1 reaches 0 in 10 steps.
-			meshTrans.localScale = new Vector3(meshTrans.localScale.x - Time.deltaTime * scaleSpeed, meshTrans.localScale.y - Time.deltaTime * scaleSpeed, .1f);
+			// Shrinks while either axis is above zero, each stopping at zero. At scaleSpeed 5 with
+			// 0.02 s steps, that is 0.1 per step, so 1 reaches 0 in 10 steps.
+			meshTrans.localScale = new Vector3(Mathf.Max(meshTrans.localScale.x - Time.deltaTime * scaleSpeed, 0), Mathf.Max(meshTrans.localScale.y - Time.deltaTime * scaleSpeed, 0), .1f);
         } else {
              // Clamps to zero once both axes have reached or passed zero.
              meshTrans.localScale = new Vector3(0, 0, .1f);

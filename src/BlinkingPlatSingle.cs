@@ -126,15 +126,15 @@ public class BlinkingPlatSingle : MonoBehaviour {
 
 	void ResSize(bool apear){
 		if (apear) {
-			// Grows until both axes reach their starting size; one step can overshoot by deltaTime
-			// times scaleSpeed.
+			// Grows until both axes reach their starting size, each stopping there.
 			if(meshTrans.localScale.x < mainScale.x || meshTrans.localScale.y < mainScale.y)
-				meshTrans.localScale = new Vector3(meshTrans.localScale.x + Time.deltaTime * scaleSpeed ,meshTrans.localScale.y + Time.deltaTime * scaleSpeed,0.1f);
+				meshTrans.localScale = new Vector3(Mathf.Min(meshTrans.localScale.x + Time.deltaTime * scaleSpeed, mainScale.x) ,Mathf.Min(meshTrans.localScale.y + Time.deltaTime * scaleSpeed, mainScale.y),0.1f);
 		}	
 		else{
-			// Shrinks while either axis is above zero and snaps to zero once both reach it.
+			// Shrinks while either axis is above zero, each stopping at zero, and snaps to zero once
+			// both reach it.
 			if(meshTrans.localScale.x > 0 || meshTrans.localScale.y > 0)
-				meshTrans.localScale = new Vector3(meshTrans.localScale.x - Time.deltaTime * scaleSpeed,meshTrans.localScale.y - Time.deltaTime * scaleSpeed,0.1f);
+				meshTrans.localScale = new Vector3(Mathf.Max(meshTrans.localScale.x - Time.deltaTime * scaleSpeed, 0),Mathf.Max(meshTrans.localScale.y - Time.deltaTime * scaleSpeed, 0),0.1f);
 			else
 				meshTrans.localScale = new Vector3(0,0,0.1f);
 		}

@@ -275,6 +275,10 @@ namespace Game.Tests
 			p.Run("frames 60");
 			Assert.Equal(0, b.color.a);
 			Assert.False(GameObject.Find("TutorialBlink").GetComponent<TutorialBlink>().enabled);
+			var plat = GameObject.Find("BlinkingPlat").transform;  // flat (2 x 0.5): it shrinks to nothing and grows back to that shape
+			float low = 1, high = 0;
+			for (int i = 0; i < 200; i++) { p.Run("frames 1"); low = Mathf.Min(low, plat.localScale.y); high = Mathf.Max(high, plat.localScale.y); }
+			Assert.Equal((0f, 0.5f), (low, high));
 
 			p.Run("click SKIP", "frames 1", Warp);              // Tutorial4: the trigger starts the typing
 			p.Run(RunRight(40));
