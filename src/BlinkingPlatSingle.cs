@@ -62,8 +62,10 @@ public class BlinkingPlatSingle : MonoBehaviour {
 						collider.isTrigger = true;
 				}
 				else if(off){
-					if(!collider.isTrigger)
+					if(!collider.isTrigger){
 						collider.isTrigger = true;
+						CheckCling();
+					}
 				}
 			}
 			else if(on){
@@ -74,8 +76,10 @@ public class BlinkingPlatSingle : MonoBehaviour {
 				}
 			}
 			else if(off){
-				if(!collider.isTrigger)
+				if(!collider.isTrigger){
 					collider.isTrigger = true;
+					CheckCling();
+				}
 			}
 
 			if(on){
@@ -102,8 +106,8 @@ public class BlinkingPlatSingle : MonoBehaviour {
 					returnTimer = MaxReturnTimer;
 				}
 			
-				// Only the first off step finds the collider solid, so the cling check runs once
-				// per vanish.
+				// The collider was already made a trigger above, where the cling check runs once per
+				// vanish, so this finds it solid no more.
 				if(!collider.isTrigger){
 					collider.isTrigger = true;
 					CheckCling();

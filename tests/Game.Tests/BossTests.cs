@@ -293,6 +293,21 @@ namespace Game.Tests
 				Assert.False(SoundManager.instance.IsMusicPlaying((int)SOUNDFX.WORLD1MUSIC));
 				Assert.Null(GameObject.Find("MusicTrigger"));
 			}
+			// Level1-2 again: clinging under the single blinking platform over the start, the player drops as it goes off
+			using (var p = Enter(1))
+			{
+				var single = GameObject.Find("BlinkingPlatSingle").collider;
+				Stand(p);
+				Until(p, () => single.isTrigger, 100);
+				Until(p, () => !single.isTrigger, 100);                             // just back on: up under it
+				p.Run(Mouse(-6, 8));
+				p.Run(Burst());
+				p.Run("axis Fire1 1");
+				Until(p, () => State == PlayerStateMaster.CLING, 30);
+				Until(p, () => single.isTrigger, 60);
+				p.Run("frames 1");
+				Assert.Equal(PlayerStateMaster.AIR, State);
+			}
 			// Level1-4: a straight shot crosses the room and breaks on the right wall; a seeker homes in on the player
 			using (var p = Enter(3))
 			{
