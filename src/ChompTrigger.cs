@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 
 public class ChompTrigger : MonoBehaviour {
@@ -8,7 +9,7 @@ public class ChompTrigger : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		((Collider)collider).name = (chompSpeed).ToString () + "," + (chompDist).ToString ();
+		((Collider)collider).name = (chompSpeed).ToString (CultureInfo.InvariantCulture) + "," + (chompDist).ToString (CultureInfo.InvariantCulture);
 	}
 
 	void OnDrawGizmos(){

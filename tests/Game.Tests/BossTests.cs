@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -130,8 +131,10 @@ namespace Game.Tests
 			var man = GameObject.Find("Mandragora").GetComponent<Mandragora>();
 			var blur = Camera.main.GetComponent<MotionBlur>();
 			Assert.False(blur.enabled);
-			// it waits under the room on its first chomp trigger and rises from there
-			p.Run("frames 2");
+			// it waits under the room on its first chomp trigger and rises from there (even where the decimal separator is a comma)
+			var culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try { p.Run("frames 2"); } finally { CultureInfo.CurrentCulture = culture; }
 			Assert.True(Played(p, "BOSS2SCREAMV3"));
 			Assert.Equal("0.2,3", GameObject.FindGameObjectWithTag("ChompTrigger").name);   // the other trigger, named "speed,dist"; this one is used up
 			Assert.True(man.transform.position.y < -6);
