@@ -144,10 +144,14 @@ public class FakePrisonDoorUpdate : MonoBehaviour {
     }
 
     /// <summary>
-    /// Fires for any collider, not only the player.
+    /// Fires for the player only.
     /// </summary>
-    void OnTriggerEnter()
+    void OnTriggerEnter(Collider col)
     {
+        if (col.tag != "Player")
+        {
+            return;
+        }
         LvPass = true;
         cControl.enabled = false;
         cBoss.enabled = false;

@@ -64,8 +64,8 @@ public class FinalBossExit : MonoBehaviour {
 
     void OnTriggerEnter(Collider col)
     {
-        // The goal flag makes the trigger act only once.
-        if (!goal)
+        // Only the player sets it off; the goal flag makes the trigger act only once.
+        if (!goal && col.tag == "Player")
         {
             PlayerStateMaster.sleepWalking = true;
             PlayerStateMaster.Floored = false;

@@ -68,7 +68,7 @@ public class LabBossExit : MonoBehaviour {
 
     void OnTriggerEnter(Collider col)
     {
-        if (!goal)
+        if (!goal && col.tag == "Player")
         {
             PlayerStateMaster.sleepWalking = true;
             PlayerStateMaster.Floored = false;

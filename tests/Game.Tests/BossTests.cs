@@ -226,6 +226,10 @@ namespace Game.Tests
 			using var p = Enter(47, 1);
 			var mist = GameObject.Find("Mist").GetComponent<Mist>();
 			Stand(p);
+			var box = Box(new Vector3(11, 7, 0));                                    // dropped into the exit, it does not set it off
+			p.Run("frames 20");
+			Assert.False(PlayerStateMaster.sleepWalking);
+			UnityEngine.Object.Destroy(box);
 			p.Run("axis Horizontal 1", "frames 50", "axis Horizontal 0", "frames 20", Mouse(9.5f, 6));
 			p.Run(Burst());
 			Until(p, () => Application.loadedLevelName == "FinalCut", 600);

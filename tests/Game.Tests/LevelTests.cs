@@ -51,6 +51,16 @@ namespace Game.Tests
 			return top;
 		}
 
+		/// <summary>A loose box, a body that is not the player, dropped at the given point.</summary>
+		public static GameObject Box(Vector3 at)
+		{
+			var box = new GameObject("Box");
+			box.transform.position = at;
+			box.AddComponent<BoxCollider>();
+			box.AddComponent<Rigidbody>();
+			return box;
+		}
+
 		/// <summary>A click on Fire1 (held for the given frames), which bursts toward the mouse.</summary>
 		public static string[] Burst(int hold = 3) => new[] { "axis Fire1 1", $"frames {hold}", "axis Fire1 0", "frames 1" };
 

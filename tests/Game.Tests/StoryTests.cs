@@ -189,6 +189,10 @@ namespace Game.Tests
 				p.Run(Menu.Open);
 				p.Run("click Play", "frames 60", Warp);
 				Assert.Equal("scene 58 Level3-12", Menu.Scenes(p).Last());
+				var box = Lv.Box(new Vector3(3, 3, 0));         // dropped into the door, it does not set it off
+				p.Run("frames 20");
+				Assert.False(PlayerStateMaster.sleepWalking);
+				Object.Destroy(box);
 				p.Run(RunRight(80));
 				p.Run("frames 60");
 				Assert.Equal("scene 14 Level1-1", Menu.Scenes(p).Last());
