@@ -341,10 +341,9 @@ public class CameraControl : MonoBehaviour
 				if ( down < 0 )
 					down = -down;
 
-				// Example: upLeft.x = -10, downRight.x = 10 gives -10 + (10 + 10) / 2 = 0, the
-				// midpoint. Absolute values are used, so this is the midpoint only when the bounds
-				// lie on opposite sides of zero.
-				screenPoint.x = upLeft.transform.position.x + ( up + down ) / 2;
+				// Example: upLeft.x = -10, downRight.x = 10 gives (-10 + 10) / 2 = 0, the
+				// midpoint.
+				screenPoint.x = ( upLeft.transform.position.x + downRight.transform.position.x ) / 2;
 				screenPoint.y = transform.position.y;
 				screenPoint.z = -10;
 					transform.position = screenPoint;

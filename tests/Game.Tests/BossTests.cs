@@ -413,6 +413,11 @@ namespace Game.Tests
 				}, 100);
 				Assert.True(bottom > head);
 				Assert.True(PlayerStateMaster.outOfBounds);
+				// the screen, over 1024 wide, is centred between the bounds, also when both lie right of x 0
+				GameObject.Find("UpLeft").transform.position = new Vector3(2, 17, 0);
+				GameObject.Find("DownRight").transform.position = new Vector3(28, -3, 0);
+				p.Run("frames 1");
+				Assert.Equal(15, Camera.main.transform.position.x, 3);
 			}
 			// Level1-Boss: the wall's rumble shakes the camera, which then follows in x inside its bounds
 			using (var p = Enter(17))
