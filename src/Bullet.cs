@@ -89,14 +89,14 @@ public class Bullet : MonoBehaviour {
 			if(PlayerStateMaster.instance.transform.position.y < transform.position.y &&
 			   PlayerStateMaster.instance.transform.position.x > transform.position.x ){
 				childT.transform.localScale = new Vector3(-realScale.x,-realScale.y,realScale.z);
-				childT.localEulerAngles = new Vector3(Mathf.Atan2(Mathf.Abs(rigidbody.velocity.y),Mathf.Abs(rigidbody.velocity.x)),90,-90);
+				childT.localEulerAngles = new Vector3(Mathf.Atan2(Mathf.Abs(rigidbody.velocity.y),Mathf.Abs(rigidbody.velocity.x)) * Mathf.Rad2Deg,90,-90);
 			}else if(PlayerStateMaster.instance.transform.position.y > transform.position.y &&
 			         PlayerStateMaster.instance.transform.position.x > transform.position.x ){
 				childT.transform.localScale = new Vector3(-realScale.x,-realScale.y,realScale.z);
-				childT.localEulerAngles = new Vector3(Mathf.Atan2(Mathf.Abs(rigidbody.velocity.y),Mathf.Abs(rigidbody.velocity.x)),90,-90);
+				childT.localEulerAngles = new Vector3(Mathf.Atan2(Mathf.Abs(rigidbody.velocity.y),Mathf.Abs(rigidbody.velocity.x)) * Mathf.Rad2Deg,90,-90);
 			}else{
 				childT.transform.localScale = new Vector3(realScale.x,realScale.y,realScale.z);
-				childT.localEulerAngles = new Vector3(Mathf.Atan2(Mathf.Abs(rigidbody.velocity.y),Mathf.Abs(rigidbody.velocity.x)),-90f,-90);
+				childT.localEulerAngles = new Vector3(Mathf.Atan2(Mathf.Abs(rigidbody.velocity.y),Mathf.Abs(rigidbody.velocity.x)) * Mathf.Rad2Deg,-90f,-90);
 			}
 		}
 	}

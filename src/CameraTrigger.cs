@@ -28,11 +28,10 @@ public class CameraTrigger : MonoBehaviour               //MonoBehaviour 클래�
 	
 	void OnTriggerEnter( Collider col )
 	{
-		if ( col.tag == "Player" )
+		// Disabling the script does not stop OnTriggerEnter, so enabled is checked here too.
+		if ( enabled && col.tag == "Player" )
 		{
 			camControl.selectType( controlType , speed , dirType );
-			// Disabling the script does not stop OnTriggerEnter; it is the selectType call that
-			// makes the mode switch.
 			enabled = false;
 		}
 	}

@@ -56,13 +56,11 @@ public class FakePrisonDoorUpdate : MonoBehaviour {
         //-------------------------
         if(PlayerStateMaster.instance.transform.rotation.y <= 0f)
         {
-            // The w of 1 is not normalised against the radian y, so the resulting facing is
-            // approximate rather than exactly 90 degrees.
-            PlayerStateMaster.instance.transform.rotation = new Quaternion(0f, 90f * Mathf.Deg2Rad, 0f, 1f);
+            PlayerStateMaster.instance.transform.rotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
         }
         else
         {
-            PlayerStateMaster.instance.transform.rotation = new Quaternion(0f, -90f * Mathf.Deg2Rad, 0f, 1f);
+            PlayerStateMaster.instance.transform.rotation = Quaternion.Euler(new Vector3(0f, -90f, 0f));
         }
 
         //for certin levels where cutscenes MUST play charcaters in out way 

@@ -43,11 +43,11 @@ public class SecretDoorFinal : MonoBehaviour {
         //-------------------------
         if (PlayerStateMaster.instance.transform.rotation.y <= 0f)
         {
-            PlayerStateMaster.instance.transform.rotation = new Quaternion(0f, 90f * Mathf.Deg2Rad, 0f, 1f);
+            PlayerStateMaster.instance.transform.rotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
         }
         else
         {
-            PlayerStateMaster.instance.transform.rotation = new Quaternion(0f, -90f * Mathf.Deg2Rad, 0f, 1f);
+            PlayerStateMaster.instance.transform.rotation = Quaternion.Euler(new Vector3(0f, -90f, 0f));
         }
 
         //for certin levels where cutscenes MUST play charcaters in out way 

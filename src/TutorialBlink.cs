@@ -87,8 +87,9 @@ public class TutorialBlink : MonoBehaviour {
                     this.enabled = false;   
                 }
             }
-            else
+            else if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.BURST)
             {
+                // In state 5 the block above has already advanced okTimer this step.
                 okTimer += Time.deltaTime;
             }
         }

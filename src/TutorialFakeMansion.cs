@@ -36,9 +36,12 @@ public class TutorialFakeMansion : MonoBehaviour
 			// Hides the fake building and starts the shatter, then disables this trigger so it
 			// fires once.
 			fakeMansion.SetActiveRecursively(false);
-			foreach(ParticleSystem sys in particles)
+			if(particles != null)
 			{
-				sys.enableEmission = true;
+				foreach(ParticleSystem sys in particles)
+				{
+					sys.enableEmission = true;
+				}
 			}
 			gameObject.SetActiveRecursively(false);
 		}
