@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -134,8 +135,10 @@ namespace Game.Tests
 			var man = GameObject.Find("Mandragora").GetComponent<Mandragora>();
 			var blur = Camera.main.GetComponent<MotionBlur>();
 			Assert.False(blur.enabled);
-			// it waits under the room on its first chomp trigger and rises from there
-			p.Run("frames 2");
+			// it waits under the room on its first chomp trigger and rises from there (even where the decimal separator is a comma)
+			var culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try { p.Run("frames 2"); } finally { CultureInfo.CurrentCulture = culture; }
 			Assert.True(Played(p, "BOSS2SCREAMV3"));
 			Assert.Equal("0.2,3", GameObject.FindGameObjectWithTag("ChompTrigger").name);   // the other trigger, named "speed,dist"; this one is used up
 			Assert.True(man.transform.position.y < -6);
@@ -227,6 +230,10 @@ namespace Game.Tests
 			using var p = Enter(47, 1);
 			var mist = GameObject.Find("Mist").GetComponent<Mist>();
 			Stand(p);
+			var box = Box(new Vector3(11, 7, 0));                                    // dropped into the exit, it does not set it off
+			p.Run("frames 20");
+			Assert.False(PlayerStateMaster.sleepWalking);
+			UnityEngine.Object.Destroy(box);
 			p.Run("axis Horizontal 1", "frames 50", "axis Horizontal 0", "frames 20", Mouse(9.5f, 6));
 			p.Run(Burst());
 			Until(p, () => Application.loadedLevelName == "FinalCut", 600);
@@ -296,6 +303,21 @@ namespace Game.Tests
 				p.Run("axis Horizontal 1", "frames 25", "axis Horizontal 0", "frames 5");
 				Assert.False(SoundManager.instance.IsMusicPlaying((int)SOUNDFX.WORLD1MUSIC));
 				Assert.Null(GameObject.Find("MusicTrigger"));
+			}
+			// Level1-2 again: clinging under the single blinking platform over the start, the player drops as it goes off
+			using (var p = Enter(1))
+			{
+				var single = GameObject.Find("BlinkingPlatSingle").collider;
+				Stand(p);
+				Until(p, () => single.isTrigger, 100);
+				Until(p, () => !single.isTrigger, 100);                             // just back on: up under it
+				p.Run(Mouse(-6, 8));
+				p.Run(Burst());
+				p.Run("axis Fire1 1");
+				Until(p, () => State == PlayerStateMaster.CLING, 30);
+				Until(p, () => single.isTrigger, 60);
+				p.Run("frames 1");
+				Assert.Equal(PlayerStateMaster.AIR, State);
 			}
 			// Level1-4: a straight shot crosses the room and breaks on the right wall; a seeker homes in on the player
 			using (var p = Enter(3))
@@ -395,6 +417,11 @@ namespace Game.Tests
 				}, 100);
 				Assert.True(bottom > head);
 				Assert.True(PlayerStateMaster.outOfBounds);
+				// the screen, over 1024 wide, is centred between the bounds, also when both lie right of x 0
+				GameObject.Find("UpLeft").transform.position = new Vector3(2, 17, 0);
+				GameObject.Find("DownRight").transform.position = new Vector3(28, -3, 0);
+				p.Run("frames 1");
+				Assert.Equal(15, Camera.main.transform.position.x, 3);
 			}
 			// Level1-Boss: the wall's rumble shakes the camera, which then follows in x inside its bounds
 			using (var p = Enter(17))

@@ -189,6 +189,10 @@ namespace Game.Tests
 				p.Run(Menu.Open);
 				p.Run("click Play", "frames 60", Warp);
 				Assert.Equal("scene 58 Level3-12", Menu.Scenes(p).Last());
+				var box = Lv.Box(new Vector3(3, 3, 0));         // dropped into the door, it does not set it off
+				p.Run("frames 20");
+				Assert.False(PlayerStateMaster.sleepWalking);
+				Object.Destroy(box);
 				p.Run(RunRight(80));
 				p.Run("frames 60");
 				Assert.Equal("scene 14 Level1-1", Menu.Scenes(p).Last());
@@ -275,6 +279,10 @@ namespace Game.Tests
 			p.Run("frames 60");
 			Assert.Equal(0, b.color.a);
 			Assert.False(GameObject.Find("TutorialBlink").GetComponent<TutorialBlink>().enabled);
+			var plat = GameObject.Find("BlinkingPlat").transform;  // flat (2 x 0.5): it shrinks to nothing and grows back to that shape
+			float low = 1, high = 0;
+			for (int i = 0; i < 200; i++) { p.Run("frames 1"); low = Mathf.Min(low, plat.localScale.y); high = Mathf.Max(high, plat.localScale.y); }
+			Assert.Equal((0f, 0.5f), (low, high));
 
 			p.Run("click SKIP", "frames 1", Warp);              // Tutorial4: the trigger starts the typing
 			p.Run(RunRight(40));
