@@ -354,13 +354,14 @@ public class Air : BaseState
 		
 			}
 		}
-		// Cancelling mid-aim turns gravity back on and resets the pose just once, since useGravity
-		// is then true.
-		if (PlayerStateMaster.cancelInAir) {
-			if (!character.rigidbody.useGravity) {
+		// Cancelling mid-aim, or letting go without a burst (a cancelled charge), turns gravity back
+		// on and resets the pose just once, since onBulletTime is then false.
+		if (PlayerStateMaster.cancelInAir || !(PlayerStateMaster.JoyOn ? Input.GetButton ("JoyBurst") : Input.GetAxisRaw ("Fire1") > 0)) {
+			if (onBulletTime) {
 				character.rigidbody.useGravity = true;
 				ResetRotation ();
 				characterAnimation.Play ("fall");
+				onBulletTime = false;
 			}
 		}
 	}

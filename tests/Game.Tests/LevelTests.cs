@@ -174,6 +174,13 @@ namespace Game.Tests
 		public void AirSteersDivesAndFloats()
 		{
 			using var p = Lv.Enter();
+			p.Run(Lv.Mouse(0, 6), "axis Fire1 1", "frames 3", "axis CancelBurst 1", "frames 1", "axis CancelBurst 0", "axis Jump 1", "frames 1", "axis Jump 0", "frames 40");
+			Assert.False(Lv.P.rigidbody.useGravity);                                 // a cancelled charge still floats
+			p.Run("axis Fire1 0", "frames 1");
+			Assert.Equal(PlayerStateMaster.AIR, Lv.State);                          // letting go ends the float, with no burst
+			Assert.True(Lv.P.rigidbody.useGravity);
+			Assert.Equal(Vector3.zero, Lv.P.transform.localEulerAngles);             // and its aim pose
+			p.Run("frames 60");
 			p.Run("axis Jump 1", "frames 1", "axis Jump 0", "axis Horizontal 1", "frames 10");
 			Assert.Equal(PlayerStateMaster.AIR, Lv.State);
 			Assert.InRange(Lv.Vel.x, 1.5f, 2);                                       // steered at up to speed 10 / s²
