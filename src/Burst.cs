@@ -93,7 +93,7 @@ public class Burst : BaseState
 
 		if (ParticleManager.instance != null) {
 			for (int i = 0; i < particles.Length; i++) {
-				particles [i].enableEmission = true;
+				particles [i].enableEmission = false;
 			}
 		}
 		

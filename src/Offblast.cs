@@ -103,7 +103,7 @@ public class Offblast : BaseState
 		{
             for (int i = 0; i < particles.Length; i++)
             {
-                particles[i].enableEmission = true;
+                particles[i].enableEmission = false;
             }
         }
     }   

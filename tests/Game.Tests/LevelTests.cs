@@ -63,6 +63,9 @@ namespace Game.Tests
 		}
 
 		public static EngineHost.GuiRecord Gui(string text) => EngineHost.Gui.FirstOrDefault(r => r.Text == text);
+
+		/// <summary>Whether a burst puff (Burst and Offblast each keep a copy) is emitting.</summary>
+		public static bool PuffEmits() => Object.FindObjectsOfType(typeof(PPlayerRun)).Cast<PPlayerRun>().Any(r => r.type == ParticleType.Burst && r.particleSystem.enableEmission);
 	}
 
 	/// <summary>Playing a level (issue 7): each job from the player's typed input, then the rules they rest on.</summary>
@@ -168,6 +171,7 @@ namespace Game.Tests
 			Assert.Equal(PlayerStateMaster.AIR, Lv.State);                          // CancelBurst ends the burst
 			Assert.True(Ring("outerRing").localScale.x > 1.3f);
 			Assert.Equal(1, p.Lines.Count(l => l == "play BURST vol 1"));
+			Assert.False(Lv.PuffEmits());                                            // the burst puff stops
 		}
 
 		[Fact]
@@ -244,6 +248,7 @@ namespace Game.Tests
 			p.Run("frames 30");
 			Assert.Equal(PlayerStateMaster.AIR, Lv.State);                          // after offblastDuration
 			Assert.Equal(before.r, pad.color.r, 3);
+			Assert.False(Lv.PuffEmits());                                            // the burst puff stops
 			// the bumper above x 2: jump into it from below and come back down at its speed (24 / mass 2)
 			for (p.Run("axis Horizontal 1"); Lv.Pos.x < 1.2f || Lv.Pos.y > 1.1f; ) p.Run("frames 1");
 			p.Run("axis Horizontal 0", "frames 40", "axis Jump 1");
