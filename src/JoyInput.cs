@@ -108,23 +108,23 @@ public class JoyInput : MonoBehaviour
 					}else{
 						rigidbody.useGravity = true;
 					}
-					PlayerStateMaster.cancelBurst = false;
 					//to start the burst, on top of here
 					PlayerStateMaster.instance.currentState.Thrust();
 				}else if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.AIR)
 				{
 					PlayerStateMaster.cancelInAir = true;
 				}
+				PlayerStateMaster.cancelBurst = false;
 			}
 			if(PlayerStateMaster.instance.currentState.Name == PlayerStateMaster.BURST)
 			{
-				// Aim is nudged .01 per physics step and stops once an axis reaches magnitude 1,
-				// possibly slightly past it.
-				if(Input.GetAxis("JoyHorizontal") != 0 && Mathf.Abs(PlayerStateMaster.instance.currentState.direction.x) < 1)
+				// Aim is nudged .01 per physics step and stops growing once an axis reaches magnitude
+				// 1, possibly slightly past it; a nudge back toward 0 always goes.
+				if(Input.GetAxis("JoyHorizontal") != 0 && (Mathf.Abs(PlayerStateMaster.instance.currentState.direction.x) < 1 || PlayerStateMaster.instance.currentState.direction.x*Input.GetAxisRaw("JoyHorizontal") < 0))
 				{
 					PlayerStateMaster.instance.currentState.direction.x+=Input.GetAxisRaw("JoyHorizontal")*.01f;
 				}
-				if(Input.GetAxis("JoyVertical") != 0 && Mathf.Abs(PlayerStateMaster.instance.currentState.direction.y) < 1)
+				if(Input.GetAxis("JoyVertical") != 0 && (Mathf.Abs(PlayerStateMaster.instance.currentState.direction.y) < 1 || PlayerStateMaster.instance.currentState.direction.y*Input.GetAxisRaw("JoyVertical") < 0))
 				{
 					PlayerStateMaster.instance.currentState.direction.y+=Input.GetAxisRaw("JoyVertical")*.01f;
 				}

@@ -375,11 +375,11 @@ public class PlayerStateMaster : MonoBehaviour {
 		}
 
 		if( currentState.Name == BURST ){
-			if( Input.GetAxisRaw("Horizontal") != 0 && Mathf.Abs(currentState.direction.x) < 1f ){
+			if( Input.GetAxisRaw("Horizontal") != 0 && ( Mathf.Abs(currentState.direction.x) < 1f || currentState.direction.x*Input.GetAxisRaw("Horizontal") < 0f ) ){
 				currentState.direction.x = currentState.direction.x + ( Input.GetAxisRaw("Horizontal")*BOUNCECONTROL );
 			}
 
-			if( Input.GetAxisRaw("Vertical") != 0 && Mathf.Abs(currentState.direction.y) < 1f ){
+			if( Input.GetAxisRaw("Vertical") != 0 && ( Mathf.Abs(currentState.direction.y) < 1f || currentState.direction.y*Input.GetAxisRaw("Vertical") < 0f ) ){
 				currentState.direction.y = currentState.direction.y + ( Input.GetAxisRaw("Vertical")*BOUNCECONTROL );
 			}
 		}

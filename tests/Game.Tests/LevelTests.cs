@@ -266,7 +266,9 @@ namespace Game.Tests
 			using var p = Lv.Enter();
 			p.Run(Lv.Mouse(-6, 11.5f));
 			p.Run(Lv.Burst());
-			p.Run("frames 30");
+			p.Run("axis Vertical 1", "frames 1", "axis Vertical -1", "frames 3", "axis Vertical 0");
+			Assert.InRange(Lv.P.currentState.direction.y, 0.97f, 0.99f);             // steered back from the limit
+			p.Run("frames 26");
 			Assert.Equal(PlayerStateMaster.DEATH, Lv.State);                        // burst up into the spike
 			Assert.Contains("play SPIKE vol 1", p.Lines);
 			p.Run("frames 80");
@@ -399,8 +401,12 @@ namespace Game.Tests
 			p.Run("axis JoyJump 0", "frames 100", "axis JoyBurst 1", "frames 3", "axis AnaX -1", "axis AnaY 1", "axis JoyBurst 0", "frames 2");
 			Assert.Equal(PlayerStateMaster.BURST, Lv.State);
 			Assert.Equal(new Vector3(-20, 20, 0), Lv.Vel);                           // along the stick (AnaX, AnaY)
-			p.Run("axis AnaX 0", "axis AnaY 0", "axis JoyCancelBurst 1", "frames 2");
+			p.Run("axis AnaX 0", "axis AnaY 0", "axis JoyHorizontal 1", "frames 3", "axis JoyHorizontal 0");
+			Assert.Equal(-0.97f, Lv.P.currentState.direction.x, 2);                  // steered back from the limit
+			p.Run("axis JoyCancelBurst 1", "frames 2");
 			Assert.Equal(PlayerStateMaster.AIR, Lv.State);
+			p.Run("axis JoyCancelBurst 0", "axis JoyBurst 1", "frames 3", "axis JoyCancelBurst 1", "frames 1", "axis JoyBurst 0", "frames 1");
+			Assert.False(PlayerStateMaster.cancelBurst);                             // a cancelled charge let go with no direction
 			// unplugged mid-level: the keyboard takes over again (a wall jump, on the left wall)
 			p.Run("joystick off", "frames 20", "axis Jump 1", "frames 2");
 			Assert.False(PlayerStateMaster.JoyOn);
