@@ -48,7 +48,7 @@ public class StuntBurstRays : MonoBehaviour {
 	#region MainFunsies
 
 	void Start() {
-		ssm = GetComponent<StuntStateMaster> ();
+		ssm = StuntStateMaster.instance;
 	} // End of Start
 
 	void FixedUpdate () {

@@ -21,7 +21,7 @@ public class StuntDetectFloor: MonoBehaviour {
 	#region MainFunsies
 
 	void Start() {
-		ssm = GetComponent<StuntStateMaster> ();
+		ssm = StuntStateMaster.instance;
 	}
 
 	void FixedUpdate () {

@@ -33,7 +33,7 @@ public class StuntDetectWall : MonoBehaviour {
 
 	#region MainFuns
 	void Start() {
-		ssm = GetComponent<StuntStateMaster> ();
+		ssm = StuntStateMaster.instance;
 	}
 	/// <summary>
 	/// Up to three rays per side can hit in one step, and each hit runs WallLogic separately, so

@@ -346,6 +346,13 @@ namespace Game.Tests
 			p.Run("axis Fire1 0", "axis CancelBurst 0", "frames 5");
 			Assert.Equal(PlayerStateMaster.IDLE, State);
 			Assert.Equal(Pos, ghost.transform.position);
+			// its rays may sit on another object, as they cast from the ghost: it still dies on the spike
+			var rays = new GameObject("Rays").AddComponent<StuntBurstRays>();
+			(rays.rayLenght, rays.straightRayLenght, rays.straightOffset) = (0.85f, 0.95f, 0.3f);
+			UnityEngine.Object.Destroy(ghost.GetComponent<StuntBurstRays>());
+			p.Run(Mouse(-6, 12), "axis Fire1 1");
+			Until(p, () => ghost.hasDied, 40);
+			Assert.DoesNotContain(p.Lines, l => l.Contains("Exception"));
 		}
 
 		[Fact]
