@@ -21,6 +21,7 @@ public class BurstStick : BaseState
 
 	public override void Wake ()
 	{
+		stickTimer = maxStick;
 
 		// Only the mouse path freezes the body; the gamepad path leaves motion to JoyBurst.
 		if (!PlayerStateMaster.JoyOn) {
@@ -46,8 +47,7 @@ public class BurstStick : BaseState
 	
 	public override void FixedUpdate ()
 	{
-		// stickTimer is never set here, so the time spent stuck depends on whatever value it
-		// already holds.
+		// Stuck for maxStick seconds from Wake, then the wall slide takes over.
 		stickTimer -= Time.deltaTime;
 		if (stickTimer <= 0)
 			SwapState (PlayerStateMaster.WALL);
