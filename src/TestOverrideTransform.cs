@@ -23,8 +23,8 @@ public class TestOverrideTransform : MonoBehaviour {
 		}
 		if(startWithCurrentRotation)
 		{
-			// Reads the world rotation, but LateUpdate writes it back as a local rotation.
-			rot = toOverride.eulerAngles;
+			// Read as a local rotation, as LateUpdate writes it back.
+			rot = toOverride.localEulerAngles;
 		}
 		
 	}
