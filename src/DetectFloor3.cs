@@ -354,8 +354,7 @@ public class DetectFloor3 : MonoBehaviour {
     }//FixedUpdate
 
     /// <summary>
-    /// Draws the rays in the Scene view; the ceiling line starts at the floor ray's origin rather
-    /// than ceilPos, so with a nonzero offset it is drawn longer than the real ray.
+    /// Draws the rays in the Scene view, each from its own ray's origin.
     /// </summary>
     void Update(){
 
@@ -366,6 +365,6 @@ public class DetectFloor3 : MonoBehaviour {
         tempDl.y -= rayLenght;
         Debug.DrawLine(pos, tempDl, Color.red);
         tempDlc.y += rayLenghtCeil;
-        Debug.DrawLine(pos, tempDlc, Color.red);
+        Debug.DrawLine(ceilPos, tempDlc, Color.red);
     }
 }

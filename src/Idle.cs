@@ -110,6 +110,7 @@ public class Idle : BaseState
         doPoint = false;
         pointTimer = UnityEngine.Random.Range(minPoint, maxPoint);
         pointHold = maxPointHold;
+        doYippy = false;
         if (LastState.Name == PlayerStateMaster.AIR)
         {
             characterAnimation.Play("landing");
