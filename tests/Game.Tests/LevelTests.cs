@@ -73,6 +73,9 @@ namespace Game.Tests
 		}
 
 		public static EngineHost.GuiRecord Gui(string text) => EngineHost.Gui.FirstOrDefault(r => r.Text == text);
+
+		/// <summary>Whether a burst puff (Burst and Offblast each keep a copy) is emitting.</summary>
+		public static bool PuffEmits() => Object.FindObjectsOfType(typeof(PPlayerRun)).Cast<PPlayerRun>().Any(r => r.type == ParticleType.Burst && r.particleSystem.enableEmission);
 	}
 
 	/// <summary>Playing a level (issue 7): each job from the player's typed input, then the rules they rest on.</summary>
@@ -178,12 +181,20 @@ namespace Game.Tests
 			Assert.Equal(PlayerStateMaster.AIR, Lv.State);                          // CancelBurst ends the burst
 			Assert.True(Ring("outerRing").localScale.x > 1.3f);
 			Assert.Equal(1, p.Lines.Count(l => l == "play BURST vol 1"));
+			Assert.False(Lv.PuffEmits());                                            // the burst puff stops
 		}
 
 		[Fact]
 		public void AirSteersDivesAndFloats()
 		{
 			using var p = Lv.Enter();
+			p.Run(Lv.Mouse(0, 6), "axis Fire1 1", "frames 3", "axis CancelBurst 1", "frames 1", "axis CancelBurst 0", "axis Jump 1", "frames 1", "axis Jump 0", "frames 40");
+			Assert.False(Lv.P.rigidbody.useGravity);                                 // a cancelled charge still floats
+			p.Run("axis Fire1 0", "frames 1");
+			Assert.Equal(PlayerStateMaster.AIR, Lv.State);                          // letting go ends the float, with no burst
+			Assert.True(Lv.P.rigidbody.useGravity);
+			Assert.Equal(Vector3.zero, Lv.P.transform.localEulerAngles);             // and its aim pose
+			p.Run("frames 60");
 			p.Run("axis Jump 1", "frames 1", "axis Jump 0", "axis Horizontal 1", "frames 10");
 			Assert.Equal(PlayerStateMaster.AIR, Lv.State);
 			Assert.InRange(Lv.Vel.x, 1.5f, 2);                                       // steered at up to speed 10 / s²
@@ -247,6 +258,7 @@ namespace Game.Tests
 			p.Run("frames 30");
 			Assert.Equal(PlayerStateMaster.AIR, Lv.State);                          // after offblastDuration
 			Assert.Equal(before.r, pad.color.r, 3);
+			Assert.False(Lv.PuffEmits());                                            // the burst puff stops
 			// the bumper above x 2: jump into it from below and come back down at its speed (24 / mass 2)
 			for (p.Run("axis Horizontal 1"); Lv.Pos.x < 1.2f || Lv.Pos.y > 1.1f; ) p.Run("frames 1");
 			p.Run("axis Horizontal 0", "frames 40", "axis Jump 1");
@@ -264,7 +276,9 @@ namespace Game.Tests
 			using var p = Lv.Enter();
 			p.Run(Lv.Mouse(-6, 11.5f));
 			p.Run(Lv.Burst());
-			p.Run("frames 30");
+			p.Run("axis Vertical 1", "frames 1", "axis Vertical -1", "frames 3", "axis Vertical 0");
+			Assert.InRange(Lv.P.currentState.direction.y, 0.97f, 0.99f);             // steered back from the limit
+			p.Run("frames 26");
 			Assert.Equal(PlayerStateMaster.DEATH, Lv.State);                        // burst up into the spike
 			Assert.Contains("play SPIKE vol 1", p.Lines);
 			p.Run("frames 80");
@@ -400,8 +414,12 @@ namespace Game.Tests
 			p.Run("axis JoyJump 0", "frames 100", "axis JoyBurst 1", "frames 3", "axis AnaX -1", "axis AnaY 1", "axis JoyBurst 0", "frames 2");
 			Assert.Equal(PlayerStateMaster.BURST, Lv.State);
 			Assert.Equal(new Vector3(-20, 20, 0), Lv.Vel);                           // along the stick (AnaX, AnaY)
-			p.Run("axis AnaX 0", "axis AnaY 0", "axis JoyCancelBurst 1", "frames 2");
+			p.Run("axis AnaX 0", "axis AnaY 0", "axis JoyHorizontal 1", "frames 3", "axis JoyHorizontal 0");
+			Assert.Equal(-0.97f, Lv.P.currentState.direction.x, 2);                  // steered back from the limit
+			p.Run("axis JoyCancelBurst 1", "frames 2");
 			Assert.Equal(PlayerStateMaster.AIR, Lv.State);
+			p.Run("axis JoyCancelBurst 0", "axis JoyBurst 1", "frames 3", "axis JoyCancelBurst 1", "frames 1", "axis JoyBurst 0", "frames 1");
+			Assert.False(PlayerStateMaster.cancelBurst);                             // a cancelled charge let go with no direction
 			// unplugged mid-level: the keyboard takes over again (a wall jump, on the left wall)
 			p.Run("joystick off", "frames 20", "axis Jump 1", "frames 2");
 			Assert.False(PlayerStateMaster.JoyOn);
