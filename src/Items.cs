@@ -221,7 +221,8 @@ public class Items : MonoBehaviour {
         GUI.depth = 0;
         
         if (!GameGUI.joyPad) {
-            if (GUI.Button(yesRect, "Yes", GUI.skin.customStyles[0])) {
+            // A second Yes while the hide is pending buys nothing.
+            if (GUI.Button(yesRect, "Yes", GUI.skin.customStyles[0]) && !IsInvoking("HidePurchase")) {
     
                 if (ScoreManager.MoneySpent(price)) {
                     if (AchievementManager.instance != null) {

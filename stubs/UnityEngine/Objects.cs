@@ -139,6 +139,7 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Timer { mb = this, name = methodName, due = Engine.time + time });
 		public void CancelInvoke() => Engine.invokes.RemoveAll(t => t.mb == (object)this);
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(t => t.mb == (object)this && t.name == methodName);
+		public bool IsInvoking(string methodName) => Engine.invokes.Exists(t => t.mb == (object)this && t.name == methodName);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName));
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
