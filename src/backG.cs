@@ -13,7 +13,7 @@ public class backG : MonoBehaviour {
 	public JailData jailData;
 	private GameObject[] backArr;
 	private MeshRenderer [] backRender;
-	private int currentWorldl;
+	private int currentWorld;
 	
 	private Vector3[] initPos;
 	private float cameraWid;
@@ -42,14 +42,14 @@ public class backG : MonoBehaviour {
 		// The world index comes from the scene name; a name without "Level1", "Level2" or "Level3"
 		// leaves it at 0, so the lab tiles are used.
 		if(Application.loadedLevelName.Contains("Level1")){
-			currentWorldl=0;
+			currentWorld=0;
 		}else if(Application.loadedLevelName.Contains("Level2")){
-			currentWorldl=1;
+			currentWorld=1;
 		}else if(Application.loadedLevelName.Contains("Level3")){
-			currentWorldl=2;
+			currentWorld=2;
 		}
 		
-		switch (currentWorldl) {
+		switch (currentWorld) {
 		case 0:
 			// With scrolling off for this world the whole object is turned off and no tiles are
 			// made, so LateUpdate never runs on empty arrays.
@@ -105,7 +105,7 @@ public class backG : MonoBehaviour {
 		// initPos holds where each tile started, in the same order as backArr.
 		initPos = new Vector3[backArr.Length];
 		for(int j =0; j < backArr.Length;j++){ 
-			switch (currentWorldl) {
+			switch (currentWorld) {
 			case 0:
 				// In boss scenes the lab tiles are laid in a row to the right, since that camera
 				// moves sideways; elsewhere they stack upward.
@@ -175,7 +175,7 @@ public class backG : MonoBehaviour {
 		Vector3 newPos=Vector3.zero;
 		for(int i =0; i< backArr.Length; i++){
 			
-			switch (currentWorldl) {
+			switch (currentWorld) {
 			case 0:
 				if(labData.mustScroll){
 					newPos=Vector3.zero;
