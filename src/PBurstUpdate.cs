@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Emits only while the player's state name is 5, and always sits at the player's position.
+/// Emits only while the player's state name is BURST, and always sits at the player's position.
 /// </summary>
 public class PBurstUpdate : MonoBehaviour 
 {

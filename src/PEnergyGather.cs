@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shows a gathering effect at the player while a burst is charging and not cancelled, except in
-/// burst, frozen or warp states.
+/// burst, death or warp states.
 /// </summary>
 public class PEnergyGather : MonoBehaviour
 {
