@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Body not yet wired to ParticleManager.
+/// Awake checks for ParticleManager and does nothing else.
 /// </summary>
 public class KillerFloorParticleCaller : MonoBehaviour {
 

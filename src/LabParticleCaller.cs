@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Not yet wired to ParticleManager; amount is not used.
+/// Awake checks for ParticleManager and does nothing else; amount is not used.
 /// </summary>
 public class LabParticleCaller : MonoBehaviour {
 
