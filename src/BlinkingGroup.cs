@@ -45,7 +45,7 @@ public class BlinkingGroup : MonoBehaviour {
 					groupOn = false;
 					offTimer = maxoffTimer;
 					if (SoundManager.instance != null && inScreen) {
-						SoundManager.instance.PlayFX(16);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BLINK);
 					}
 					inScreen = false;
 			}
@@ -66,7 +66,7 @@ public class BlinkingGroup : MonoBehaviour {
 		}
 
 		if (SoundManager.instance != null && foundFirst) {
-			SoundManager.instance.PlayFXWithCounter(16, 1);
+			SoundManager.instance.PlayFXWithCounter((int)SOUNDFX.BLINK, 1);
 		}
 	}
 }

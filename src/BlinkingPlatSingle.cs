@@ -72,7 +72,7 @@ public class BlinkingPlatSingle : MonoBehaviour {
 				if(collider.isTrigger){
 					collider.isTrigger = false;
 					if(SoundManager.instance != null && GetComponentInChildren<Renderer>().isVisible)
-						SoundManager.instance.PlayFXWithCounter(16,3);
+						SoundManager.instance.PlayFXWithCounter((int)SOUNDFX.BLINK,3);
 				}
 			}
 			else if(off){
@@ -92,7 +92,7 @@ public class BlinkingPlatSingle : MonoBehaviour {
 					returnTimer = MaxReturnTimer;
 					vanishTimer = maxVanish;
 					if(SoundManager.instance != null && GetComponentInChildren<Renderer>().isVisible)
-						SoundManager.instance.PlayFXWithCounter(16,3);
+						SoundManager.instance.PlayFXWithCounter((int)SOUNDFX.BLINK,3);
 					if(repeatInitTimer)
 						initTimer = maxInitTimer;
 				}
