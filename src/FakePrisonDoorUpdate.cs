@@ -83,7 +83,7 @@ public class FakePrisonDoorUpdate : MonoBehaviour {
             posTimer += Time.deltaTime;
 
 
-            // With sound, the scene change waits for effect 9 to finish; without SoundManager it
+            // With sound, the scene change waits for LEVELPASSED to finish; without SoundManager it
             // loads on the first step.
             if (SoundManager.instance != null)
             {
@@ -103,7 +103,7 @@ public class FakePrisonDoorUpdate : MonoBehaviour {
                     }
                 }
 
-                if (!SoundManager.instance.IsFxPlaying(9))
+                if (!SoundManager.instance.IsFxPlaying((int)SOUNDFX.LEVELPASSED))
                 {
                     ScoreManager.OnLevelWasLoaded();
                     GameDataXml.SavePlayerStats();
@@ -156,9 +156,9 @@ public class FakePrisonDoorUpdate : MonoBehaviour {
 
         if (SoundManager.instance != null)
         {
-            if (!SoundManager.instance.IsFxPlaying(9))
+            if (!SoundManager.instance.IsFxPlaying((int)SOUNDFX.LEVELPASSED))
             {
-                SoundManager.instance.PlayFX(9);
+                SoundManager.instance.PlayFX((int)SOUNDFX.LEVELPASSED);
             }
         }
 

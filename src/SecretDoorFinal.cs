@@ -69,8 +69,8 @@ public class SecretDoorFinal : MonoBehaviour {
 
             if (SoundManager.instance != null)
             {
-                // Loading needs both at least one second of pull and effect 9 to be silent.
-                if (!SoundManager.instance.IsFxPlaying(9)
+                // Loading needs both at least one second of pull and LEVELPASSED to be silent.
+                if (!SoundManager.instance.IsFxPlaying((int)SOUNDFX.LEVELPASSED)
                     && posTimer >= 1f)
                 {
                     if (PlayerStateMaster.sleepWalking)
