@@ -142,7 +142,7 @@ public class CoinTrigger : MonoBehaviour
 	void ToneSwitch()
 	{
 		// The int overload of Random.Range excludes the upper limit, so 0 to 12 map to sound
-		// effects 19 to 31.
+		// effects SCOIN1 to SCOIN13.
 		toneScale = Random.Range( 0, 13);
 		// The float overload includes both limits, giving a volume from 0.07 to 0.12.
 		coinVolume = Random.Range( minVol, maxVol );
@@ -150,43 +150,43 @@ public class CoinTrigger : MonoBehaviour
 		switch( toneScale )
 		{
 		case 0:
-			SoundManager.instance.PlayFX( 19, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN1, coinVolume );
 			break;
 		case 1:
-			SoundManager.instance.PlayFX( 20, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN2, coinVolume );
 			break;
 		case 2:
-			SoundManager.instance.PlayFX( 21, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN3, coinVolume );
 			break;
 		case 3:
-			SoundManager.instance.PlayFX( 22, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN4, coinVolume );
 			break;
 		case 4:
-			SoundManager.instance.PlayFX( 23, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN5, coinVolume );
 			break;
 		case 5:
-			SoundManager.instance.PlayFX( 24, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN6, coinVolume );
 			break;
 		case 6:
-			SoundManager.instance.PlayFX( 25, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN7, coinVolume );
 			break;
 		case 7:
-			SoundManager.instance.PlayFX( 26, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN8, coinVolume );
 			break;
 		case 8:
-			SoundManager.instance.PlayFX( 27, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN9, coinVolume );
 			break;
 		case 9:
-			SoundManager.instance.PlayFX( 28, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN10, coinVolume );
 			break;
 		case 10:
-			SoundManager.instance.PlayFX( 29, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN11, coinVolume );
 			break;
 		case 11:
-			SoundManager.instance.PlayFX( 30, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN12, coinVolume );
 			break;
 		case 12:
-			SoundManager.instance.PlayFX( 31, coinVolume );
+			SoundManager.instance.PlayFX( (int)SOUNDFX.SCOIN13, coinVolume );
 			break;
 		}
 	}
