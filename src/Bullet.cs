@@ -118,7 +118,7 @@ public class Bullet : MonoBehaviour {
 			
 			// The hit sound only plays when the bullet can be seen by a camera.
 			if(SoundManager.instance != null && GetComponentInChildren<Renderer>().isVisible) {
-				SoundManager.instance.PlayFX(56,0.5f);
+				SoundManager.instance.PlayFX((int)SOUNDFX.EXPLOSION1,0.5f);
 			}
 			
 			Destroy(gameObject);
