@@ -367,7 +367,7 @@ public class CameraControl : MonoBehaviour
 				rumble = false;
 			else
 			{
-				// The range is rumRange - (rumRange + 0.1), so the offset leans slightly to the
+				// The range is -rumRange to rumRange + 0.1, so the offset leans slightly to the
 				// positive side.
 				Vector3 rumVec = new Vector3( Random.Range( -rumRange, rumRange + 0.1f ), 
 		              						  Random.Range( -rumRange, rumRange + 0.1f ), 
