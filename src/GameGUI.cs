@@ -543,20 +543,20 @@ public class GameGUI : MonoBehaviour {
 			switch (jbClick){
 				case 0: // resume
 					if (SoundManager.instance != null)
-						SoundManager.instance.PlayFX(46);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 					Options.OnPause = false;
 					JoyPauseMenu.enabled = false;
 					break;
 				case 1: // retry
 					if (SoundManager.instance != null)
-						SoundManager.instance.PlayFX(46);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 					Application.LoadLevel(Application.loadedLevel);
 					appLoad = Application.loadedLevel;
 					ScoreManager.ResetScore();
 					break;
 				case 2: // mainmenu 
 					if (SoundManager.instance != null)
-						SoundManager.instance.PlayFX(42);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 					if (PlayerStateMaster.sleepWalking)
 						PlayerStateMaster.sleepWalking = false;
 					Options.OnPause = false;
@@ -604,7 +604,7 @@ public class GameGUI : MonoBehaviour {
 			switch (jbClick){
 				case 0: // continue
 					if (SoundManager.instance != null)
-						SoundManager.instance.PlayFX(42);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 					if (PlayerStateMaster.sleepWalking)
 						PlayerStateMaster.sleepWalking = false;
 					// Score is committed before saving, and saving is skipped in the demo.
@@ -619,7 +619,7 @@ public class GameGUI : MonoBehaviour {
 					break;
 				case 1: // retry
 					if (SoundManager.instance != null)
-						SoundManager.instance.PlayFX(46);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 					if (PlayerStateMaster.sleepWalking)
 						PlayerStateMaster.sleepWalking = false;
 					ScoreManager.OnLevelWasLoaded();
@@ -636,7 +636,7 @@ public class GameGUI : MonoBehaviour {
 					break;
 				case 2: // shop
 					if (SoundManager.instance != null)
-						SoundManager.instance.PlayFX(46);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 					if (PlayerStateMaster.sleepWalking)
 						PlayerStateMaster.sleepWalking = false;
 					ScoreManager.OnLevelWasLoaded();
@@ -655,7 +655,7 @@ public class GameGUI : MonoBehaviour {
 					break;
 				case 3: // mainmenu 
 					if (SoundManager.instance != null)
-						SoundManager.instance.PlayFX(42);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 					if (PlayerStateMaster.sleepWalking)
 						PlayerStateMaster.sleepWalking = false;
 					Options.OnPause = false;
@@ -748,12 +748,12 @@ public class GameGUI : MonoBehaviour {
 					RectContain(volume);
 					if (GUI.Button(resume, "Resume Game")){
 						if (SoundManager.instance != null)
-							SoundManager.instance.PlayFX(46);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 						Options.OnPause = false;
 					}
 					if (GUI.Button(mainMenu, "Main Menu")){
 						if (SoundManager.instance != null)
-							SoundManager.instance.PlayFX(42);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						if (PlayerStateMaster.sleepWalking)
 							PlayerStateMaster.sleepWalking = false;
 						Options.OnPause = false;
@@ -762,7 +762,7 @@ public class GameGUI : MonoBehaviour {
 					}
 					if (GUI.Button(retryRect, "Retry")){
 						if (SoundManager.instance != null)
-							SoundManager.instance.PlayFX(46);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 						Application.LoadLevel(Application.loadedLevel);
 						appLoad = Application.loadedLevel;
 						ScoreManager.ResetScore();
@@ -814,8 +814,8 @@ public class GameGUI : MonoBehaviour {
 							if (GUI.Button(skipTutorial, "SKIP", skipStyle)){
 								if (PlayerStateMaster.sleepWalking)
 									PlayerStateMaster.sleepWalking = false;
-								if (SoundManager.instance != null && SoundManager.instance.IsFxPlaying(58))
-									SoundManager.instance.StopFX(58);
+								if (SoundManager.instance != null && SoundManager.instance.IsFxPlaying((int)SOUNDFX.FINALPIANO))
+									SoundManager.instance.StopFX((int)SOUNDFX.FINALPIANO);
 								ScoreManager.OnLevelWasLoaded();
 								appLoad = Application.loadedLevel;
 								//go to world 1
@@ -1058,7 +1058,7 @@ public class GameGUI : MonoBehaviour {
 			RectContain(goalRetry);
 			if (GUI.Button(goalMain, "Menu")){
 				if (SoundManager.instance != null)
-					SoundManager.instance.PlayFX(42);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 				if (PlayerStateMaster.sleepWalking)
 					PlayerStateMaster.sleepWalking = false;
 				Options.OnPause = false;
@@ -1075,7 +1075,7 @@ public class GameGUI : MonoBehaviour {
 			} else {
 				if (GUI.Button(goalShop, "Shop")){
 					if (SoundManager.instance != null)
-						SoundManager.instance.PlayFX(42);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 					if (PlayerStateMaster.sleepWalking)
 						PlayerStateMaster.sleepWalking = false;
 					ScoreManager.OnLevelWasLoaded();
@@ -1089,7 +1089,7 @@ public class GameGUI : MonoBehaviour {
 			
 			if (GUI.Button(goalContinue, goalContTxt) || Input.GetKeyDown(KeyCode.Return)){
 				if (SoundManager.instance != null)
-					SoundManager.instance.PlayFX(42);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 				if (PlayerStateMaster.sleepWalking)
 					PlayerStateMaster.sleepWalking = false;
 				ScoreManager.OnLevelWasLoaded();
@@ -1103,7 +1103,7 @@ public class GameGUI : MonoBehaviour {
 			if (GUI.Button(goalRetry, goalRetryTxt))
 			{
 				if (SoundManager.instance != null)
-					SoundManager.instance.PlayFX(46);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 				if (PlayerStateMaster.sleepWalking)
 					PlayerStateMaster.sleepWalking = false;
 				ScoreManager.OnLevelWasLoaded();
@@ -1278,8 +1278,8 @@ public class GameGUI : MonoBehaviour {
 	public void RectContain(Rect toCheck){
 		if (toCheck.Contains(Event.current.mousePosition) && !contained){
 			lastRect = toCheck;
-			if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying(43)){
-				SoundManager.instance.PlayFX(43, 0.45f);
+			if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUTTONOVER)){
+				SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONOVER, 0.45f);
 			}
 			contained = true;
 		}

@@ -189,11 +189,11 @@ public class JoystickButton
     
     public void ShootOverSound()
     {
-        // Sound 43 is skipped while it is still playing, so moving focus quickly does not stack
+        // BUTTONOVER is skipped while it is still playing, so moving focus quickly does not stack
         // copies.
-        if (SoundManager.instance != null && SoundManager.instance != null && !SoundManager.instance.IsFxPlaying(43))
+        if (SoundManager.instance != null && SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUTTONOVER))
         {
-            SoundManager.instance.PlayFX(43, 0.45f);
+            SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONOVER, 0.45f);
         }
     }
     public void Focus(bool fo)

@@ -392,7 +392,7 @@ public class LevelSelection : MonoBehaviour {
 					{
 						if (SoundManager.instance != null)
 						{
-							SoundManager.instance.PlayFX(42);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						}
 						
 						if (currentWorld <= 0)
@@ -410,7 +410,7 @@ public class LevelSelection : MonoBehaviour {
 					{
 						if (SoundManager.instance != null)
 						{
-							SoundManager.instance.PlayFX(42);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						}
 						
 						if(currentWorld >= LevelLoader.maxWorlds-1)
@@ -473,7 +473,7 @@ public class LevelSelection : MonoBehaviour {
 							{
 								if (SoundManager.instance != null)
 								{
-									SoundManager.instance.PlayFX(42);
+									SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 								}
 								
 								// Without a saved GameData.xml the tutorial is loaded instead of
@@ -536,7 +536,7 @@ public class LevelSelection : MonoBehaviour {
 							{
 								if (SoundManager.instance != null)
 								{
-									SoundManager.instance.PlayFX(42);
+									SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 								}
 								
 								if (!File.Exists(LevelLoader.dataPath + "/GameData.xml"))
@@ -597,7 +597,7 @@ public class LevelSelection : MonoBehaviour {
 							{
 								if (SoundManager.instance != null)
 								{
-									SoundManager.instance.PlayFX(42);
+									SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 								}
 								
 								if (!File.Exists(LevelLoader.dataPath + "/GameData.xml"))
@@ -638,7 +638,7 @@ public class LevelSelection : MonoBehaviour {
 					{
 						if (SoundManager.instance != null)
 						{
-							SoundManager.instance.PlayFX(46);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 						}
 						
 						killScene = true;
@@ -862,7 +862,7 @@ public class LevelSelection : MonoBehaviour {
 						{
 							if (SoundManager.instance != null)
 							{
-								SoundManager.instance.PlayFX(42);
+								SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 							}
 							
 							if (!File.Exists(LevelLoader.dataPath + "/GameData.xml"))
@@ -892,7 +892,7 @@ public class LevelSelection : MonoBehaviour {
 				{
 					if (SoundManager.instance != null)
 					{
-						SoundManager.instance.PlayFX(42);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 					}
 					
 					if (currentWorld >= LevelLoader.maxWorlds-1)
@@ -914,7 +914,7 @@ public class LevelSelection : MonoBehaviour {
 				{
 					if (SoundManager.instance != null)
 					{
-						SoundManager.instance.PlayFX(42);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 					}
 					
 					if (currentWorld <= 0)
@@ -935,7 +935,7 @@ public class LevelSelection : MonoBehaviour {
 			{
 				if (SoundManager.instance != null)
 				{
-					SoundManager.instance.PlayFX(46);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 				}
 				
 				killScene = true;
@@ -1038,7 +1038,7 @@ public class LevelSelection : MonoBehaviour {
 	
 	/// <summary>
 	/// Plays the hover sound once when the mouse first enters a rectangle. It stays silent until
-	/// contained is cleared, and never overlaps itself while sound 43 is still playing.
+	/// contained is cleared, and never overlaps itself while BUTTONOVER is still playing.
 	/// </summary>
 	public void RectContain(Rect toCheck)
 	{
@@ -1046,9 +1046,9 @@ public class LevelSelection : MonoBehaviour {
 		{
 			lastRect = toCheck;
 			
-			if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying(43))
+			if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUTTONOVER))
 			{
-				SoundManager.instance.PlayFX(43, 0.45f);
+				SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONOVER, 0.45f);
 			}
 			
 			contained = true;

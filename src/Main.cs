@@ -73,10 +73,10 @@ public class Main : MonoBehaviour
 		SetBackG = true;
 		
 		if (SoundManager.instance != null) {
-			if(!SoundManager.instance.IsMusicPlaying(34)) {
+			if(!SoundManager.instance.IsMusicPlaying((int)SOUNDFX.SPLASHMUSIC)) {
 				SoundManager.instance.CleanSounds();
 				SoundManager.instance.ResetLowPassFilter();
-				SoundManager.instance.PlayMusic(34);
+				SoundManager.instance.PlayMusic((int)SOUNDFX.SPLASHMUSIC);
 			}
 		}
 		
@@ -128,7 +128,7 @@ public class Main : MonoBehaviour
 				switch (k) {
 				case 0:
 					if (SoundManager.instance != null) {
-						SoundManager.instance.PlayFX(45);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONPLAY);
 					}
 					start = true;
 					// Clearing axes keeps the same press from acting again on the next page or
@@ -139,7 +139,7 @@ public class Main : MonoBehaviour
 					if (!start) { 
 						if (GUI.color.a >= 1) {
 							if (SoundManager.instance != null) {
-								SoundManager.instance.PlayFX(42);
+								SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 							}
 							SplashGUI.instance.SwapPage(1);
 							Input.ResetInputAxes();
@@ -150,7 +150,7 @@ public class Main : MonoBehaviour
 					if (!start) { 
 						if (GUI.color.a >= 1) {
 							if (SoundManager.instance != null) {
-								SoundManager.instance.PlayFX(42);
+								SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 							}
 							SplashGUI.instance.SwapPage(2);
 							Input.ResetInputAxes();
@@ -171,7 +171,7 @@ public class Main : MonoBehaviour
 					if (!start) { 
 						if (GUI.color.a >= 1) {
 							if (SoundManager.instance != null) {
-								SoundManager.instance.PlayFX(42);
+								SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 							}
 							SplashGUI.instance.SwapPage(3);
 							Input.ResetInputAxes();
@@ -182,7 +182,7 @@ public class Main : MonoBehaviour
 					if (!start) { 
 						if (GUI.color.a >= 1) {
 							if (SoundManager.instance != null) {
-								SoundManager.instance.PlayFX(42);
+								SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 							}
 							Application.Quit();
 						}
@@ -275,7 +275,7 @@ public class Main : MonoBehaviour
 				if (GUI.Button(startGame, "Play") && !start) { 
 					if (GUI.color.a >= 1) {
 						if (SoundManager.instance != null) {
-							SoundManager.instance.PlayFX(45);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONPLAY);
 						}
 						start = true; 
 					}
@@ -283,7 +283,7 @@ public class Main : MonoBehaviour
 				if (GUI.Button(levelSelection, "Level") && !start) { 
 					if (GUI.color.a >= 1) {
 						if (SoundManager.instance != null) {
-							SoundManager.instance.PlayFX(42);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						}
 						SplashGUI.instance.SwapPage(1);
 					}
@@ -298,7 +298,7 @@ public class Main : MonoBehaviour
 				else if (GUI.Button(shop, "Shop") && !start) { 
 					if (GUI.color.a >= 1) {
 						if (SoundManager.instance != null) {
-							SoundManager.instance.PlayFX(42);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						}
 						SplashGUI.instance.SwapPage(2);
 					}
@@ -307,7 +307,7 @@ public class Main : MonoBehaviour
 				if (GUI.Button(options, "Options") && !start) { 
 					if (GUI.color.a >= 1) {
 						if (SoundManager.instance != null) {
-							SoundManager.instance.PlayFX(42);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						}
 						SplashGUI.instance.SwapPage(3);
 					}
@@ -315,7 +315,7 @@ public class Main : MonoBehaviour
 				if (GUI.Button(quit, "Quit", quitStyle) && !start) { 
 					if (GUI.color.a >= 1) {
 						if (SoundManager.instance != null) {
-							SoundManager.instance.PlayFX(42);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						}
 						Application.Quit();
 					}
@@ -329,11 +329,11 @@ public class Main : MonoBehaviour
 				}
 			}
 			
-			// Leaving the screen waits until the start sound (45) has finished. Saved stats send
+			// Leaving the screen waits until the start sound BUTTONPLAY has finished. Saved stats send
 			// play to the loader with the current level; without them, play goes to the tutorial.
 			if (start) {
 			  	if (SoundManager.instance != null) {
-					if(!SoundManager.instance.IsFxPlaying(45)) {
+					if(!SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUTTONPLAY)) {
 				
 						if(GameDataXml.LoadPlayerStats()) {
 							LevelLoader.Instance.SelectLevel(LevelLoader.Instance.getCurrent());
@@ -390,8 +390,8 @@ public class Main : MonoBehaviour
 		{
 			lastRect = toCheck;
 			if (SoundManager.instance != null) {
-				if(!SoundManager.instance.IsFxPlaying(43))
-					SoundManager.instance.PlayFX(43, 0.45f);
+				if(!SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUTTONOVER))
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONOVER, 0.45f);
 			}
 			contained = true;
 		}

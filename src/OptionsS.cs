@@ -231,7 +231,7 @@ public class OptionsS : MonoBehaviour {
                         inputType = "Mouse&Keys";
                     }
                     if (SoundManager.instance != null) {
-                        SoundManager.instance.PlayFX(42);
+                        SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
                     }
                     GameDataXml.SavePlayerStats();
                     Input.ResetInputAxes();
@@ -250,7 +250,7 @@ public class OptionsS : MonoBehaviour {
                 if (!setSecutity) {
                     
                     if (SoundManager.instance != null) {
-                        SoundManager.instance.PlayFX(42);
+                        SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
                     }
                     setSecutity = true;
                     joySecurity.isCheckingJoy = false;
@@ -261,7 +261,7 @@ public class OptionsS : MonoBehaviour {
                 if (!setSecutity) {
                     
                     if (SoundManager.instance != null) {
-                        SoundManager.instance.PlayFX(46);
+                        SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
                     }
                     SetBackG = false;
                     killScene = true;
@@ -303,7 +303,7 @@ public class OptionsS : MonoBehaviour {
                     setSecutity = false;
                     joySecurity.enabled = false;
                     if (SoundManager.instance != null) {
-                        SoundManager.instance.PlayFX(57);
+                        SoundManager.instance.PlayFX((int)SOUNDFX.CLICKERROR);
                     }
                     break;
                 case 1:
@@ -312,7 +312,7 @@ public class OptionsS : MonoBehaviour {
                     setSecutity = false;
                     joySecurity.enabled = false;
                     if (SoundManager.instance != null) {
-                        SoundManager.instance.PlayFX(42);
+                        SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
                     }
                     break;
                 }
@@ -428,7 +428,7 @@ public class OptionsS : MonoBehaviour {
                     GameDataXml.SavePlayerStats();
                 }
                 if (SoundManager.instance != null) {
-                    SoundManager.instance.PlayFX(42);
+                    SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
                 }
             }
             
@@ -437,7 +437,7 @@ public class OptionsS : MonoBehaviour {
             if ((GUI.Button(back, string.Empty, backStyle) && !setSecutity) || (Event.current.type == EventType.KeyDown && Event.current.keyCode == KeyCode.Escape && !setSecutity)) {
                 
                 if (SoundManager.instance != null) {
-                    SoundManager.instance.PlayFX(46);
+                    SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
                 }
                 SetBackG = false;
                 killScene = true;
@@ -467,7 +467,7 @@ public class OptionsS : MonoBehaviour {
             
             if (GUI.Button(deleteRect, "Clear Data") && !setSecutity) {
                 if (SoundManager.instance != null) {
-                    SoundManager.instance.PlayFX(42);
+                    SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
                 }
                 setSecutity = true;
             }
@@ -505,13 +505,13 @@ public class OptionsS : MonoBehaviour {
                 ScoreManager.ClearScore();
                 setSecutity = false;
                 if (SoundManager.instance != null) {
-                    SoundManager.instance.PlayFX(42);
+                    SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
                 }
             }
             
             if (GUI.Button(noRect, "No", GUI.skin.customStyles[0])) {
                 if (SoundManager.instance != null) {
-                    SoundManager.instance.PlayFX(57);
+                    SoundManager.instance.PlayFX((int)SOUNDFX.CLICKERROR);
                 }
                 setSecutity = false;
             }
@@ -550,8 +550,8 @@ public class OptionsS : MonoBehaviour {
     
             if (!contained) {
                 lastRect = toCheck;
-                if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying(43)) {
-                    SoundManager.instance.PlayFX(43, .45f);
+                if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUTTONOVER)) {
+                    SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONOVER, .45f);
                 }
                 contained = true;
             }

@@ -157,14 +157,14 @@ public class SceneShop : MonoBehaviour
 			{
 				SoundManager.instance.StopBackSound();
 				// Outside the splash scene the music is cut and a low-pass sweep starts in OnGUI;
-				// on the splash scene the shop keeps or starts music 32 unfiltered.
+				// on the splash scene the shop keeps or starts SHOPMUSIC unfiltered.
 				musicFade = true;
 			}
 			else
 			{
 				musicFade = false;
-				if(!SoundManager.instance.IsMusicPlaying(32))
-					SoundManager.instance.PlayMusic(32);
+				if(!SoundManager.instance.IsMusicPlaying((int)SOUNDFX.SHOPMUSIC))
+					SoundManager.instance.PlayMusic((int)SOUNDFX.SHOPMUSIC);
 			}
 		}
 		musicFliterTimer = 0;
@@ -235,25 +235,25 @@ public class SceneShop : MonoBehaviour
 			if(GUI.Button(speed, string.Empty, speedTab) && !GameGUI.demoVer)
 			{
 				if(SoundManager.instance != null)
-					SoundManager.instance.PlayFX(42);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 				SwapPage(0);
 			}
 			if(GUI.Button(burst, string.Empty, burstTab) && !GameGUI.demoVer)
 			{
 				if(SoundManager.instance != null)
-					SoundManager.instance.PlayFX(42);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 				SwapPage(1);
 			}
 			if(GUI.Button(wallGrip, string.Empty, wallGripTab) && !GameGUI.demoVer)
 			{
 				if(SoundManager.instance != null)
-					SoundManager.instance.PlayFX(42);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 				SwapPage(2);
 			}
 			if(GUI.Button(jump, string.Empty, jumpTab) && !GameGUI.demoVer)
 			{
 				if(SoundManager.instance != null)
-					SoundManager.instance.PlayFX(42);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 				SwapPage(3);
 			}
 		}
@@ -270,7 +270,7 @@ public class SceneShop : MonoBehaviour
 				if(GUI.Button(backSplash, string.Empty, backButton) && !GetAbleness())
 				{
 					if(SoundManager.instance != null)
-						SoundManager.instance.PlayFX(46);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 					SplashGUI.instance.SwapPage(0);
 				}
 			}
@@ -285,13 +285,13 @@ public class SceneShop : MonoBehaviour
 			if(GUI.Button(continueRect, continueTxt, continueButton) && !GetAbleness())
 			{
 				if(SoundManager.instance != null)
-					SoundManager.instance.PlayFX(42);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 				LevelLoader.Instance.NextLevel();
 			}
 			if(GUI.Button(main, "Menu", menuButton) && !GetAbleness())
 			{
 				if(SoundManager.instance != null)
-					SoundManager.instance.PlayFX(42);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 				GameGUI.appLoad = Application.loadedLevel;
 				Application.LoadLevel("Splash");
 			}
@@ -347,7 +347,7 @@ public class SceneShop : MonoBehaviour
 		if(Application.loadedLevelName == "Splash" && Input.GetKeyUp(KeyCode.Escape) && !GetAbleness())
 		{
 			if(SoundManager.instance != null)
-				SoundManager.instance.PlayFX(46);
+				SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 			SplashGUI.instance.SwapPage(0);
 		}
 		if(GameGUI.joyPad)
@@ -403,7 +403,7 @@ public class SceneShop : MonoBehaviour
 				// Called every frame, so the open page always follows tab focus.
 				SwapPage(JoyUpgradeMenu.currentFocus);
 				if(SoundManager.instance != null && pressed != -1)
-					SoundManager.instance.PlayFX(42);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 				break;
 			case 1:
 				JoyBackMenu.SetFocusIndex(-1);
@@ -424,7 +424,7 @@ public class SceneShop : MonoBehaviour
 					if(pressed == 0)
 					{
 						if(SoundManager.instance != null)
-							SoundManager.instance.PlayFX(46);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 						SplashGUI.instance.SwapPage(0);
 						// Clears input so the same press is not read again by the next screen.
 						Input.ResetInputAxes();
@@ -442,13 +442,13 @@ public class SceneShop : MonoBehaviour
 					{
 					case 0:
 						if(SoundManager.instance != null)
-							SoundManager.instance.PlayFX(42);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						LevelLoader.Instance.NextLevel();
 						Input.ResetInputAxes();
 						break;
 					case 1:
 						if(SoundManager.instance != null)
-							SoundManager.instance.PlayFX(42);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						GameGUI.appLoad = Application.loadedLevel;
 						Application.LoadLevel("Splash");
 						Input.ResetInputAxes();
@@ -507,8 +507,8 @@ public class SceneShop : MonoBehaviour
 		if(toCheck.Contains(Event.current.mousePosition) && !GetAbleness() && !contained)
 		{
 			lastRect = toCheck;
-			if(SoundManager.instance != null && !SoundManager.instance.IsFxPlaying(43))
-				SoundManager.instance.PlayFX(43, 0.45f);
+			if(SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUTTONOVER))
+				SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONOVER, 0.45f);
 			contained = true;
 		}
 	}
