@@ -923,7 +923,7 @@ public class GameGUI : MonoBehaviour {
 			{
 				if (SplashGUI.instance != null) // only active in splashguis
 				{
-					if (SplashGUI.instance.pages[2].active)
+					if (SplashGUI.instance.pages[SplashGUI.SHOP].active)
 					{
 						GUI.depth = 10;
 						if (AspectUtility.GetCam != null){

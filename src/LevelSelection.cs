@@ -652,7 +652,7 @@ public class LevelSelection : MonoBehaviour {
 		// rebuilds the background and the lock state.
 		if (killScene)
 		{
-			SplashGUI.instance.SwapPage(0);
+			SplashGUI.instance.SwapPage(SplashGUI.MAIN);
 			
 			if (dgnB != null)
 			{

@@ -141,7 +141,7 @@ public class Main : MonoBehaviour
 							if (SoundManager.instance != null) {
 								SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 							}
-							SplashGUI.instance.SwapPage(1);
+							SplashGUI.instance.SwapPage(SplashGUI.LVLSEL);
 							Input.ResetInputAxes();
 						}
 					}
@@ -152,7 +152,7 @@ public class Main : MonoBehaviour
 							if (SoundManager.instance != null) {
 								SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 							}
-							SplashGUI.instance.SwapPage(2);
+							SplashGUI.instance.SwapPage(SplashGUI.SHOP);
 							Input.ResetInputAxes();
 						}
 					}
@@ -173,7 +173,7 @@ public class Main : MonoBehaviour
 							if (SoundManager.instance != null) {
 								SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 							}
-							SplashGUI.instance.SwapPage(3);
+							SplashGUI.instance.SwapPage(SplashGUI.OPTIONS);
 							Input.ResetInputAxes();
 						}
 					}
@@ -285,7 +285,7 @@ public class Main : MonoBehaviour
 						if (SoundManager.instance != null) {
 							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						}
-						SplashGUI.instance.SwapPage(1);
+						SplashGUI.instance.SwapPage(SplashGUI.LVLSEL);
 					}
 				}
 				
@@ -300,7 +300,7 @@ public class Main : MonoBehaviour
 						if (SoundManager.instance != null) {
 							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						}
-						SplashGUI.instance.SwapPage(2);
+						SplashGUI.instance.SwapPage(SplashGUI.SHOP);
 					}
 				}
 				
@@ -309,7 +309,7 @@ public class Main : MonoBehaviour
 						if (SoundManager.instance != null) {
 							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						}
-						SplashGUI.instance.SwapPage(3);
+						SplashGUI.instance.SwapPage(SplashGUI.OPTIONS);
 					}
 				}
 				if (GUI.Button(quit, "Quit", quitStyle) && !start) { 

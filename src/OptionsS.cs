@@ -321,7 +321,7 @@ public class OptionsS : MonoBehaviour {
         // The page swap happens here rather than at the button press, so the save and input reset
         // above have already run.
         if (killScene) {
-            SplashGUI.instance.SwapPage(0);
+            SplashGUI.instance.SwapPage(SplashGUI.MAIN);
             killScene = false;
         }
     }

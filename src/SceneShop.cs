@@ -131,7 +131,7 @@ public class SceneShop : MonoBehaviour
 			instance = this;
 		// Hides every page; no page index equals -1. The random page is picked later in the first
 		// OnGUI call.
-		SwapPage(-1);
+		SwapPage(NONE);
 		if(Application.loadedLevelName != "Splash")
 		{
 			GameDataXml.LoadForMobilShop();
@@ -236,25 +236,25 @@ public class SceneShop : MonoBehaviour
 			{
 				if(SoundManager.instance != null)
 					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
-				SwapPage(0);
+				SwapPage(SPEED);
 			}
 			if(GUI.Button(burst, string.Empty, burstTab) && !GameGUI.demoVer)
 			{
 				if(SoundManager.instance != null)
 					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
-				SwapPage(1);
+				SwapPage(BURST);
 			}
 			if(GUI.Button(wallGrip, string.Empty, wallGripTab) && !GameGUI.demoVer)
 			{
 				if(SoundManager.instance != null)
 					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
-				SwapPage(2);
+				SwapPage(WALLGRIP);
 			}
 			if(GUI.Button(jump, string.Empty, jumpTab) && !GameGUI.demoVer)
 			{
 				if(SoundManager.instance != null)
 					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
-				SwapPage(3);
+				SwapPage(JUMP);
 			}
 		}
 		else
@@ -271,7 +271,7 @@ public class SceneShop : MonoBehaviour
 				{
 					if(SoundManager.instance != null)
 						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
-					SplashGUI.instance.SwapPage(0);
+					SplashGUI.instance.SwapPage(SplashGUI.MAIN);
 				}
 			}
 			else
@@ -348,7 +348,7 @@ public class SceneShop : MonoBehaviour
 		{
 			if(SoundManager.instance != null)
 				SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
-			SplashGUI.instance.SwapPage(0);
+			SplashGUI.instance.SwapPage(SplashGUI.MAIN);
 		}
 		if(GameGUI.joyPad)
 		{
@@ -425,7 +425,7 @@ public class SceneShop : MonoBehaviour
 					{
 						if(SoundManager.instance != null)
 							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
-						SplashGUI.instance.SwapPage(0);
+						SplashGUI.instance.SwapPage(SplashGUI.MAIN);
 						// Clears input so the same press is not read again by the next screen.
 						Input.ResetInputAxes();
 					}
