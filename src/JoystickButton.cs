@@ -191,7 +191,7 @@ public class JoystickButton
     {
         // BUTTONOVER is skipped while it is still playing, so moving focus quickly does not stack
         // copies.
-        if (SoundManager.instance != null && SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUTTONOVER))
+        if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUTTONOVER))
         {
             SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONOVER, 0.45f);
         }
