@@ -1304,8 +1304,8 @@ public class GameGUI : MonoBehaviour {
 			// Example: a 2084x1536 screen gives resx = 2 and resy = 2, so a rect at (100,50) draws
 			// at (200,100). Width and height scale independently, so other aspect ratios stretch
 			// the GUI.
-			float resx = (float)Screen.width / (float)nativeWidth;
-			float resy = (float)Screen.height/ (float)nativeHeight;
+			float resx = (float)Screen.width / nativeWidth;
+			float resy = (float)Screen.height/ nativeHeight;
 			realMatrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(resx,resy, 1));
 		}
 		GUI.matrix = realMatrix;
