@@ -114,8 +114,7 @@ public class LevelSelection : MonoBehaviour {
 			if (i >= LevelLoader.worldMinLv[0] && i <= LevelLoader.worldMaxLv[0])
 			{
 				joyLabRect[i] = level[i];
-				int tempIndex = i;
-				joyLabText[i] = (tempIndex + 1).ToString();
+				joyLabText[i] = (i + 1).ToString();
 			}
 
 			// Global level index i becomes a slot within its world; for example, if worldMaxLv[0]
