@@ -20,7 +20,7 @@ public class UpgradeSelect : MonoBehaviour {
         for (int i = 0; i < items.Length; i++) {
             // Only items whose level equals levelTo stay active. If no item matches, such as past
             // the top level, all items are hidden.
-            items[i].gameObject.active = (items[i].level == levelTo ? true : false);
+            items[i].gameObject.active = (items[i].level == levelTo);
         }
     }
     
