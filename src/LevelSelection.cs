@@ -114,8 +114,7 @@ public class LevelSelection : MonoBehaviour {
 			if (i >= LevelLoader.worldMinLv[0] && i <= LevelLoader.worldMaxLv[0])
 			{
 				joyLabRect[i] = level[i];
-				int tempIndex = i;
-				joyLabText[i] = (tempIndex + 1).ToString();
+				joyLabText[i] = (i + 1).ToString();
 			}
 
 			// Global level index i becomes a slot within its world; for example, if worldMaxLv[0]
@@ -392,7 +391,7 @@ public class LevelSelection : MonoBehaviour {
 					{
 						if (SoundManager.instance != null)
 						{
-							SoundManager.instance.PlayFX(42);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						}
 						
 						if (currentWorld <= 0)
@@ -410,7 +409,7 @@ public class LevelSelection : MonoBehaviour {
 					{
 						if (SoundManager.instance != null)
 						{
-							SoundManager.instance.PlayFX(42);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 						}
 						
 						if(currentWorld >= LevelLoader.maxWorlds-1)
@@ -473,7 +472,7 @@ public class LevelSelection : MonoBehaviour {
 							{
 								if (SoundManager.instance != null)
 								{
-									SoundManager.instance.PlayFX(42);
+									SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 								}
 								
 								// Without a saved GameData.xml the tutorial is loaded instead of
@@ -536,7 +535,7 @@ public class LevelSelection : MonoBehaviour {
 							{
 								if (SoundManager.instance != null)
 								{
-									SoundManager.instance.PlayFX(42);
+									SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 								}
 								
 								if (!File.Exists(LevelLoader.dataPath + "/GameData.xml"))
@@ -597,7 +596,7 @@ public class LevelSelection : MonoBehaviour {
 							{
 								if (SoundManager.instance != null)
 								{
-									SoundManager.instance.PlayFX(42);
+									SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 								}
 								
 								if (!File.Exists(LevelLoader.dataPath + "/GameData.xml"))
@@ -638,7 +637,7 @@ public class LevelSelection : MonoBehaviour {
 					{
 						if (SoundManager.instance != null)
 						{
-							SoundManager.instance.PlayFX(46);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 						}
 						
 						killScene = true;
@@ -652,7 +651,7 @@ public class LevelSelection : MonoBehaviour {
 		// rebuilds the background and the lock state.
 		if (killScene)
 		{
-			SplashGUI.instance.SwapPage(0);
+			SplashGUI.instance.SwapPage(SplashGUI.MAIN);
 			
 			if (dgnB != null)
 			{
@@ -862,7 +861,7 @@ public class LevelSelection : MonoBehaviour {
 						{
 							if (SoundManager.instance != null)
 							{
-								SoundManager.instance.PlayFX(42);
+								SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 							}
 							
 							if (!File.Exists(LevelLoader.dataPath + "/GameData.xml"))
@@ -892,7 +891,7 @@ public class LevelSelection : MonoBehaviour {
 				{
 					if (SoundManager.instance != null)
 					{
-						SoundManager.instance.PlayFX(42);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 					}
 					
 					if (currentWorld >= LevelLoader.maxWorlds-1)
@@ -914,7 +913,7 @@ public class LevelSelection : MonoBehaviour {
 				{
 					if (SoundManager.instance != null)
 					{
-						SoundManager.instance.PlayFX(42);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONSELECT);
 					}
 					
 					if (currentWorld <= 0)
@@ -935,7 +934,7 @@ public class LevelSelection : MonoBehaviour {
 			{
 				if (SoundManager.instance != null)
 				{
-					SoundManager.instance.PlayFX(46);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONBACK);
 				}
 				
 				killScene = true;
@@ -1038,7 +1037,7 @@ public class LevelSelection : MonoBehaviour {
 	
 	/// <summary>
 	/// Plays the hover sound once when the mouse first enters a rectangle. It stays silent until
-	/// contained is cleared, and never overlaps itself while sound 43 is still playing.
+	/// contained is cleared, and never overlaps itself while BUTTONOVER is still playing.
 	/// </summary>
 	public void RectContain(Rect toCheck)
 	{
@@ -1046,9 +1045,9 @@ public class LevelSelection : MonoBehaviour {
 		{
 			lastRect = toCheck;
 			
-			if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying(43))
+			if (SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BUTTONOVER))
 			{
-				SoundManager.instance.PlayFX(43, 0.45f);
+				SoundManager.instance.PlayFX((int)SOUNDFX.BUTTONOVER, 0.45f);
 			}
 			
 			contained = true;
