@@ -321,7 +321,7 @@ public class Mandragora : MonoBehaviour {
 				blendScream = true;
 				if(SoundManager.instance != null)
 				{
-					SoundManager.instance.PlayFX(59,1,0.7f);
+					SoundManager.instance.PlayFX((int)SOUNDFX.MANDYSCREAM,1,0.7f);
 				}
 			}
 			if(mBlur.enabled == true)
@@ -406,7 +406,7 @@ public class Mandragora : MonoBehaviour {
 				//Plays a chomp sound
 				if(SoundManager.instance != null)
 				{
-					SoundManager.instance.PlayFX(68);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BOSS2CHOMP);
 				}
 			}
 			
@@ -426,7 +426,7 @@ public class Mandragora : MonoBehaviour {
 					{
 						if(SoundManager.instance != null)
 						{
-							SoundManager.instance.PlayFX(68);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BOSS2CHOMP);
 						}
 						initChomp = true;
 					}
@@ -533,7 +533,7 @@ public class Mandragora : MonoBehaviour {
 				
 				if(SoundManager.instance != null)
 				{
-					SoundManager.instance.PlayFX(64);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BOSS2SCREAMV3);
 				}
 			}
 			// The trigger object is destroyed, so each trigger fires a single time.
@@ -726,7 +726,7 @@ public class Mandragora : MonoBehaviour {
 					
 					if(SoundManager.instance != null)
 					{
-						SoundManager.instance.PlayFX(68);
+						SoundManager.instance.PlayFX((int)SOUNDFX.BOSS2CHOMP);
 					}
 				}
 				initX = Camera.mainCamera.transform.position.x + xOffset;
