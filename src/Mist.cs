@@ -201,7 +201,7 @@ public class Mist : MonoBehaviour {
 					if(SoundManager.instance != null){
 						if(reloadSoundCounter > 0){
 							if(reloadSoundTimer <= 0.0f){
-								SoundManager.instance.PlayFX(50, 0.6f);
+								SoundManager.instance.PlayFX((int)SOUNDFX.LOADWEAPON, 0.6f);
 								reloadSoundCounter --;
 								reloadSoundTimer = reloadMaxTimer;
 							}else{
@@ -279,7 +279,7 @@ public class Mist : MonoBehaviour {
 					}
 				}
 				if(SoundManager.instance != null){
-					SoundManager.instance.PlayFX(8);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BOSSBULLET);
 				}
 				if(ParticleManager.instance != null){
 					cannonPuff.transform.position = puffOffset.position;
@@ -488,12 +488,12 @@ public class Mist : MonoBehaviour {
 							sphereMesh.SetActiveRecursively(false);
 						}
 					}
-					// Music id 37 is stopped only once the death clip has finished, and only if it
+					// The boss music is stopped only once the death clip has finished, and only if it
 					// is still playing.
 					if(bossAnim["death"].time >= bossAnim["death"].length){
-						if(SoundManager.instance != null && SoundManager.instance.IsMusicPlaying(37)){
+						if(SoundManager.instance != null && SoundManager.instance.IsMusicPlaying((int)SOUNDFX.BOSSMUSIC)){
 							SoundManager.instance.StopMusic();
-							SoundManager.instance.PlayFX(51);
+							SoundManager.instance.PlayFX((int)SOUNDFX.SCRATCH);
 						}
 					}
 				}
