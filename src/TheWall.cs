@@ -106,17 +106,17 @@ public class TheWall : MonoBehaviour {
             {
                 rumble = true;
                 Camera.mainCamera.GetComponent<CameraControl>().setRumble(0, 0);
-				if(SoundManager.instance != null && SoundManager.instance.IsFxPlaying(66))
+				if(SoundManager.instance != null && SoundManager.instance.IsFxPlaying((int)SOUNDFX.RUMBLE2))
 				{
-					SoundManager.instance.StopFX(66);
+					SoundManager.instance.StopFX((int)SOUNDFX.RUMBLE2);
 				}
             }
             else
             {
 				lvRumbleLerp += Time.deltaTime*lvRumbleSpeed;
-				if(SoundManager.instance != null && !SoundManager.instance.IsFxPlaying(66))
+				if(SoundManager.instance != null && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.RUMBLE2))
 				{
-					SoundManager.instance.PlayFX(66);
+					SoundManager.instance.PlayFX((int)SOUNDFX.RUMBLE2);
 				}
             }
            
@@ -134,8 +134,8 @@ public class TheWall : MonoBehaviour {
                     deathAnim = true;
 					if(SoundManager.instance != null)
 					{
-						SoundManager.instance.PlayFX(67);
-						SoundManager.instance.PlayFX(67);
+						SoundManager.instance.PlayFX((int)SOUNDFX.RUMBLE3);
+						SoundManager.instance.PlayFX((int)SOUNDFX.RUMBLE3);
 					}
                 }
             }
@@ -224,9 +224,9 @@ public class TheWall : MonoBehaviour {
                         gameObject.layer = LayerMask.NameToLayer("Level");
 						if(SoundManager.instance != null)
 						{
-							SoundManager.instance.PlayFX(63);
-							if(SoundManager.instance.IsFxPlaying(67))
-								SoundManager.instance.StopFX(67);
+							SoundManager.instance.PlayFX((int)SOUNDFX.BOSS1EXPLOSION);
+							if(SoundManager.instance.IsFxPlaying((int)SOUNDFX.RUMBLE3))
+								SoundManager.instance.StopFX((int)SOUNDFX.RUMBLE3);
 						}
                         // shootDiamond guards against spawning the diamond more than once.
                         if (shootDiamond == false)
