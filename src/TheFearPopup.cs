@@ -58,7 +58,7 @@ public class TheFearPopup : MonoBehaviour
 						// played, so the sound can only fire if the child is visible on that step.
 						if(!soundOnce && childRender.isVisible)
 						{
-							SoundManager.instance.PlayFX(10,.3f);
+							SoundManager.instance.PlayFX((int)SOUNDFX.SNEAKUP,.3f);
 						}
 
 						soundOnce = true;

@@ -30,7 +30,7 @@ public class TutorialFakeMansion : MonoBehaviour
 		{
 			if(SoundManager.instance != null)
 			{
-				SoundManager.instance.PlayFX(49);
+				SoundManager.instance.PlayFX((int)SOUNDFX.GLASSBREAK);
 			}
 
 			// Hides the fake building and starts the shatter, then disables this trigger so it
