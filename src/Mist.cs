@@ -119,8 +119,8 @@ public class Mist : MonoBehaviour {
 		moveTimer = 0.0f;
 		
 		if(ParticleManager.instance != null){
-			leftJet =  ParticleManager.instance.GetFXWithCopy(FXID.MISTLEFTENGINE, transform.position, transform.rotation) as GameObject;
-			rightJet =  ParticleManager.instance.GetFXWithCopy(FXID.MISTRIGHTENGINE, transform.position, transform.rotation) as GameObject;
+			leftJet =  ParticleManager.instance.GetFXWithCopy(FXID.MISTLEFTENGINE, transform.position, transform.rotation);
+			rightJet =  ParticleManager.instance.GetFXWithCopy(FXID.MISTRIGHTENGINE, transform.position, transform.rotation);
 			leftJet.transform.localEulerAngles = new Vector3(31, -90, 0); 
 			rightJet.transform.localEulerAngles = new Vector3(31, 90, 0); 
 			leftJet.SetActiveRecursively(false);
@@ -157,7 +157,7 @@ public class Mist : MonoBehaviour {
 		reloadSoundCounter = 0;
 		
 		if(ParticleManager.instance != null){
-			cannonPuff = ParticleManager.instance.GetFXWithCopy(FXID.BOSSCANNONPUFF, transform.position, transform.rotation) as GameObject;
+			cannonPuff = ParticleManager.instance.GetFXWithCopy(FXID.BOSSCANNONPUFF, transform.position, transform.rotation);
 		}
 		
 	}
