@@ -233,15 +233,15 @@ public class Mist : MonoBehaviour {
 				}
 			}
 			
-			if(vapors.ToArray().Length > 0){
+			if(vapors.Count > 0){
 			// When there are fewer vapors than planned shots, every vapor is targeted in list
 			// order.
-			if(toBlast > vapors.ToArray().Length){
-				destroyIndex = new int[vapors.ToArray().Length];
-				for(int i = 0; i < vapors.ToArray().Length; i++){
+			if(toBlast > vapors.Count){
+				destroyIndex = new int[vapors.Count];
+				for(int i = 0; i < vapors.Count; i++){
 					destroyIndex[i] = -1;
 				}
-				for(int i = 0; i < vapors.ToArray().Length; i++){
+				for(int i = 0; i < vapors.Count; i++){
 					destroyIndex[i] = i;
 				}
 			}else{
@@ -250,13 +250,13 @@ public class Mist : MonoBehaviour {
 					destroyIndex[i] = -1;
 				}
 				for(int i = 0; i < toBlast; i++){
-					int randomPick = Random.Range(0, vapors.ToArray().Length);
+					int randomPick = Random.Range(0, vapors.Count);
 					for(int j = 0; j < destroyIndex.Length; j++){
 						if(randomPick == destroyIndex[j]){
 							// On a duplicate pick, filling restarts from slot 0 and the pick is
 							// retried, so the chosen indices end up distinct.
 							i = 0;
-							randomPick = Random.Range(0, vapors.ToArray().Length);
+							randomPick = Random.Range(0, vapors.Count);
 						}
 					}
 					destroyIndex[i] = randomPick;
