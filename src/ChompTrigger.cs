@@ -9,7 +9,7 @@ public class ChompTrigger : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		((Collider)collider).name = (chompSpeed).ToString (CultureInfo.InvariantCulture) + "," + (chompDist).ToString (CultureInfo.InvariantCulture);
+		collider.name = chompSpeed.ToString (CultureInfo.InvariantCulture) + "," + chompDist.ToString (CultureInfo.InvariantCulture);
 	}
 
 	void OnDrawGizmos(){
