@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Awards the achievement while the player state Name is 9, checked every physics step.
+/// Awards the achievement while the player is in the DEATH state, checked every physics step.
 /// </summary>
 public class TutorialAchievement : MonoBehaviour {
 

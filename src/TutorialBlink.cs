@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Tutorial prompt: banner A is shown first, banner B blinks while the player is in state 5, and a
+/// Tutorial prompt: banner A is shown first, banner B blinks while the player is in BURST, and a
 /// jump makes the blinking platforms vanish.
 /// </summary>
 public class TutorialBlink : MonoBehaviour {
@@ -89,7 +89,7 @@ public class TutorialBlink : MonoBehaviour {
             }
             else if (PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.BURST)
             {
-                // In state 5 the block above has already advanced okTimer this step.
+                // In BURST the block above has already advanced okTimer this step.
                 okTimer += Time.deltaTime;
             }
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Tutorial intro: the camera shakes, the player is moved right in state 5 once the shake ends, and
+/// Tutorial intro: the camera shakes, the player is moved right in BURST once the shake ends, and
 /// control is given back on landing.
 /// </summary>
 public class TutorialStart : MonoBehaviour {
@@ -19,7 +19,7 @@ public class TutorialStart : MonoBehaviour {
 	
 	void FixedUpdate () {
 
-        // Until it is set, the switch to state 5 waits for the camera to stop shaking and then
+        // Until it is set, the switch to BURST waits for the camera to stop shaking and then
         // happens once.
         if (!once && !Camera.mainCamera.GetComponent<CameraControl>().rumble)
         {
