@@ -119,8 +119,8 @@ public class Mist : MonoBehaviour {
 		moveTimer = 0.0f;
 		
 		if(ParticleManager.instance != null){
-			leftJet =  ParticleManager.instance.GetFXWithCopy(FXID.MISTLEFTENGINE, transform.position, transform.rotation) as GameObject;
-			rightJet =  ParticleManager.instance.GetFXWithCopy(FXID.MISTRIGHTENGINE, transform.position, transform.rotation) as GameObject;
+			leftJet =  ParticleManager.instance.GetFXWithCopy(FXID.MISTLEFTENGINE, transform.position, transform.rotation);
+			rightJet =  ParticleManager.instance.GetFXWithCopy(FXID.MISTRIGHTENGINE, transform.position, transform.rotation);
 			leftJet.transform.localEulerAngles = new Vector3(31, -90, 0); 
 			rightJet.transform.localEulerAngles = new Vector3(31, 90, 0); 
 			leftJet.SetActiveRecursively(false);
@@ -157,7 +157,7 @@ public class Mist : MonoBehaviour {
 		reloadSoundCounter = 0;
 		
 		if(ParticleManager.instance != null){
-			cannonPuff = ParticleManager.instance.GetFXWithCopy(FXID.BOSSCANNONPUFF, transform.position, transform.rotation) as GameObject;
+			cannonPuff = ParticleManager.instance.GetFXWithCopy(FXID.BOSSCANNONPUFF, transform.position, transform.rotation);
 		}
 		
 	}
@@ -201,7 +201,7 @@ public class Mist : MonoBehaviour {
 					if(SoundManager.instance != null){
 						if(reloadSoundCounter > 0){
 							if(reloadSoundTimer <= 0.0f){
-								SoundManager.instance.PlayFX(50, 0.6f);
+								SoundManager.instance.PlayFX((int)SOUNDFX.LOADWEAPON, 0.6f);
 								reloadSoundCounter --;
 								reloadSoundTimer = reloadMaxTimer;
 							}else{
@@ -233,15 +233,15 @@ public class Mist : MonoBehaviour {
 				}
 			}
 			
-			if(vapors.ToArray().Length > 0){
+			if(vapors.Count > 0){
 			// When there are fewer vapors than planned shots, every vapor is targeted in list
 			// order.
-			if(toBlast > vapors.ToArray().Length){
-				destroyIndex = new int[vapors.ToArray().Length];
-				for(int i = 0; i < vapors.ToArray().Length; i++){
+			if(toBlast > vapors.Count){
+				destroyIndex = new int[vapors.Count];
+				for(int i = 0; i < vapors.Count; i++){
 					destroyIndex[i] = -1;
 				}
-				for(int i = 0; i < vapors.ToArray().Length; i++){
+				for(int i = 0; i < vapors.Count; i++){
 					destroyIndex[i] = i;
 				}
 			}else{
@@ -250,13 +250,13 @@ public class Mist : MonoBehaviour {
 					destroyIndex[i] = -1;
 				}
 				for(int i = 0; i < toBlast; i++){
-					int randomPick = Random.Range(0, vapors.ToArray().Length);
+					int randomPick = Random.Range(0, vapors.Count);
 					for(int j = 0; j < destroyIndex.Length; j++){
 						if(randomPick == destroyIndex[j]){
 							// On a duplicate pick, filling restarts from slot 0 and the pick is
 							// retried, so the chosen indices end up distinct.
 							i = 0;
-							randomPick = Random.Range(0, vapors.ToArray().Length);
+							randomPick = Random.Range(0, vapors.Count);
 						}
 					}
 					destroyIndex[i] = randomPick;
@@ -279,7 +279,7 @@ public class Mist : MonoBehaviour {
 					}
 				}
 				if(SoundManager.instance != null){
-					SoundManager.instance.PlayFX(8);
+					SoundManager.instance.PlayFX((int)SOUNDFX.BOSSBULLET);
 				}
 				if(ParticleManager.instance != null){
 					cannonPuff.transform.position = puffOffset.position;
@@ -488,12 +488,12 @@ public class Mist : MonoBehaviour {
 							sphereMesh.SetActiveRecursively(false);
 						}
 					}
-					// Music id 37 is stopped only once the death clip has finished, and only if it
+					// The boss music is stopped only once the death clip has finished, and only if it
 					// is still playing.
 					if(bossAnim["death"].time >= bossAnim["death"].length){
-						if(SoundManager.instance != null && SoundManager.instance.IsMusicPlaying(37)){
+						if(SoundManager.instance != null && SoundManager.instance.IsMusicPlaying((int)SOUNDFX.BOSSMUSIC)){
 							SoundManager.instance.StopMusic();
-							SoundManager.instance.PlayFX(51);
+							SoundManager.instance.PlayFX((int)SOUNDFX.SCRATCH);
 						}
 					}
 				}
