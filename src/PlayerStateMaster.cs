@@ -450,12 +450,12 @@ public class PlayerStateMaster : MonoBehaviour {
 			SwapStates(GOAL);	
 		}else if(col.gameObject.layer == LayerMask.NameToLayer("Hazzard")){
 			if(col.collider.gameObject.tag == "Saw" || col.collider.gameObject.tag == "MoveKillerFloor"){
-				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying(15) == false){
-					SoundManager.instance.PlayFXOnce(15);
+				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW) == false){
+					SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
 				}
 			}else if(col.collider.gameObject.tag == "KillerFloor"){
-				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying(18) == false){
-					SoundManager.instance.PlayFXOnce(18);
+				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying((int)SOUNDFX.BURN) == false){
+					SoundManager.instance.PlayFXOnce((int)SOUNDFX.BURN);
 				}
 				
 				// The floor particles are not spawned once the player is already dead, so repeated
@@ -464,12 +464,12 @@ public class PlayerStateMaster : MonoBehaviour {
 					ParticleManager.instance.CallPoolTypePartSystem(FXID.KILLERFLOOR,col.contacts[0].point);
 				}
 			}else if(col.collider.gameObject.tag == "Spike"){
-				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying(55) == false){
-					SoundManager.instance.PlayFXOnce(55);
+				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying((int)SOUNDFX.SPIKE) == false){
+					SoundManager.instance.PlayFXOnce((int)SOUNDFX.SPIKE);
 				}
 			}else if(col.collider.gameObject.tag == "TheWall"){
-				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying(71) == false){
-					SoundManager.instance.PlayFXOnce(71);
+				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying((int)SOUNDFX.THEWALLDRILL) == false){
+					SoundManager.instance.PlayFXOnce((int)SOUNDFX.THEWALLDRILL);
 				}
 			}
 
@@ -504,25 +504,25 @@ public class PlayerStateMaster : MonoBehaviour {
 		}
 		if(col.gameObject.layer == LayerMask.NameToLayer("Hazzard")){
 			if(col.collider.gameObject.tag == "Saw" || col.collider.gameObject.tag == "MoveKillerFloor"){
-				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying(15) == false){
-					SoundManager.instance.PlayFXOnce(15);
+				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying((int)SOUNDFX.SAW) == false){
+					SoundManager.instance.PlayFXOnce((int)SOUNDFX.SAW);
 				}
 			
 			}else if(col.collider.gameObject.tag == "KillerFloor"){
-				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying(18) == false){
-					SoundManager.instance.PlayFXOnce(18);
+				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying((int)SOUNDFX.BURN) == false){
+					SoundManager.instance.PlayFXOnce((int)SOUNDFX.BURN);
 				}
 				
 				if(ParticleManager.instance != null && PlayerStateMaster.instance.currentState.Name != DEATH ){
 					ParticleManager.instance.CallPoolTypePartSystem(FXID.KILLERFLOOR,col.ClosestPointOnBounds(this.transform.position));
 				}
 			}else if(col.collider.gameObject.tag == "Spike"){
-				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying(55) == false){
-					SoundManager.instance.PlayFXOnce(55);
+				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying((int)SOUNDFX.SPIKE) == false){
+					SoundManager.instance.PlayFXOnce((int)SOUNDFX.SPIKE);
 				}
 			}else if(col.collider.gameObject.tag == "TheWall"){
-				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying(71) == false){
-					SoundManager.instance.PlayFXOnce(71);
+				if( SoundManager.instance != null && SoundManager.instance.IsFxPlaying((int)SOUNDFX.THEWALLDRILL) == false){
+					SoundManager.instance.PlayFXOnce((int)SOUNDFX.THEWALLDRILL);
 				}
 			}
 			
