@@ -73,9 +73,9 @@ public class Goal : BaseState
         // instead of in FixedUpdate.
         if (SoundManager.instance != null)
         {
-            if (!SoundManager.instance.IsFxPlaying(9))
+            if (!SoundManager.instance.IsFxPlaying((int)SOUNDFX.LEVELPASSED))
             {
-                SoundManager.instance.PlayFX(9);
+                SoundManager.instance.PlayFX((int)SOUNDFX.LEVELPASSED);
             }
         }
         else
@@ -174,9 +174,9 @@ public class Goal : BaseState
         }
         if (SoundManager.instance != null)
         {
-            // Advances only after goal sound 9 has finished, so the level change waits for the
+            // Advances only after the LEVELPASSED sound has finished, so the level change waits for the
             // sound.
-            if (!SoundManager.instance.IsFxPlaying(9))
+            if (!SoundManager.instance.IsFxPlaying((int)SOUNDFX.LEVELPASSED))
             {
                 if (Application.loadedLevelName.Contains("Tutorial"))
                 {

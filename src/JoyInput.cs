@@ -166,11 +166,11 @@ public class JoyInput : MonoBehaviour
 				{
 					if(SoundManager.instance != null)
 					{
-						if(!SoundManager.instance.IsFxPlaying(47))
+						if(!SoundManager.instance.IsFxPlaying((int)SOUNDFX.SKID))
 						{
 							if(PlayerStateMaster.instance.rigidbody.velocity.x <= -(us.GetSpeed()/3))
 							{
-								SoundManager.instance.PlayFX(47,.4f);
+								SoundManager.instance.PlayFX((int)SOUNDFX.SKID,.4f);
 							}
 						}
 					}
@@ -184,11 +184,11 @@ public class JoyInput : MonoBehaviour
 				{
 					if(SoundManager.instance != null)
 					{
-						if(!SoundManager.instance.IsFxPlaying(47))
+						if(!SoundManager.instance.IsFxPlaying((int)SOUNDFX.SKID))
 						{
 							if(PlayerStateMaster.instance.rigidbody.velocity.x >= (us.GetSpeed()/3))
 							{
-								SoundManager.instance.PlayFX(47,.4f);
+								SoundManager.instance.PlayFX((int)SOUNDFX.SKID,.4f);
 							}
 						}
 					}

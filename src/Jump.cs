@@ -36,7 +36,7 @@ public class Jump : BaseState
 
         if (SoundManager.instance != null)
         {
-            SoundManager.instance.PlayFX(0);
+            SoundManager.instance.PlayFX((int)SOUNDFX.JUMP);
         }
         currentPower = ss.minJumpSpeed;
         addPower = ss.minJumpSpeed;
