@@ -215,8 +215,8 @@ public class DetectFloor3 : MonoBehaviour {
                         && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE4))
                     {
                         // Random.Range with ints excludes the upper bound, so this picks a sound
-                        // index from 2 to 5; it is skipped while any cling sound is still playing.
-                        SoundManager.instance.PlayFX(Random.Range(2, 6), 0.2f);
+                        // from BOUNCE1 to BOUNCE4; it is skipped while any bounce sound is still playing.
+                        SoundManager.instance.PlayFX(Random.Range((int)SOUNDFX.BOUNCE1, (int)SOUNDFX.BOUNCE4 + 1), 0.2f);
 
                     }
                 }
@@ -263,7 +263,7 @@ public class DetectFloor3 : MonoBehaviour {
                         && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE2) && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE3)
                         && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE4))
                     {
-                        SoundManager.instance.PlayFX(Random.Range(2, 6), 0.2f);
+                        SoundManager.instance.PlayFX(Random.Range((int)SOUNDFX.BOUNCE1, (int)SOUNDFX.BOUNCE4 + 1), 0.2f);
 
                     }
                 }

@@ -304,7 +304,7 @@ public class DetectWall : MonoBehaviour {
                         && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE2) && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE3)
                         && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE4))
                     {
-                        SoundManager.instance.PlayFX(Random.Range(2, 6), 0.2f);
+                        SoundManager.instance.PlayFX(Random.Range((int)SOUNDFX.BOUNCE1, (int)SOUNDFX.BOUNCE4 + 1), 0.2f);
                     }
                 }
             }//CLING
@@ -475,7 +475,7 @@ public class DetectWall : MonoBehaviour {
                         && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE2) && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE3)
                         && !SoundManager.instance.IsFxPlaying((int)SOUNDFX.BOUNCE4))
                     {
-                        SoundManager.instance.PlayFX(Random.Range(2, 6), 0.2f);
+                        SoundManager.instance.PlayFX(Random.Range((int)SOUNDFX.BOUNCE1, (int)SOUNDFX.BOUNCE4 + 1), 0.2f);
                     }
                 }
             }//CLING
