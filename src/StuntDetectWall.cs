@@ -137,14 +137,14 @@ public class StuntDetectWall : MonoBehaviour {
 
 	#region Other Functions
 	/// <summary>
-	/// Only one side is handled per call, with left taking priority. A bounce needs state Name 1
+	/// Only one side is handled per call, with left taking priority. A bounce needs state FLY
 	/// and horizontal motion toward that side.
 	/// </summary>
 	void WallLogic (bool left, bool right, RaycastHit tempRay) {
 		// Left Side
 		if (left) {
 			// "Hazzard" Death
-			if (tempRay.collider.gameObject.layer == LayerMask.NameToLayer ("Hazzard")  && ssm.currentState.Name != 2) {
+			if (tempRay.collider.gameObject.layer == LayerMask.NameToLayer ("Hazzard")  && ssm.currentState.Name != StuntStateMaster.REST) {
 				ssm.currentState.OnDeath ();
 			}
 
@@ -154,7 +154,7 @@ public class StuntDetectWall : MonoBehaviour {
 			}
 
 			// Truly
-			if (StuntStateMaster.instance.currentState.Name == 1 && StuntStateMaster.instance.currentState.direction.x < 0) {
+			if (StuntStateMaster.instance.currentState.Name == StuntStateMaster.FLY && StuntStateMaster.instance.currentState.direction.x < 0) {
 
 				StuntStateMaster.fakeBurst = 100;
 				StuntStateMaster.instance.currentState.direction = MathUtil.SetReflection (StuntStateMaster.instance.currentState.direction, tempRay.normal);
@@ -175,7 +175,7 @@ public class StuntDetectWall : MonoBehaviour {
 			}
 
 			// Truly
-			if (StuntStateMaster.instance.currentState.Name == 1 && StuntStateMaster.instance.currentState.direction.x > 0) {
+			if (StuntStateMaster.instance.currentState.Name == StuntStateMaster.FLY && StuntStateMaster.instance.currentState.direction.x > 0) {
 				StuntStateMaster.fakeBurst = 100;
 				StuntStateMaster.instance.currentState.direction = MathUtil.SetReflection (StuntStateMaster.instance.currentState.direction, tempRay.normal);
 				StuntStateMaster.wallComboCount += 1;
