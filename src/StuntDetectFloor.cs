@@ -51,9 +51,9 @@ public class StuntDetectFloor: MonoBehaviour {
 	/// </summary>
 	void WallLogic (bool up, bool down, RaycastHit tempRay) {
 		// Moving down onto the floor
-		bool Bleh = StuntStateMaster.instance.currentState.direction.y < 0 && down;
+		bool intoFloor = StuntStateMaster.instance.currentState.direction.y < 0 && down;
 		// Moving up into the ceiling
-		bool KillPlzBleh = StuntStateMaster.instance.currentState.direction.y > 0 && up;
+		bool intoCeiling = StuntStateMaster.instance.currentState.direction.y > 0 && up;
 
 		// Hazzard Death
 		if (tempRay.collider.gameObject.layer == LayerMask.NameToLayer ("Hazzard")) {
@@ -66,7 +66,7 @@ public class StuntDetectFloor: MonoBehaviour {
 		}
 
 		// Truly
-		if (Bleh || KillPlzBleh) {
+		if (intoFloor || intoCeiling) {
 			StuntStateMaster.fakeBurst = 100;
 			StuntStateMaster.instance.currentState.direction = MathUtil.SetReflection (StuntStateMaster.instance.currentState.direction, tempRay.normal);
 			StuntStateMaster.wallComboCount += 1;
