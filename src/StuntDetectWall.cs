@@ -118,20 +118,20 @@ public class StuntDetectWall : MonoBehaviour {
 		Debug.DrawLine (StuntStateMaster.instance.transform.position, StuntStateMaster.instance.transform.position + doLeft * rayLen, Color.red);
 		Debug.DrawLine (StuntStateMaster.instance.transform.position, StuntStateMaster.instance.transform.position + doRight * rayLen, Color.red);
 		// Upper
-		Vector3 lowLeft = pos;
-		Vector3 lowRight = pos;
-		lowLeft.y += offset;
-		Debug.DrawLine (lowLeft, lowLeft + doLeft * rayLen, Color.red);
-		lowRight.y += offset;
-		Debug.DrawLine (lowRight, lowRight + doRight * rayLen, Color.red);
-
-		// Lower
 		Vector3 uppLeft = pos;
 		Vector3 uppRight = pos;
-		uppLeft.y -= offset;
+		uppLeft.y += offset;
 		Debug.DrawLine (uppLeft, uppLeft + doLeft * rayLen, Color.red);
-		uppRight.y -= offset;
+		uppRight.y += offset;
 		Debug.DrawLine (uppRight, uppRight + doRight * rayLen, Color.red);
+
+		// Lower
+		Vector3 lowLeft = pos;
+		Vector3 lowRight = pos;
+		lowLeft.y -= offset;
+		Debug.DrawLine (lowLeft, lowLeft + doLeft * rayLen, Color.red);
+		lowRight.y -= offset;
+		Debug.DrawLine (lowRight, lowRight + doRight * rayLen, Color.red);
 	}
 	#endregion
 
